@@ -1,0 +1,177 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using TgaClass;
+
+namespace WindowsFormsApplication1
+{
+    public partial class MainForm : Form
+    {
+        /// <summary>
+        /// 0 nothing loaded, 1 sprite frames, 2 custom image, 3 bmp or png; the save handlers
+        /// return while it is 0.
+        /// </summary>
+        int flag;
+        string FileName = "";
+        int sprNum;
+        Bitmap[] spr;
+        Bitmap tga;
+        Bitmap img;
+
+        public MainForm()
+        {
+            InitializeComponent();
+        }
+
+        //ファイルドラッグ＆ドロップ
+        private void Form1_DragDrop(object sender, DragEventArgs e)
+        {
+            //ドロップされたファイル取得
+            string[] fileName = (string[])e.Data.GetData(DataFormats.FileDrop);
+            //デフォルトファイル名
+            TgaClass.Tga2Bmp t2b = new TgaClass.Tga2Bmp();
+
+            // Only the first dropped file is read.
+            FileName = Path.GetFileNameWithoutExtension( fileName[0] );
+            string ext = Path.GetExtension( fileName[0] );
+            // Lower-cased so ".SPR" matches too.
+            ext = ext.ToLower();
+
+            if (ext == ".spr")
+            {
+                spr = t2b.ReadSpr( fileName[0] );
+                // ReadSpr marks a file with no frames by a null first entry; the previous image
+                // stays shown.
+                if (spr[0] == null) return;
+                flag = 1;
+                sprNum = 0;
+                toolStripStatusLabel1.Text = "枚数 " + (sprNum + 1) + " : " + spr.Length;
+                toolStripStatusLabel2.Text = "タイプ" + ext;
+
+                // The window is the image plus a 50-pixel margin, at least 256 each way. A 100 ×
+                // 300 frame gives 256 × 350.
+                int w = spr[sprNum].Width + 50;
+                if (w < 256) w = 256;
+                this.Width = w;
+                int h = spr[sprNum].Height + 50;
+                if (h < 256) h = 256;
+                this.Height = h;
+                this.BackgroundImage = (Image)spr[sprNum];
+                return;
+            }
+            else if( ext == ".tga" )
+            {
+                tga = t2b.ReadTga( fileName[0] );
+                if (tga == null) return;
+                flag = 2;
+                toolStripStatusLabel1.Text = "枚数 1";
+                toolStripStatusLabel2.Text = "タイプ" + ext;
+
+                int w = tga.Width + 50;
+                if (w < 256) w = 256;
+                this.Width = w;
+                int h = tga.Height + 50;
+                if (h < 256) h = 256;
+                this.Height = h;
+                this.BackgroundImage = (Image)tga;
+                return;
+            }
+            else if( ext == ".bmp" || ext == ".png" )
+            {
+                FileStream fs = new FileStream( fileName[0], FileMode.Open, FileAccess.Read );
+                img = (Bitmap)Bitmap.FromStream( fs );
+                fs.Close();
+                flag = 3;
+                toolStripStatusLabel1.Text = "枚数 1";
+                toolStripStatusLabel2.Text = "タイプ" + ext;
+
+                int w = img.Width + 50;
+                if (w < 256) w = 256;
+                this.Width = w;
+                int h = img.Height + 50;
+                if (h < 256) h = 256;
+                this.Height = h;
+                this.BackgroundImage = (Image)img;
+            }
+        }
+
+        //ドラッグ＆ドロップ中にカーソルを合わせた段階
+        private void Form1_DragEnter(object sender, DragEventArgs e)
+        {
+            //ファイルがFileDropの場合Copy
+            if (e.Data.GetDataPresent( DataFormats.FileDrop ))
+            {
+                e.Effect = DragDropEffects.Copy;
+            }
+        }
+
+        private void Form1_Load(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Clicks only step through sprite frames; after the last frame they wrap to the first.
+        /// </summary>
+        private void Form1_MouseClick(object sender, MouseEventArgs e)
+        {
+            if (flag == 1)
+            {
+                sprNum++;
+                if (sprNum == spr.Length) sprNum = 0;
+                toolStripStatusLabel1.Text = "枚数 " + (sprNum + 1) + " : " + spr.Length;
+
+                int w = spr[sprNum].Width + 50;
+                if (w < 256) w = 256;
+                this.Width = w;
+                int h = spr[sprNum].Height + 50;
+                if (h < 256) h = 256;
+                this.Height = h;
+                this.BackgroundImage = (Image)spr[sprNum];
+            }
+        }
+
+        //保存ダイアログを開く
+        private void 保存ToolStripMenuItem_Click_1(object sender, System.EventArgs e)
+        {
+            if (flag == 0) return;
+            string defName = FileName;
+            // Used when no file name has been taken from a drop.
+            if (defName == "") defName = "eco";
+            // カレントディレクトリを取得し、ダイアログの初期ディレクトリとして設定する
+            saveFileDialog1.InitialDirectory = Directory.GetCurrentDirectory();
+            saveFileDialog1.Filter =  "bmpファイル|*.bmp";
+            saveFileDialog1.FileName = defName;
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
+            defName = saveFileDialog1.FileName;
+
+            if (flag == 2) tga.Save(defName);
+            else if( flag == 1 ) spr[sprNum].Save(defName);
+        }
+
+        //アプリケーション強制終了
+        private void 終了ToolStripMenuItem_Click(object sender, System.EventArgs e)
+        {
+            //現在のウィンドウを閉じる
+            Close();
+        }
+
+        private void TgaToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (flag == 0) return;
+            string defName = FileName;
+            if (defName == "") defName = "eco";
+            // カレントディレクトリを取得し、ダイアログの初期ディレクトリとして設定する
+            saveFileDialog1.InitialDirectory = Directory.GetCurrentDirectory();
+            saveFileDialog1.Filter = "tgaファイル|*.tga";
+            saveFileDialog1.FileName = defName;
+            if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
+            defName = saveFileDialog1.FileName;
+
+            TgaClass.Tga2Bmp t2b = new TgaClass.Tga2Bmp();
+            // Saves whatever is shown, for sprites the current frame; SaveTga casts it to Bitmap.
+            t2b.SaveTga( BackgroundImage, defName );
+        }
+    }
+}

@@ -1,0 +1,1079 @@
+namespace MRB2PMX
+{
+    using System;
+    using System.IO;
+    using System.Text;
+    using System.Windows.Forms;
+
+    [Serializable]
+    public class Csv
+    {
+        private string[] delimiter = new string[] { "\r\n" };
+
+        private string[,] _matrix;
+
+        private int _col,_row;
+
+        private EcoSearch es;
+
+        //----------------------------------------------------------------
+        public int col
+        {
+            get
+            {
+                return _col;
+            }
+        }
+        //----------------------------------------------------------------
+        public int row
+        {
+            get
+            {
+                return _row;
+            }
+        }
+        //----------------------------------------------------------------
+        public string[,] matrix
+        {
+            get
+            {
+                return this._matrix;
+            }
+        }
+
+        public Csv(EcoSearch _es)
+        {
+            es = _es;
+        }
+
+        public Csv()
+        {
+        }
+
+        /// <summary>
+        /// Reads a packed CSV into a grid of trimmed fields and returns false when the file could
+        /// not be found in the packed data.
+        /// </summary>
+        public bool ReadEcoCsv(string csvfile)
+        {
+            int num = 0;          //読取行
+            int num2 = 0;
+            byte[] b = es.ReadEcoFile(csvfile, "");
+            if (b == null)
+            {
+                //NodeListListに「"downloaditemdata/*" pathtype="root"」  などあるので対応しない
+                return false;
+            }
+
+            string s = Encoding.GetEncoding("Shift_JIS").GetString(b);
+            // Splitting only on CRLF means a file with bare LF line ends comes out as one long
+            // row.
+            string[] array = s.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+
+            //---------------------------------------------------
+            // 最大行数/最小行数
+            //---------------------------------------------------
+            num = 300;
+            _col = 0;
+
+            num2 = array.Length;
+            _row = num2;
+
+            // Rows are sized from the raw line count before blank and '#' lines are skipped, so
+            // the grid may have spare rows at the end; row is corrected afterwards.
+            _matrix = new string[num2, num];
+            num = 0;
+            num2 = 0;
+
+            foreach (string st in array)
+            {
+                //------------------------------------
+                // １行読取
+                //------------------------------------
+                string st2 = st.Trim();
+
+                if (st2.Length == 0)
+                {
+                    continue;
+                }
+
+                if (st2[0] == '#')
+                {
+                    continue;
+                }
+
+                // Each line may hold at most 300 fields; more than that throws
+                // IndexOutOfRangeException.
+                string[] eachLineAry = st2.Split(',');
+                //-------------------------------------
+                // 行の要素分ループ
+                //-------------------------------------
+                num = 0;
+                foreach (string str in eachLineAry)
+                {
+                    string s4 = str.Trim();
+                    if (s4.Length == 0)
+                    {
+                        this._matrix[num2, num] = "";
+                        num += 1;
+                    }
+                    else
+                    {
+                        this._matrix[num2, num] = s4;
+                        num += 1;
+                    }
+                }
+
+                if (num > _col)
+                {
+                    _col = num;
+                }
+
+                // Only the first 100 columns are padded with empty strings; later cells that were
+                // not filled stay null.
+                while (num < 100)
+                {
+                    this._matrix[num2, num] = "";
+                    num += 1;
+                }
+                num2 += 1;
+            }
+
+            // col is raised to at least 50 even when every row is shorter, so callers may index up
+            // to column 49 on any row.
+            if (_col < 50)
+            {
+                _col = 50;
+            }
+            _row = num2;
+            return true;
+        }
+        //----------------------------------------------------------------
+        // CSV ファイルを読み込む
+        //----------------------------------------------------------------
+        public void ReadCsv(string csvfile)
+        {
+            string str1;
+            int num1 = 0;      //拡張列数
+            int num2 = 0;      //行数
+            StreamReader r;
+
+            try
+            {
+                r = new StreamReader(csvfile, Encoding.GetEncoding("shift-jis"));
+            }
+            catch (FileNotFoundException)
+            {
+                // A missing file shows a message and leaves an empty 0 by 0 grid instead of
+                // throwing.
+                MessageBox.Show("ファイルが見つかりません。(" + csvfile + ")");
+                _row = 0;
+                _col = 0;
+                _matrix = new string[0, 0];
+                return;
+            }
+
+            //---------------------------------------------------
+            // 最大行数/最小行数
+            //---------------------------------------------------
+            while ((str1 = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                str1 = str1.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (str1.Length == 0)
+                {
+                    continue;
+                }
+
+                if (str1[0] == '#')            //'#'は コメントアウト
+                {
+                    continue;
+                }
+
+                // Row counting must skip the same blank and '#' lines as the second pass, or the
+                // grid would be sized wrong.
+                num2++;
+
+                //------------------------------------
+                // １行読取
+                //------------------------------------
+                string[] eachLineAry = str1.Split(',');
+
+                //-------------------------------------
+                // 行の要素分ループ
+                //-------------------------------------
+                int num3 = 0;               //ループの次数
+                foreach (var i in eachLineAry)
+                {
+                    num3++;
+                }
+
+                if (num3 > num1)
+                {
+                    num1 = num3;
+                }
+            }
+
+            r.Close();
+
+            _col = num1;
+            _row = num2;
+            _matrix = new string[num2, num1];
+
+            num1 = 0;
+            num2 = 0;
+
+            r = new StreamReader(csvfile, Encoding.GetEncoding("shift-jis"));
+
+            //---------------------------------------------------
+            // 行の連想配列値代入
+            //---------------------------------------------------
+            while ((str1 = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                str1 = str1.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (str1.Length == 0)
+                {
+                    continue;
+                }
+
+                if (str1[0] == '#')            //'#'は コメントアウト
+                {
+                    continue;
+                }
+                //------------------------------------
+
+                //------------------------------------
+                // １行読取
+                //------------------------------------
+
+                string[] eachLineAry = str1.Split(',');
+                //-------------------------------------
+                // 行の要素分ループ
+                //-------------------------------------
+                num1 = 0;               //ループの次数
+                for (int index = 0; index < eachLineAry.Length; index++)
+                {
+                    string str2 = eachLineAry[index];               //取得したカラムの値
+                    str2 = str2.Trim();
+
+                    if (str2.Length == 0)
+                    {
+                        this._matrix[num2, num1] = "";
+                    }
+                    else
+                    {
+                        // A field starting with a quote keeps only the text up to the next
+                        // matching quote, so "a,b" split across a comma is not put back together.
+                        char chr = str2[0];
+                        if (chr == '"')
+                        {
+                            this._matrix[num2, num1] = str2.Split('"')[1];
+                        }
+                        else if (chr == '\'')
+                        {
+                            string[] str3 = str2.Split('\'');
+                            this._matrix[num2, num1] = str3[1];
+                        }
+                        else
+                        {
+                            this._matrix[num2, num1] = str2;
+                        }
+                    }
+                    num1++;
+                }
+
+                // Shorter rows are padded with "" up to the widest row, so no cell in the grid is
+                // left null.
+                while (num1 < col)
+                {
+                    this._matrix[num2, num1] = "";
+                    num1++;
+                }
+
+                num2++;
+            }
+            r.Close();
+        }
+
+        //----------------------------------------------------------------
+        // itempictadd.csv を読み込む
+        //----------------------------------------------------------------
+        public void ReadItempictaddColorCsv()
+        {
+            string l;
+
+            int maxkakutyou = 0,    // 拡張列数
+                max_line = 0,
+                note_line = 0;
+
+            string str = "data\\itempictadd.csv";
+
+            str = Application.StartupPath + "\\" + str;
+
+            // The constructor throws when the file is missing, so the null check below never
+            // returns early.
+            StreamReader r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            if (r == null)   //エラー検索
+            {
+                return;
+            }
+
+            // The first line is taken as a header and is never parsed as data.
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 最大行数/最小行数
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                // Every line starting with '#' adds to note_line, and data lines are dropped only
+                // while exactly one such line has been seen, so rows between the first and second
+                // '#' lines are left out.
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    max_line++;
+
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    int num34 = 0;               //ループの次数
+                    foreach (var item in a1)
+                    {
+                        num34++;
+                    }
+                    //-------------------------------------
+
+                    if (num34 > maxkakutyou)
+                    {
+                        maxkakutyou = num34;
+                    }
+                }
+            }
+            //---------------------------------------------------
+
+            r.Close();
+
+            // The widest row counted above is thrown away; a fixed 44 is used, so a row with more
+            // than 44 fields throws.
+            maxkakutyou = 44;
+
+            _col = 6;
+            // The grid is sized for every data row, but only rows kept below are filled, so the
+            // rows past the final _row stay null.
+            _row = max_line;
+
+            string[] matrix2 = new string[maxkakutyou];
+            string[,] matrix3 = new string[_row, _col];
+            this._matrix = matrix3;
+
+            maxkakutyou = 0;        //拡張行数
+            max_line = 0;           //行数
+            note_line = 0;          //コメント行数
+
+            r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 行の連想配列値代入
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    maxkakutyou = 0;               //ループの次数
+                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    {
+                        string str4 = str3;               //取得したカラムの値
+                        str4 = str4.Trim();
+
+                        if (str4.Length == 0)
+                        {
+                            matrix2[maxkakutyou] = "";
+                        }
+                        else
+                        {
+                            char chr = str4[0];
+                            if (chr == '"')
+                            {
+                                string[] str2 = str4.Split('"');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else if (chr == '\'')
+                            {
+                                string[] str2 = str4.Split('\'');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else
+                            {
+                                matrix2[maxkakutyou] = str4;
+                            }
+                        }
+
+                        maxkakutyou++;
+                    }
+                    //-------------------------------------
+                    // 拡張行数以降 ""挿入
+                    //-------------------------------------
+                    while (maxkakutyou < matrix2.Length)
+                    {
+                        matrix2[maxkakutyou] = "";
+                        maxkakutyou++;
+                    }
+
+                    // Rows whose column 42 is empty are dropped, and their grid rows are left for
+                    // the next kept row.
+                    if (matrix2[42] != "")
+                    {
+                        matrix3[max_line, 0] = matrix2[0];    //商品ID(item_id)
+                        matrix3[max_line, 1] = matrix2[1];    //商品タイプ(item_type)
+                        matrix3[max_line, 2] = matrix2[2];    //モデルID(file_id)
+                        matrix3[max_line, 3] = matrix2[3];    //テクスチャID(tex_id)
+                        matrix3[max_line, 4] = matrix2[4];    //サブID(part_id)
+                        
+                        matrix3[max_line, 5] = matrix2[42];  // 表示するカラー
+                        
+                        max_line++;
+                    }
+                }
+            }
+            r.Close();
+
+            // row is cut down to the number of rows actually kept, which can be fewer than the
+            // grid holds.
+            _row = max_line;
+        }
+        /// <summary>
+        /// Builds a seven-column table of item rows that name an extra mesh in column 9 of
+        /// itempictadd.csv.
+        /// </summary>
+        public void ReadItempictaddHearstyleCsv()
+        {
+            string l;
+
+            int maxkakutyou = 0,    // 拡張列数
+                max_line = 0,
+                note_line = 0;
+
+            string str = "data\\itempictadd.csv";
+            
+            str = Application.StartupPath + "\\" + str;
+
+            StreamReader r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            if (r == null)   //エラー検索
+            {
+                return;
+            }
+
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 最大行数/最小行数
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    max_line++;
+
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    int num34 = 0;               //ループの次数
+                    foreach (var item in a1)
+                    {
+                        num34++;
+                    }
+                    //-------------------------------------
+
+                    if (num34 > maxkakutyou)
+                    {
+                        maxkakutyou = num34;
+                    }
+                }
+            }
+            //---------------------------------------------------
+
+            r.Close();
+
+            // A fixed 44 fields per row is used here as well, so reading column 26 stays inside
+            // the buffer.
+            maxkakutyou =44;
+
+            _col = 7;
+            _row = max_line;
+
+            string[] matrix2 = new string[maxkakutyou];
+            string[,] matrix3 = new string[_row, _col];
+            this._matrix = matrix3;
+
+            maxkakutyou = 0;        //拡張行数
+            max_line = 0;           //行数
+            note_line = 0;          //コメント行数
+
+            r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 行の連想配列値代入
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    maxkakutyou = 0;               //ループの次数
+                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    {
+                        string str4 = str3;               //取得したカラムの値
+                        str4 = str4.Trim();
+
+                        if (str4.Length == 0)
+                        {
+                            matrix2[maxkakutyou] = "";
+                        }
+                        else
+                        {
+                            char chr = str4[0];
+                            if (chr == '"')
+                            {
+                                string[] str2 = str4.Split('"');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else if (chr == '\'')
+                            {
+                                string[] str2 = str4.Split('\'');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else
+                            {
+                                matrix2[maxkakutyou] = str4;
+                            }
+                        }
+
+                        maxkakutyou++;
+                    }
+                    //-------------------------------------
+                    // 拡張行数以降 ""挿入
+                    //-------------------------------------
+                    while (maxkakutyou < matrix2.Length)
+                    {
+                        matrix2[maxkakutyou] = "";
+                        maxkakutyou++;
+                    }
+
+                    // Column 26 is copied only for rows that have a mesh name; it may be empty.
+                    if (matrix2[9] != "")       //挿入するメッシュがなければスルー
+                    {
+                        matrix3[max_line, 0] = matrix2[0];    //商品ID(item_id)
+                        matrix3[max_line, 1] = matrix2[1];    //商品タイプ(item_type)
+                        matrix3[max_line, 2] = matrix2[2];    //モデルID(file_id)
+                        matrix3[max_line, 3] = matrix2[3];    //テクスチャID(tex_id)
+                        matrix3[max_line, 4] = matrix2[4];    //サブID(part_id)
+
+                        matrix3[max_line, 5] = matrix2[9];  // 挿入メッシュファイル名
+                        matrix3[max_line, 6] = matrix2[26]; // 髪型時表示メッシュチェック
+
+                        max_line++;
+                    }
+                }
+            }
+            r.Close();
+
+            _row = max_line;
+        }
+
+        /// <summary>
+        /// Builds a table of item rows that name a partner file in column 43, keeping the texture
+        /// and sub IDs from columns 3 and 4.
+        /// </summary>
+        public void ReadItempictaddPartnerCsv()
+        {
+            string l;   // csv読み込み用
+
+            int maxkakutyou = 0,    // 拡張列数
+                max_line = 0,       // 行読み込み用
+                note_line = 0; // コメント行数。'＃'記号をカウント
+
+            // itempictadd.csvの絶対パスを生成
+            string str = Application.StartupPath + @"\" + @"data\" + @"itempictadd.csv";
+            // 文字コードがShift_JISのStreamReader作成
+            StreamReader r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            // エラー検索
+            if (r == null)
+            {
+                return;
+            }
+
+            // ヘッダーの先頭行を読み飛ばす
+            l = r.ReadLine();
+            //---------------------------------------------------
+            // ★最大行数/最小行数
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    // 空文列、つまりは文字通りなにも格納されていないなら、何もせず読み飛ばす
+                }
+
+                else if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    max_line++;
+
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    int num34 = 0;               //ループの次数
+                    foreach (var item in a1)
+                    {
+                        num34++;
+                    }
+                    //-------------------------------------
+
+                    if (num34 > maxkakutyou)
+                    {
+                        maxkakutyou = num34;
+                    }
+                }
+            }
+            //---------------------------------------------------
+
+            r.Close();
+
+            maxkakutyou = 50;
+            // The grid is 50 wide, yet only columns 0 to 2 are filled; the rest stay null.
+            _col = 50;
+            _row = max_line;
+
+            string[] matrix2 = new string[maxkakutyou];
+            string[,] matrix3 = new string[_row, _col];
+            this._matrix = matrix3;
+
+            maxkakutyou = 0;        //拡張行数
+            max_line = 0;           //行数
+            note_line = 0;          //コメント行数
+
+            r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 行の連想配列値代入
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    maxkakutyou = 0;               //ループの次数
+                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    {
+                        string str4 = str3;               //取得したカラムの値
+                        str4 = str4.Trim();
+
+                        if (str4.Length == 0)
+                        {
+                            matrix2[maxkakutyou] = "";
+                        }
+                        else
+                        {
+                            char chr = str4[0];
+                            if (chr == '"')
+                            {
+                                string[] str2 = str4.Split('"');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else if (chr == '\'')
+                            {
+                                string[] str2 = str4.Split('\'');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else
+                            {
+                                matrix2[maxkakutyou] = str4;
+                            }
+                        }
+
+                        maxkakutyou++;
+                    }
+                    //-------------------------------------
+                    // 拡張行数以降 ""挿入
+                    //-------------------------------------
+                    while (maxkakutyou < col)
+                    {
+                        matrix2[maxkakutyou] = "";
+                        maxkakutyou++;
+                    }
+
+                    // Column 43 lies inside the 50-field buffer because of the padding above, so a
+                    // short row reads "" here instead of throwing.
+                    if (matrix2[43] != "")
+                    {
+                        matrix3[max_line, 0] = matrix2[3];
+                        matrix3[max_line, 1] = matrix2[4];
+
+                        matrix3[max_line, 2] = matrix2[43]; // ファイル名
+
+                        max_line++;
+                    }
+                }
+            }
+            r.Close();
+
+            _row = max_line;
+        }
+
+        //==========================================================================================
+        // ReadItempictaddBackCsv - itempictadd.csv を読み込む
+        //==========================================================================================
+        public void ReadItempictaddBackCsv()
+        {
+            string l;   // csv読み込み用
+
+            int maxkakutyou = 0,// 拡張列数
+                max_line = 0,
+                note_line = 0; // コメント行数。'＃'記号をカウント
+
+            // itempictadd.csvの絶対パスを生成
+            string str = Application.StartupPath + @"\" + @"data\" + @"itempictadd.csv";
+            // 文字コードがShift_JISのStreamReader作成
+            StreamReader r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            // エラー検索
+            if (r == null)
+            {
+                return;
+            }
+
+            // ヘッダーの先頭行を読み飛ばす
+            l = r.ReadLine();
+            //---------------------------------------------------
+            // ★最大行数/最小行数
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    // 空文列、つまりは文字通りなにも格納されていないなら、何もせず読み飛ばす
+                }
+
+                else if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    max_line++;
+
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    int num34 = 0;               //ループの次数
+                    foreach (var item in a1)
+                    {
+                        num34++;
+                    }
+                    //-------------------------------------
+
+                    if (num34 > maxkakutyou)
+                    {
+                        maxkakutyou = num34;
+                    }
+                }
+            }
+            //---------------------------------------------------
+
+            r.Close();
+
+            maxkakutyou = 50;
+
+            _col = 50;
+
+            _row = max_line;
+
+            string[] matrix2 = new string[maxkakutyou];
+            string[,] matrix3 = new string[_row, _col];
+            this._matrix = matrix3;
+
+
+            maxkakutyou = 0;        //拡張行数
+            max_line = 0;           //行数
+            note_line = 0;          //コメント行数
+
+            r = new StreamReader(str, Encoding.GetEncoding("shift-jis"));
+
+            l = r.ReadLine();          //ヘッダ
+
+            //---------------------------------------------------
+            // 行の連想配列値代入
+            //---------------------------------------------------
+            while ((l = r.ReadLine()) != null)           //１行づつ読み込む
+            {
+                //------------------------------------
+                // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
+                //------------------------------------
+                l = l.Trim();
+
+                //------------------------------------
+                // 入力がない か　文頭に'#'があったら while の条件へ
+                //------------------------------------
+                if (l.Length == 0)
+                {
+                    continue;
+                }
+
+                if (l[0] == '#')            //'#'は コメントアウト
+                {
+                    note_line++;
+                }
+                else if (note_line == 1)     //'#single'ならスルー
+                {
+                }
+                else
+                {
+                    //------------------------------------
+                    // １行読取
+                    //------------------------------------
+                    string[] a1 = l.Split(',');
+                    //-------------------------------------
+                    // 行の要素分ループ
+                    //-------------------------------------
+                    maxkakutyou = 0;               //ループの次数
+                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    {
+                        string str4 = str3;               //取得したカラムの値
+                        str4 = str4.Trim();
+
+                        if (str4.Length == 0)
+                        {
+                            matrix2[maxkakutyou] = "";
+                        }
+                        else
+                        {
+                            char chr = str4[0];
+                            if (chr == '"')
+                            {
+                                string[] str2 = str4.Split('"');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else if (chr == '\'')
+                            {
+                                string[] str2 = str4.Split('\'');
+                                matrix2[maxkakutyou] = str2[1];
+                            }
+                            else
+                            {
+                                matrix2[maxkakutyou] = str4;
+                            }
+                        }
+
+                        maxkakutyou++;
+                    }
+                    //-------------------------------------
+                    // 拡張行数以降 ""挿入
+                    //-------------------------------------
+                    while (maxkakutyou < col)
+                    {
+                        matrix2[maxkakutyou] = "";
+                        maxkakutyou++;
+                    }
+
+                    //---------------------------------------
+                    if (matrix2[22] != "")
+                    {
+                        matrix3[max_line, 0] = matrix2[3];
+                        matrix3[max_line, 1] = matrix2[4];
+
+                        // The file name goes into column 19, not column 2 as in the partner table,
+                        // so readers of this table must look there.
+                        matrix3[max_line, 19] = matrix2[22];    // ファイル名
+
+                        max_line++;
+                    }
+                }
+            }
+            r.Close();
+
+            _row = max_line;
+        }
+    }
+}

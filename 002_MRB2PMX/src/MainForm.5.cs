@@ -1,0 +1,44 @@
+using System.Drawing.Imaging;
+using System.Linq.Expressions;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using SharpDX;
+using SharpDX.Direct3D9;
+using SdxMatrix = SharpDX.Matrix;
+using SdxVector2 = SharpDX.Vector2;
+using SdxVector3 = SharpDX.Vector3;
+using SdxVector3Int16 = SharpDX.Vector3;
+using SdxVector4 = SharpDX.Vector4;
+
+namespace MRB2PMX
+{
+	public partial class MainForm : Form
+	{
+		/// <summary>
+		/// Shows the property window for an item id on right-click, only when TypeIndex is 0 or 4;
+		/// an empty id does nothing.
+		/// </summary>
+		private void ViewPropety(object sender, MouseEventArgs e, string id)
+		{
+			if (TypeIndex != 0 && TypeIndex != 4)
+			{
+				return;
+			}
+			if (e.Button != MouseButtons.Right) return;
+			if (id == "") return;
+			// A closed window is disposed, so a new one is made before it can be shown again.
+			if (ItemPropetyForm.IsDisposed)
+			{
+				ItemPropetyForm = new ItemPropety(Ec);
+			}
+			string[] str = CharaData.GetItemProperty(id);
+			ItemPropetyForm.SetProperty(str);
+			// Calling Show on a form already visible is skipped; only its contents are refreshed.
+			if (ItemPropetyForm.Visible == false)
+			{
+				ItemPropetyForm.Show(this);
+			}
+		}
+
+	}
+}
