@@ -2,49 +2,6 @@ namespace MRB2PMX
 {
     using System;
 
-    // ItemID と EquiName と Root,Sub,Exc
-    struct EquiData
-    {
-        /// <summary>
-        /// Holds how one item type maps to its main slot and to the extra slots it also uses or
-        /// excludes.
-        /// </summary>
-        public string TypeName;
-        public string TypeNameJp;
-        public 装備箇所 EquiNum;
-        public 装備箇所[] EquiNumSub;
-        public 装備箇所[] EquiNumExc;
-
-        private EquiTypeName _EquiType;
-
-        private bool _DemPartsFlag;
-
-        public EquiTypeName EquiType
-        {
-            get
-            {
-                return this._EquiType;
-            }
-            set
-            {
-                this._EquiType = value;
-            }
-        }
-
-        public bool DemPartsFlag
-        {
-            get
-            {
-                return this._DemPartsFlag;
-            }
-            set
-            {
-                this._DemPartsFlag = value;
-            }
-        }
-
-        public TypeIndexName[] Type;
-    }
     //---------------------------------------------------------------
     // Pmxモデルの装備変数
     //---------------------------------------------------------------
@@ -146,14 +103,5 @@ namespace MRB2PMX
     {
         public EcoCharaData ed;
         public EcoCharaData2 ed2;
-    }
-    //---------------------------------------------------------------
-    // メインウィンドウのリストボックスを設定
-    //---------------------------------------------------------------
-    class ClassComboBoxItem
-    {
-        public string[] TypeName;
-        public string[] TypeNameJp;
-        //---------------------------------------------------------------
     }
 }

@@ -41,7 +41,7 @@ namespace MRB2PMX
         /// <summary>
         /// Only the first five values are explicit. 表情 and the later names continue from 5.
         /// </summary>
-        顔面 = 0, 目の色 = 1, 髪の色 = 2, 性別 = 3, 種族 = 4, 表情, 上位転生の輪, 上位転生の羽, 上位転生の羽の色, 上位転生の尻尾
+        顔面 = 0, 目の色 = 1, 髪の色 = 2, 性別 = 3, 種族 = 4, 表情, 上位転生の輪, 上位転生の羽, 上位転生の羽の色, 上位転生の尻尾, 髪式, 頭頂
     }
     public enum HearParts { 髪の色 = 2 }
     public enum TypeIndexName { chara, monster, furniture, npc, dem, map, mapobj, その他 }

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using MRB2PMX;
 
 namespace TgaClass
 {
