@@ -109,7 +109,7 @@ namespace MRB2PMX
             this.ListViewItem = arraylist.ToArray();
 
             // 一覧更新
-            listView1.Items.Clear();
+            listView1.VirtualListSize = 0;
             listView1.VirtualListSize = this.ListViewItem.Length;
         }
 
@@ -167,7 +167,7 @@ namespace MRB2PMX
             this.ListViewItem = arraylist.ToArray();
 
             // 一覧更新
-            listView1.Items.Clear();
+            listView1.VirtualListSize = 0;
             listView1.VirtualListSize = this.ListViewItem.Length;
         }
 
@@ -261,7 +261,7 @@ namespace MRB2PMX
                     this.ListViewItem = arraylist_monster.ToArray();
 
                     // 一覧更新
-                    listView1.Items.Clear();
+                    listView1.VirtualListSize = 0;
                     listView1.VirtualListSize = this.ListViewItem.Length;
 
                     break;
@@ -281,7 +281,7 @@ namespace MRB2PMX
                     this.ListViewItem = arraylist_Furniture.ToArray();
 
                     // 一覧更新
-                    listView1.Items.Clear();
+                    listView1.VirtualListSize = 0;
                     listView1.VirtualListSize = this.ListViewItem.Length;
 
                     break;
@@ -301,7 +301,7 @@ namespace MRB2PMX
                     this.ListViewItem = arraylist_Npc.ToArray();
 
                     // 一覧更新
-                    listView1.Items.Clear();
+                    listView1.VirtualListSize = 0;
                     listView1.VirtualListSize = this.ListViewItem.Length;
 
                     break;
@@ -325,7 +325,7 @@ namespace MRB2PMX
                     this.ListViewItem = arraylist.ToArray();
 
                     // 一覧更新
-                    listView1.Items.Clear();
+                    listView1.VirtualListSize = 0;
                     listView1.VirtualListSize = this.ListViewItem.Length;
 
                     break;
@@ -1080,7 +1080,7 @@ namespace MRB2PMX
                 this.ListViewItem = arraylist.ToArray();
 
                 // 一覧更新
-                listView1.Items.Clear();
+                listView1.VirtualListSize = 0;
                 listView1.VirtualListSize = this.ListViewItem.Length;
                 // The first dropped file is selected and equipped into the "other" slot straight
                 // away.

@@ -45,6 +45,34 @@ namespace MRB2PMX
     }
     public enum HearParts { 髪の色 = 2 }
     public enum TypeIndexName { chara, monster, furniture, npc, dem, map, mapobj, その他 }
+    /// <summary>
+    /// The list types, numbered as the TypeComboBox items (TypeIndexName).
+    /// </summary>
+    static class ModelTypeName
+    {
+        public const int PC = 0, MONS = 1, FURNITURE = 2, NPC = 3, DEM = 4, NPCMAP = 5, NPCPARTNER = 6, OTHER = 7;
+    }
+    /// <summary>
+    /// The races, numbered as the 種族ComboBox items.
+    /// </summary>
+    static class TribeName
+    {
+        public const int HUM = 0, MITHRA = 1, ELVAAN = 2, GALKA = 3;
+    }
+    /// <summary>
+    /// A robot partner stands in the rider's place; a normal one stands beside.
+    /// </summary>
+    public enum PartnerType { Robot = 0, Normal = 1 }
+    /// <summary>
+    /// Slots of the 40-slot attribute array. Parts in slots 5 to 32 are placed at the body bone
+    /// "sNN" (NN = slot - 5); the colour slots 33 to 35 are parameters, not parts.
+    /// </summary>
+    static class ModelAttrClass
+    {
+        public const int SKELTON = 1, HR = 2, HD = 5, HM = 6, FE = 7, KND = 10, MST = 11, TNS_F = 12, W_SET = 13, TL = 14,
+            H_ATCD1 = 23, H_ATCD2 = 24, HD_PNT = 28, LHD_PNT = 29, EAT = 32,
+            COLOR_LANG = 33, COLOR_BEASTATACK = 34, COLOR_EMITTERATACK = 35;
+    }
 
     /// <summary>
     /// Each count field pairs with the array after it, for example VertexNum with V and FaceNum
