@@ -1,10 +1,12 @@
+extern alias EcoSpr;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using Xunit;
-using WindowsFormsApplication1;
+using EcoSpr::WindowsFormsApplication1;
+using EcoSpr::TgaClass;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -126,9 +128,9 @@ public class EcoSprTests : IDisposable
         DropFile(Write("a.spr", Spr(((short)3, (short)3, (short)2, new byte[] {
             1, 2, 3, 255, 4, 5, 6, 128, 7, 8, 9, 0, 10, 11, 12, 255, 13, 14, 15, 255, 16, 17, 18, 64 }))));
         string p = Path.Combine(dir, "out.tga");
-        new TgaClass.Tga2Bmp().SaveTga(form.BackgroundImage, p);
+        new Tga2Bmp().SaveTga(form.BackgroundImage, p);
         Assert.Equal(24 + 3 * 2 * 4, new FileInfo(p).Length);
-        Bitmap back = new TgaClass.Tga2Bmp().ReadTga(p);
+        Bitmap back = new Tga2Bmp().ReadTga(p);
         for (int x = 0; x < 3; x++)
             for (int y = 0; y < 2; y++)
                 Assert.Equal(Shown(x, y), back.GetPixel(x, y));
@@ -168,7 +170,7 @@ public class EcoSprTests : IDisposable
     [Fact]
     public void FifteenBitScalingAndUnknownDepthInTgaAndSpr()
     {
-        var t2b = new TgaClass.Tga2Bmp();
+        var t2b = new Tga2Bmp();
         Bitmap tga15 = t2b.ReadTga(Write("a.tga", Tga(0, 1, 1, ((short)0, (short)0, (short)1, (short)1, new byte[] { 0x1F, 0xFC }))));
         Assert.Equal(Color.FromArgb(255, 248, 0, 248), tga15.GetPixel(0, 0));
         Bitmap tgaX = t2b.ReadTga(Write("b.tga", Tga(7, 1, 1, ((short)0, (short)0, (short)1, (short)1, new byte[] { 9, 9, 9, 9 }))));
@@ -183,7 +185,7 @@ public class EcoSprTests : IDisposable
     [Fact]
     public void TgaPartIsDrawnAtItsOffset()
     {
-        Bitmap b = new TgaClass.Tga2Bmp().ReadTga(Write("o.tga", Tga(1, 4, 3,
+        Bitmap b = new Tga2Bmp().ReadTga(Write("o.tga", Tga(1, 4, 3,
             ((short)2, (short)1, (short)2, (short)2, Repeat(4, 0xC4, 0xF8)))));
         Assert.Equal(Color.FromArgb(0, 0, 0, 0), b.GetPixel(1, 1));
         Assert.Equal(Color.FromArgb(240, 128, 192, 64), b.GetPixel(2, 1));
