@@ -38,9 +38,10 @@ sealed class Mrb2PmxApp : IDisposable
         foreach (string f in Written) File.Delete(Path.Combine(Startup, f));
     }
 
-    public Mrb2PmxApp(bool settings = true)
+    // fresh: without what an earlier window left beside the exe.
+    public Mrb2PmxApp(bool settings = true, bool fresh = true)
     {
-        Clean();
+        if (fresh) Clean();
         if (settings) File.WriteAllText(Path.Combine(Startup, "Mrb2Pmx.xml"), GameFolder.Settings(Game, Out));
         Form = new MainForm();
         Form.Show();
@@ -51,7 +52,6 @@ sealed class Mrb2PmxApp : IDisposable
     {
         if (!Form.IsDisposed) Form.Close();
         Form.Dispose();
-        Clean();
     }
 
     public T Get<T>(string name) { return Reflect.Get<T>(Form, name); }
@@ -80,13 +80,14 @@ sealed class Mrb2PmxApp : IDisposable
 }
 
 // Answers the dialogs that a handler opens, as the user would: message boxes are closed and
-// their text kept; a file dialog gets the next of the given paths, or is cancelled when none is left.
+// their text kept; a file dialog or an input box gets the next of the given answers, a file
+// dialog is cancelled when none is left.
 static class Dialogs
 {
-    public static List<string> Run(Action action, params string[] files)
+    public static List<string> Run(Action action, params string[] answers)
     {
         var said = new List<string>();
-        var paths = new Queue<string>(files);
+        var paths = new Queue<string>(answers);
         var timer = new Timer { Interval = 50 };
         timer.Tick += (s, e) =>
         {
@@ -96,6 +97,12 @@ static class Dialogs
                 {
                     said.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
                     f.Close();
+                }
+                else if (f.Modal && f.AcceptButton != null && f.Controls.OfType<TextBox>().Any())
+                {
+                    // An input box: the next answer is typed in.
+                    f.Controls.OfType<TextBox>().First().Text = paths.Dequeue();
+                    ((Button)f.AcceptButton).PerformClick();
                 }
                 else if (f.GetType().Name == "DialogForm" && f.Visible)
                 {

@@ -2230,7 +2230,7 @@ namespace MRB2PMX
             string path = SsPath +"\\"+
                 n.ToString("yyyyMMddHHmmss") + ".png";
 
-            bmp.Save(path, ImageFormat.Png);
+            using (FileStream fs = new FileStream(path, FileMode.Create)) bmp.Save(fs, ImageFormat.Png);
 
             SsMessageCount = 180L;
         }

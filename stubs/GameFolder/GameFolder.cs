@@ -75,12 +75,15 @@ public static class GameFolder
         };
         Action<string> motion = name => anim[name + ".MRB"] = Mrb(MotionSection());
 
-        // chara: the body, head and hair every character wears, an armour and a sword.
-        foreach (string c in new[] { "00_00_00_00", "00_01_00_00", "00_03_00_00", "00_02_00_01", "00_10_01_00", "00_12_01_00" })
+        // chara: the body, head, hair and face every character wears, an armour, a sword, a
+        // backpack; other faces, a hair colour, a halo, wings and a tail.
+        foreach (string c in new[] { "00_00_00_00", "00_01_00_00", "00_03_00_00", "00_02_00_01", "00_10_01_00", "00_12_01_00", "00_11_01_00",
+            "00_02_100_01", "00_02_00_02", "00_02_01_01", "00_03_00_01", "00_05_17_00", "00_18_05_00", "00_18_05_01", "00_21_01_00" })
         {
             model(attr, c, c == "00_00_00_00");
         }
         foreach (string a in Actions) motion("00_00_" + a);
+        motion("02_00_111");
         motion("00_10_01_111");
         // dem: its default parts and one head part.
         foreach (string c in new[] { "00_30_06_01", "00_33_06_01", "00_31_06_01", "00_32_06_01", "00_34_01_00" })
@@ -100,7 +103,7 @@ public static class GameFolder
         var ct = new Dictionary<string, byte[]> { { "ALPH_VCOLOR3.CT", Sjis.GetBytes(Ct()) } };
 
         table["item.csv"] = Csv(
-            Row(181, 0, "10001", 1, "50001", 3, "旅人の服", 5, "ARMOR_UPPER", 86, "1", 87, "1", 88, "1", 89, "1", 90, "1", 91, "1", 92, "5", 169, "0", 175, "丈夫な服$R旅のお供に"),
+            Row(181, 0, "10001", 1, "50001", 3, "旅人の服", 5, "ARMOR_UPPER", 86, "1", 87, "0", 88, "0", 89, "0", 90, "1", 91, "1", 92, "5", 169, "0", 175, "丈夫な服$R旅のお供に"),
             Row(181, 0, "10002", 1, "50002", 3, "ショートソード", 5, "SWORD", 18, "0", 86, "1", 87, "1", 88, "1", 89, "1", 90, "1", 91, "0", 92, "10", 169, "1", 175, "短い剣"));
         table["item6.csv"] = Csv(
             Row(181, 0, "80001", 1, "50003", 3, "DEMヘッド", 5, "PARTS_HEAD", 18, "0", 86, "1", 90, "1", 91, "1", 92, "1", 169, "0", 170, "0", 175, "DEMの頭"),
@@ -134,10 +137,10 @@ public static class GameFolder
         // The tables are compressed, as the game's are, so they go through Unpack.
         Archive(Path.Combine(root, "data", "table"), "table.dat", table, true);
         Archive(Path.Combine(root, "data", "mapobj"), "attr.dat", mapobj, false);
-        // A loose file that overrides a packed one.
+        // A loose file that overrides a packed one: the second furniture in the first one's shape.
         string loose = Path.Combine(root, "unpack", "data", "chara", "attr.dat");
         Directory.CreateDirectory(loose);
-        File.WriteAllBytes(Path.Combine(loose, "PRI-50_02_00.TXT"), attr["50_02_00.TXT"]);
+        File.WriteAllBytes(Path.Combine(loose, "PRI-50_02_00.TXT"), attr["50_01_00.TXT"]);
     }
 
     /// <summary>

@@ -226,7 +226,7 @@ namespace TgaClass
             // written.
             if (bmp != null)
             {
-                bmp.Save(savename,type);
+                using (FileStream fs = new FileStream(savename, FileMode.Create)) bmp.Save(fs, type);
                 return true;
             }
             else
