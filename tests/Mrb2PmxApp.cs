@@ -113,7 +113,10 @@ static class Dialogs
                         Reflect.Get<Button>(d, "cancelButton").PerformClick();
                         continue;
                     }
-                    Reflect.Get<ComboBox>(d, "fileNameComboBox").Text = paths.Dequeue();
+                    // "path|n" also picks the n-th file type.
+                    string[] answer = paths.Dequeue().Split('|');
+                    if (answer.Length > 1) Reflect.Get<ComboBox>(d, "fileTypeComboBox").SelectedIndex = int.Parse(answer[1]) - 1;
+                    Reflect.Get<ComboBox>(d, "fileNameComboBox").Text = answer[0];
                     Reflect.Get<Button>(d, "openSaveButton").PerformClick();
                 }
             }

@@ -31,12 +31,12 @@ namespace MRB2PMX
                 return;
             }
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine("名前 : " + itemRow[3]);
-            sb.AppendLine("種類 : " + Ec.GetTypeNameJp(itemRow[5]) + " (" + itemRow[5] + ")");
-            sb.AppendLine("レベル : " + itemRow[92]);
-            sb.AppendLine("性別 : " + Allowed(itemRow, 90, "男", "女"));
-            sb.AppendLine("種族 : " + Allowed(itemRow, 86, "エミル", "タイタニア", "ドミニオン", "DEM"));
-            sb.AppendLine("転生 : " + (itemRow[93] == "1" ? "必要" : "不要"));
+            sb.Append("名前 : " + itemRow[3] + "\r\n");
+            sb.Append("種類 : " + Ec.GetTypeNameJp(itemRow[5]) + " (" + itemRow[5] + ")" + "\r\n");
+            sb.Append("レベル : " + itemRow[92] + "\r\n");
+            sb.Append("性別 : " + Allowed(itemRow, 90, "男", "女") + "\r\n");
+            sb.Append("種族 : " + Allowed(itemRow, 86, "エミル", "タイタニア", "ドミニオン", "DEM") + "\r\n");
+            sb.Append("転生 : " + (itemRow[93] == "1" ? "必要" : "不要") + "\r\n");
 
             List<string> job = new List<string>();
             for (int j = 0; j < CharaDataClass.JobName.Length; j++)
@@ -47,10 +47,10 @@ namespace MRB2PMX
                     job.Add(CharaDataClass.JobName[j]);
                 }
             }
-            sb.AppendLine("職業 : " + (job.Count == CharaDataClass.JobName.Length ? "すべて" : string.Join(", ", job)));
-            sb.AppendLine("スペック公開 : " + (itemRow[180] == "1" ? "あり" : "なし"));
-            sb.AppendLine();
-            sb.AppendLine((itemRow[175] ?? "").Replace("$R", "\r\n"));
+            sb.Append("職業 : " + (job.Count == CharaDataClass.JobName.Length ? "すべて" : string.Join(", ", job)) + "\r\n");
+            sb.Append("スペック公開 : " + (itemRow[180] == "1" ? "あり" : "なし") + "\r\n");
+            sb.Append("\r\n");
+            sb.Append((itemRow[175] ?? "").Replace("$R", "\r\n") + "\r\n");
             textBox1.Text = sb.ToString();
         }
 

@@ -273,6 +273,8 @@ namespace MRB2PMX
         /// </summary>
         private static IEnumerable<string[]> ReadRule(string path)
         {
+            // Relative to the current directory; made full, as Mono maps a backslashed path only then.
+            path = Path.GetFullPath(path);
             if (!File.Exists(path))
             {
                 return new string[0][];

@@ -18,10 +18,10 @@ namespace MRB2PMX
             InitializeComponent();
 
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine("[装備]");
+            sb.Append("[装備]" + "\r\n");
             for (int i = 0; i < SlotName.Length; i++)
             {
-                sb.AppendLine(SlotName[i] + " : " + ec.GetEquiName((装備箇所)i));
+                sb.Append(SlotName[i] + " : " + ec.GetEquiName((装備箇所)i) + "\r\n");
             }
 
             EcoModel.MrbData[] mrb = em.GetMrb();
@@ -29,15 +29,15 @@ namespace MRB2PMX
             {
                 foreach (EcoModel.MrbData m in mrb.Where(m => m != null && m.AttrName != null))
                 {
-                    sb.AppendLine();
-                    sb.AppendLine("[" + m.AttrName + "] " + m.MrbName);
+                    sb.Append("\r\n");
+                    sb.Append("[" + m.AttrName + "] " + m.MrbName + "\r\n");
                     for (int j = 0; j < m.modelNum; j++)
                     {
-                        sb.AppendLine("材質 " + m.Model[j].ObjName + " / テクスチャ " + m.Model[j].texName + " / CT " + m.Model[j].ctName);
+                        sb.Append("材質 " + m.Model[j].ObjName + " / テクスチャ " + m.Model[j].texName + " / CT " + m.Model[j].ctName + "\r\n");
                     }
                     if (m.boneNum > 0)
                     {
-                        sb.AppendLine("ボーン " + string.Join(", ", m.bone.Select(b => b.mrbBoneName)));
+                        sb.Append("ボーン " + string.Join(", ", m.bone.Select(b => b.mrbBoneName)) + "\r\n");
                     }
                 }
             }
@@ -45,11 +45,11 @@ namespace MRB2PMX
             MrbMotion[][] motion = em.GetMotion();
             if (motion != null && motionIndex >= 0 && motionIndex < motion.Length && motion[motionIndex] != null)
             {
-                sb.AppendLine();
-                sb.AppendLine("[モーション]");
+                sb.Append("\r\n");
+                sb.Append("[モーション]" + "\r\n");
                 foreach (MrbMotion m in motion[motionIndex].Where(m => m.motionName != null))
                 {
-                    sb.AppendLine(m.motionName);
+                    sb.Append(m.motionName + "\r\n");
                 }
             }
             textBox1.Text = sb.ToString();
