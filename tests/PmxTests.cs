@@ -39,6 +39,9 @@ public class PmxTests
             Assert.Equal(new[] { 4, 6, 1, GameFolder.BoneName.Length }, new[] { pmx.VertexNum, pmx.FaceNum, pmx.MaterialNum, pmx.BoneNum });
             Assert.Equal("E Spine", pmx.Bone[pmx.Bone[3].ParentBone.index].boneName);
             Assert.Equal("TEX_40_01_00.tga", pmx.TextureName[pmx.Material[0].TextureIndex], true);
+            // Its render states come from the game's .CT file.
+            Assert.True(pmx.Material[0].Ct.VSEnable[0]);
+            Assert.Equal(SharpDX.Direct3D9.Cull.Counterclockwise, pmx.Material[0].Ct.RenderSatet[0].CullMode);
         }
     }
 
