@@ -288,10 +288,9 @@ namespace MRB2PMX
 
                 EquiLabel[i] = new Label();
                 EquiLabel[i].Tag = (装備箇所)i;
-                EquiLabel[i].AutoEllipsis = true;
                 // Under the slot's button, in the gap before the next slot.
                 EquiLabel[i].Location = new System.Drawing.Point(button[i].Left, button[i].Bottom + 1);
-                EquiLabel[i].Size = new System.Drawing.Size(160, 13);
+                EquiLabel[i].AutoSize = true;
                 EquiLabel[i].MouseClick += Label_MouseClick;
                 EquiTabPage.Controls.Add(EquiLabel[i]);
                 EquiToolTip[i] = new ToolTip();
