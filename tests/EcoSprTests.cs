@@ -128,7 +128,7 @@ public class EcoSprTests : IDisposable
         DropFile(Write("a.spr", Spr(((short)3, (short)3, (short)2, new byte[] {
             1, 2, 3, 255, 4, 5, 6, 128, 7, 8, 9, 0, 10, 11, 12, 255, 13, 14, 15, 255, 16, 17, 18, 64 }))));
         string p = Path.Combine(dir, "out.tga");
-        new Tga2Bmp().SaveTga(form.BackgroundImage, p);
+        Dialogs.Run(() => Reflect.Call(form, "TgaToolStripMenuItem_Click", form, EventArgs.Empty), p);
         Assert.Equal(24 + 3 * 2 * 4, new FileInfo(p).Length);
         Bitmap back = new Tga2Bmp().ReadTga(p);
         for (int x = 0; x < 3; x++)
@@ -141,7 +141,7 @@ public class EcoSprTests : IDisposable
     {
         DropFile(Write("t.tga", Tga(2, 6, 3, ((short)0, (short)0, (short)6, (short)3, Repeat(18, 1, 2, 3, 255)))));
         string p = Path.Combine(dir, "t.bmp");
-        form.BackgroundImage.Save(p);
+        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty), p);
         using (Image i = Image.FromFile(p)) Assert.Equal(new Size(6, 3), i.Size);
     }
 

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -53,5 +55,60 @@ static class Reflect
         string d = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         Directory.CreateDirectory(d);
         return d;
+    }
+}
+
+// Answers the dialogs that a handler opens, as the user would: message boxes are closed and
+// their text kept; a file dialog or an input box gets the next of the given answers, a file
+// dialog is cancelled when none is left.
+static class Dialogs
+{
+    public static List<string> Run(Action action, params string[] answers)
+    {
+        var said = new List<string>();
+        var paths = new Queue<string>(answers);
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (f.GetType().Name == "MessageBoxForm")
+                {
+                    said.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                    f.Close();
+                }
+                else if (f.Modal && f.AcceptButton != null && f.Controls.OfType<TextBox>().Any())
+                {
+                    // An input box: the next answer is typed in.
+                    f.Controls.OfType<TextBox>().First().Text = paths.Dequeue();
+                    ((Button)f.AcceptButton).PerformClick();
+                }
+                else if (f.GetType().Name == "DialogForm" && f.Visible)
+                {
+                    FileDialog d = FindDialog(f);
+                    if (d == null) continue;
+                    if (paths.Count == 0)
+                    {
+                        Reflect.Get<Button>(d, "cancelButton").PerformClick();
+                        continue;
+                    }
+                    // "path|n" also picks the n-th file type.
+                    string[] answer = paths.Dequeue().Split('|');
+                    if (answer.Length > 1) Reflect.Get<ComboBox>(d, "fileTypeComboBox").SelectedIndex = int.Parse(answer[1]) - 1;
+                    Reflect.Get<ComboBox>(d, "fileNameComboBox").Text = answer[0];
+                    Reflect.Get<Button>(d, "openSaveButton").PerformClick();
+                }
+            }
+        };
+        timer.Start();
+        try { action(); }
+        finally { timer.Stop(); timer.Dispose(); }
+        return said;
+    }
+
+    // The file dialog whose form this is.
+    static FileDialog FindDialog(Form f)
+    {
+        return Reflect.Get<CommonDialog>(f, "owner") as FileDialog;
     }
 }

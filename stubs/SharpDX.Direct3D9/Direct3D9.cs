@@ -229,32 +229,28 @@ namespace SharpDX.Direct3D9
         }
     }
 
-    public class VertexBuffer : Resource
+    /// <summary>
+    /// A vertex or index buffer: the bytes written through Lock are kept.
+    /// </summary>
+    public class LockableBuffer : Resource
     {
         public readonly DataStream Data;
 
-        public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool)
-        {
-            Data = new DataStream(Math.Max(sizeInBytes, 1), true, true);
-        }
+        protected LockableBuffer(int sizeInBytes) { Data = new DataStream(Math.Max(sizeInBytes, 1), true, true); }
 
         public DataStream Lock(int offset, int size, LockFlags flags) { Data.Position = offset; return Data; }
         public void Unlock() { }
         public override void Dispose() { Data.Dispose(); base.Dispose(); }
     }
 
-    public class IndexBuffer : Resource
+    public class VertexBuffer : LockableBuffer
     {
-        public readonly DataStream Data;
+        public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool) : base(sizeInBytes) { }
+    }
 
-        public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
-        {
-            Data = new DataStream(Math.Max(sizeInBytes, 1), true, true);
-        }
-
-        public DataStream Lock(int offset, int size, LockFlags flags) { Data.Position = offset; return Data; }
-        public void Unlock() { }
-        public override void Dispose() { Data.Dispose(); base.Dispose(); }
+    public class IndexBuffer : LockableBuffer
+    {
+        public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit) : base(sizeInBytes) { }
     }
 
     public class VertexDeclaration : Resource
