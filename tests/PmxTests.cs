@@ -197,6 +197,32 @@ public class PmxRuleTests
     }
 
     [Fact]
+    public void ArmsBendDownAboutTheirShoulderWithWhatHangsOnThem()
+    {
+        Pmx pmx = FromGame("40_01_00.MRB");
+        string rules = Path.Combine(Reflect.TempDir(), "Bone.txt");
+        File.WriteAllText(rules, "E L UpperArm,左腕\nE R UpperArm,右腕\n");
+        pmx.ChengeBoneName(rules);
+        string file = Path.Combine(Reflect.TempDir(), "arm.pmx");
+        Assert.True(pmx.WritePmx(file, false, true, false, false, 1));
+        Pmx back = new Pmx();
+        Assert.True(back.ReadPmx(file));
+
+        // The right forearm, 25 out from the shoulder at (-15, 140), turns 35 degrees down.
+        Vector3 elbow = back.Bone.Single(b => b.boneName == "E R Forearm").V;
+        Assert.Equal(-15 - 25 * Math.Cos(35 * Math.PI / 180), elbow.X, 3);
+        Assert.Equal(140 - 25 * Math.Sin(35 * Math.PI / 180), elbow.Y, 3);
+        Assert.Equal(new Vector3(15, 140, 0), back.Bone.Single(b => b.boneName == "左腕").V);
+        // The corner held only by the right arm turns with it; the one held by the hips stays.
+        int hips = Array.FindIndex(pmx.Vertex, v => v.v == new Vector3(-10, 0, 0));
+        int hand = Array.FindIndex(pmx.Vertex, v => v.v == new Vector3(-10, 100, 0));
+        Assert.Equal(pmx.Vertex[hips].v, back.Vertex[hips].v);
+        double a = 35 * Math.PI / 180;
+        Assert.Equal(-15 + 5 * Math.Cos(a) + 40 * Math.Sin(a), back.Vertex[hand].v.X, 3);
+        Assert.Equal(140 + 5 * Math.Sin(a) - 40 * Math.Cos(a), back.Vertex[hand].v.Y, 3);
+    }
+
+    [Fact]
     public void IndexSizesFollowTheCounts()
     {
         Pmx pmx = FromGame("40_01_00.MRB");
