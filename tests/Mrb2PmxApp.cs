@@ -12,23 +12,32 @@ using MRB2PMX;
 sealed class Mrb2PmxApp : IDisposable
 {
     public static readonly string Game = Path.Combine(Reflect.TempDir(), "game");
-    static readonly string[] Written = { "Mrb2Pmx.xml", "MRB2PMX.log", "EcoView.csv", "Ecoキャラ初期.xml", "ecoinitemp.ini" };
+    static readonly string[] Written = { "Mrb2Pmx.xml", "EcoView.csv", "Ecoキャラ初期.xml", "ecoinitemp.ini" };
 
     public readonly MainForm Form;
     public readonly string Out = Reflect.TempDir();
 
+    static bool laid;
+
     static Mrb2PmxApp()
     {
         GameFolder.Make(Game);
-        string data = Path.Combine(Startup, "data");
         string own = AppDomain.CurrentDomain.BaseDirectory;
-        if (Path.GetFullPath(own).TrimEnd('/') != Startup)
+        laid = Path.GetFullPath(own).TrimEnd('/') != Startup;
+        if (laid)
         {
-            Directory.CreateDirectory(data);
+            Directory.CreateDirectory(Path.Combine(Startup, "data"));
             foreach (string f in Directory.GetFiles(Path.Combine(own, "data")))
-                File.Copy(f, Path.Combine(data, Path.GetFileName(f)), true);
+                File.Copy(f, Path.Combine(Startup, "data", Path.GetFileName(f)), true);
         }
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => Clean();
+    }
+
+    // After the last test: what was laid beside the exe and what the program wrote there.
+    public static void Remove()
+    {
+        Clean();
+        File.Delete(Path.Combine(Startup, "MRB2PMX.log"));
+        if (laid) Directory.Delete(Path.Combine(Startup, "data"), true);
     }
 
     public static string Startup { get { return Application.StartupPath; } }
@@ -77,4 +86,15 @@ sealed class Mrb2PmxApp : IDisposable
 
     public void Choose(string combo, int index) { Get<ComboBox>(combo).SelectedIndex = index; }
     public string Output { get { return Get<TextBox>("OutputBox").Text; } }
+}
+
+// The MRB2PMX tests share the program's folder, so they run one after another in one collection,
+// which removes what they left there at its end.
+[Xunit.CollectionDefinition("MRB2PMX")]
+public class Mrb2PmxCollection : Xunit.ICollectionFixture<Mrb2PmxCollection.Host>
+{
+    public class Host : IDisposable
+    {
+        public void Dispose() { Mrb2PmxApp.Remove(); }
+    }
 }

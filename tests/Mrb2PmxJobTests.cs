@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using MRB2PMX;
 using Xunit;
 
+[Collection("MRB2PMX")]
 public class Mrb2PmxJobTests
 {
     static bool Shows(Mrb2PmxApp app, string mrb)

@@ -7,6 +7,7 @@ using MRB2PMX;
 using SharpDX;
 using Xunit;
 
+[Collection("MRB2PMX")]
 public class PmxTests
 {
     // Equips a model of the given list type and exports it through the 出力 tab.
@@ -138,6 +139,7 @@ public class PmxTests
     }
 }
 
+[Collection("MRB2PMX")]
 public class PmxRuleTests
 {
     static Pmx FromGame(params string[] mrbNames)

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using MRB2PMX;
 using Xunit;
 
+[Collection("MRB2PMX")]
 public class WindowTests
 {
     [Fact]
