@@ -22,26 +22,12 @@ namespace MRB2PMX
             // --- モンスター名
             Csv monster_csv = new Csv(es);
             monster_csv.ReadEcoCsv("monster.csv");
-            Dictionary<string, int> monsterdata = new Dictionary<string, int>();
-            for (int row = monster_csv.row, row_i = 0; row_i < row; ++row_i)
-            {
-                if (!monsterdata.ContainsKey(monster_csv.matrix[row_i, 0]))
-                {
-                    monsterdata[monster_csv.matrix[row_i, 0]] = row_i;
-                }
-            }
+            Dictionary<string, int> monsterdata = FirstRowOfId(monster_csv);
 
             // --- 大きさとモーション
             Csv partner_csv = new Csv(es);
             partner_csv.ReadEcoCsv("partner_info.csv");
-            Dictionary<string, int> partnerdata = new Dictionary<string, int>();
-            for (int row = partner_csv.row, row_i = 0; row_i < row; ++row_i)
-            {
-                if (!partnerdata.ContainsKey(partner_csv.matrix[row_i, 0]))
-                {
-                    partnerdata[partner_csv.matrix[row_i, 0]] = row_i;
-                }
-            }
+            Dictionary<string, int> partnerdata = FirstRowOfId(partner_csv);
 
             // --- MonsterPict読み込み
             Csv pict_csv = new Csv(es);
@@ -85,6 +71,22 @@ namespace MRB2PMX
                 idList.Add(id);
             }
             this.AllId = idList.ToArray();
+        }
+
+        /// <summary>
+        /// The row of each id in column 0; when an id appears more than once, the first row wins.
+        /// </summary>
+        private static Dictionary<string, int> FirstRowOfId(Csv csv)
+        {
+            Dictionary<string, int> rows = new Dictionary<string, int>();
+            for (int row = csv.row, row_i = 0; row_i < row; ++row_i)
+            {
+                if (!rows.ContainsKey(csv.matrix[row_i, 0]))
+                {
+                    rows[csv.matrix[row_i, 0]] = row_i;
+                }
+            }
+            return rows;
         }
 
         /// <summary>

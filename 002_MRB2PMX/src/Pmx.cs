@@ -497,7 +497,7 @@ namespace MRB2PMX
                 PmxBoneWeight w = Vertex[i].BoneWeight;
                 Matrix m = new Matrix();
                 float total = 0;
-                foreach (var (b, weight) in new[] { (w.bone0.index, w.weight0), (w.bone1.index, w.weight1), (w.bone2.index, w.weight2), (w.bone3.index, w.weight3) })
+                foreach (var (b, weight) in Weights(w))
                 {
                     if (b == -1 || weight == 0) continue;
                     m += mat[b] * weight;
@@ -712,12 +712,19 @@ namespace MRB2PMX
         }
 
         /// <summary>
+        /// The four bone index and weight pairs of a vertex.
+        /// </summary>
+        private static (int, float)[] Weights(PmxBoneWeight w)
+        {
+            return new[] { (w.bone0.index, w.weight0), (w.bone1.index, w.weight1), (w.bone2.index, w.weight2), (w.bone3.index, w.weight3) };
+        }
+
+        /// <summary>
         /// BDEF1, BDEF2 or BDEF4 by the number of bones that carry weight.
         /// </summary>
         private static void WriteWeight(BinaryWriter w, PmxBoneWeight bw, byte bSize)
         {
-            var used = new[] { (bw.bone0.index, bw.weight0), (bw.bone1.index, bw.weight1), (bw.bone2.index, bw.weight2), (bw.bone3.index, bw.weight3) }
-                .Where(x => x.Item1 != -1 && x.Item2 != 0).ToArray();
+            var used = Weights(bw).Where(x => x.Item1 != -1 && x.Item2 != 0).ToArray();
             if (used.Length <= 1)
             {
                 w.Write((byte)0);
