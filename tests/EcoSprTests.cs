@@ -142,6 +142,7 @@ public class EcoSprTests : IDisposable
         DropFile(Write("t.tga", Tga(2, 6, 3, ((short)0, (short)0, (short)6, (short)3, Repeat(18, 1, 2, 3, 255)))));
         string p = Path.Combine(dir, "t.bmp");
         Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty), p);
+        Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(p), 0, 2));
         using (Image i = Image.FromFile(p)) Assert.Equal(new Size(6, 3), i.Size);
     }
 
@@ -165,6 +166,12 @@ public class EcoSprTests : IDisposable
         Assert.Same(shown, form.BackgroundImage);
         Assert.Equal("タイプ.tga", Status(2));
         Assert.Equal(2, Reflect.Get<int>(form, "flag"));
+
+        DropFile(Write("a.spr", Spr(((short)3, (short)1, (short)1, new byte[4]), ((short)3, (short)2, (short)1, new byte[8]))));
+        DropFile(Write("empty.spr", Spr()));
+        Click();
+        Assert.Equal("枚数 2 : 2", Status(1));
+        Assert.Equal(2, form.BackgroundImage.Width);
     }
 
     [Fact]

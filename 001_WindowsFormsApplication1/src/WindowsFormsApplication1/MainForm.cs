@@ -41,10 +41,11 @@ namespace WindowsFormsApplication1
 
             if (ext == ".spr")
             {
-                spr = t2b.ReadSpr( fileName[0] );
+                Bitmap[] read = t2b.ReadSpr( fileName[0] );
                 // ReadSpr marks a file with no frames by a null first entry; the previous image
                 // stays shown.
-                if (spr[0] == null) return;
+                if (read[0] == null) return;
+                spr = read;
                 flag = 1;
                 sprNum = 0;
                 toolStripStatusLabel1.Text = "枚数 " + (sprNum + 1) + " : " + spr.Length;
@@ -146,8 +147,8 @@ namespace WindowsFormsApplication1
             if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
             defName = saveFileDialog1.FileName;
 
-            if (flag == 2) tga.Save(defName);
-            else if( flag == 1 ) spr[sprNum].Save(defName);
+            if (flag == 2) tga.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
+            else if( flag == 1 ) spr[sprNum].Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
         }
 
         //アプリケーション強制終了
