@@ -84,6 +84,9 @@ public class Mrb2PmxJobTests
             Assert.Equal(0.5f, app.Ev.Speed);
             app.Get<CheckBox>("motionstop_checkBox").Checked = true;
             Assert.Equal(0f, app.Ev.Speed);
+            app.Get<TrackBar>("MotionSpeedTrackBar").Value = 2;
+            app.Call("trackBar1_Scroll", app.Form, EventArgs.Empty);
+            Assert.Equal(0.2f, app.Ev.Speed);
             app.Get<CheckBox>("motion_checkBox").Checked = true;
             Assert.True(Reflect.Get<bool>(app.Ev, "IsAnime"));
 
@@ -191,6 +194,7 @@ public class Mrb2PmxJobTests
             Dialogs.Run(() => app.Call("名前を付けて保存ToolStripMenuItem_Click", app.Form, EventArgs.Empty), file);
             app.Call("装備全解除ToolStripMenuItem_Click", app.Form, EventArgs.Empty);
             app.Choose("HairColorComboBox", 0);
+            app.Choose("TypeComboBox", 2);
             Assert.False(Shows(app, "00_10_01_00.MRB"));
 
             Dialogs.Run(() => app.Call("開くToolStripMenuItem_Click", app.Form, EventArgs.Empty), file);
@@ -249,6 +253,8 @@ public class Mrb2PmxJobTests
             app.Call("EquiTabPage_DragDrop", app.Form, Reflect.Drop(Path.Combine(dir, "MYPART.TXT")));
             Assert.Equal(7, app.Get<ComboBox>("TypeComboBox").SelectedIndex);
             Assert.Equal(new[] { "MYPART" }, app.Get<ListViewItem[]>("ListViewItem").Select(i => i.SubItems[1].Text));
+            Assert.True(Shows(app, "40_01_00.MRB"));
+            app.Get<CheckBox>("WeponCheckBox").Checked = true;
             Assert.True(Shows(app, "40_01_00.MRB"));
         }
     }

@@ -22,7 +22,7 @@ public class Mrb2PmxMainTests
             Assert.True(app.Ev.Visible);
             Assert.Equal(FormWindowState.Normal, app.Form.WindowState);
             Assert.Equal(new[] { "chara", "monster", "furniture", "npc", "dem", "map", "mapobj", "その他" }, app.Get<ComboBox>("TypeComboBox").Items.Cast<string>());
-            Assert.Equal(new[] { "10001", "10002", "80001", "80002", "90001" }, app.ListedIds());
+            Assert.Equal(new[] { "10001", "10002", "90001" }, app.ListedIds());
             Assert.Equal(255, app.Get<TrackBar>("backcolor_B_trackBar").Value);
             Assert.Contains("変更が終了しました", app.Output);
 
@@ -49,7 +49,7 @@ public class Mrb2PmxMainTests
         using (var app = new Mrb2PmxApp())
         {
             var expected = new[] {
-                new[] { "10001", "10002", "80001", "80002", "90001" }, new[] { "30001", "30002" }, new[] { "20001", "20002" },
+                new[] { "10001", "10002", "90001" }, new[] { "30001", "30002" }, new[] { "20001", "20002" },
                 new[] { "11001", "11002" }, new[] { "80001", "80002" }, new[] { "10001", "10003" }, new[] { "0", "1" } };
             for (int type = 0; type < expected.Length; type++)
             {
@@ -70,7 +70,7 @@ public class Mrb2PmxMainTests
             app.Call("searchBox_KeyDown", app.Form, new KeyEventArgs(Keys.Return));
             Assert.Equal(new[] { "90001" }, app.ListedIds());
             app.Click("clearButton");
-            Assert.Equal(5, app.ListedIds().Length);
+            Assert.Equal(3, app.ListedIds().Length);
         }
     }
 

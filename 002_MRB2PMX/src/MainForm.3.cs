@@ -936,17 +936,16 @@ namespace MRB2PMX
         }
 
         /// <summary>
-        /// ViewData[7] rows are used as they are, and this array becomes Attr. Slot 39 carries a
-        /// model name that is passed separately to OpenEcoModel and then cleared. Because the row
-        /// itself is changed, the stored entry is also changed, and a second load gets an empty
-        /// model name. No motions are built here.
+        /// A copy of the ViewData[7] row becomes Attr. Slot 39 carries a model name that is passed
+        /// separately to OpenEcoModel and then cleared in the copy, so the stored row keeps it for
+        /// the next load. No motions are built here.
         /// </summary>
         private void SetAttrToOther()
         {
             string EquiName = Ec.GetEqui(装備箇所.その他);
             if (EquiName != "" && ViewData[7].ContainsKey(EquiName))
             {
-                Attr = ViewData[7][EquiName];
+                Attr = (string[])ViewData[7][EquiName].Clone();
                 string Model = Attr[39];
                 Attr[39] = "";
                 if (Em.OpenEcoModel(Attr, 1, Model) == false)

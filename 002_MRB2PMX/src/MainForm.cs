@@ -85,6 +85,9 @@ namespace MRB2PMX
                     continue;
 
                 string type_name = CharaData.GetTypeName(key);
+                // DEM parts fit no slot of the character's own and stay on the DEM list.
+                if (Ec.GetEquiNum(type_name, false) == 装備箇所.該当なし)
+                    continue;
                 if (select != -1 && (int)Ec.GetEquiNum(type_name, false) != select)
                     continue;
                 // Class index 0 means every class, so the type-name filter applies only to other
@@ -918,7 +921,7 @@ namespace MRB2PMX
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
             // Setting the stop box calls motionstop_checkBox_CheckedChanged. Unchecking it there
-            // resets the speed to 10 (1.0), so the dragged value is put back afterwards. A value
+            // resets the speed to 10 (1.0), so the dragged value and speed are put back afterwards. A value
             // of 0 checks the box and stays at 0.
             int old_value = MotionSpeedTrackBar.Value;
             // The track bar stores tenths, so a value of 10 plays at speed 1.0.
@@ -933,6 +936,7 @@ namespace MRB2PMX
             {
                 motionstop_checkBox.Checked = false;
                 MotionSpeedTrackBar.Value = old_value;
+                Ev.Speed = old_value / 10f;
                 MotionSpeedLabel.Text = (MotionSpeedTrackBar.Value / 10f).ToString("0.0");
             }
         }
