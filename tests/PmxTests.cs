@@ -90,6 +90,13 @@ public class PmxTests
 
             string scaled = Export(app, 1, "30002", "scaled.pmx", () => app.Get<CheckBox>("EditPmxFile_CheckBox").Checked = false);
             Assert.Equal(150f, Read(scaled).Vertex.Max(v => v.v.Y), 3);
+
+            // Posed at the rest motion's first frame, it is where the plain export puts it.
+            Pmx plain = Read(scaled), posed = Read(Export(app, 1, "30002", "posed.pmx", () => {
+                app.Get<CheckBox>("MotionCheckBox").Checked = true;
+                app.Form.mainLoop(100);
+            }));
+            for (int i = 0; i < plain.VertexNum; i++) Assert.True(Vector3.Distance(plain.Vertex[i].v, posed.Vertex[i].v) < 0.01f, posed.Vertex[i].v.ToString());
         }
     }
 

@@ -1403,6 +1403,7 @@ namespace MRB2PMX
             int modelNum = 3;
 
             pmx.vers = new ViewVertex[pmx.VertexNum];
+            pmx.versScale = Scaling[modelNum];
 
             ParallelLoopResult result = Parallel.For(0, pmx.VertexNum, (i) =>
             {

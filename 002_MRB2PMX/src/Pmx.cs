@@ -88,6 +88,10 @@ namespace MRB2PMX
         /// The posed vertices that EcoView.AnimetionToCpu writes.
         /// </summary>
         public EcoView.ViewVertex[] vers;
+        /// <summary>
+        /// The model scale that AnimetionToCpu has applied to vers; the export takes it out again.
+        /// </summary>
+        public float versScale = 1.0f;
 
         private List<Frame> Frames = new List<Frame>();
         private List<RigidBody> RigidBodies = new List<RigidBody>();
@@ -461,7 +465,7 @@ namespace MRB2PMX
             bool posed = motion && vers != null && vers.Length == VertexNum;
             for (int i = 0; i < VertexNum; i++)
             {
-                pos[i] = posed ? vers[i].Position : Vertex[i].v;
+                pos[i] = posed ? vers[i].Position / versScale : Vertex[i].v;
                 normal[i] = posed ? vers[i].Normal : Vertex[i].n;
             }
             bonePos = Bone.Select(b => b.V).ToArray();

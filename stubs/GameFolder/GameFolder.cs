@@ -318,13 +318,14 @@ public static class GameFolder
     }
 
     /// <summary>
-    /// Two keys, 0 and 1000 ms, holding every bone where the skeleton puts it.
+    /// Two keys, 0 and 1000 ms, holding every bone where the skeleton puts it. A key is taken
+    /// relative to the parent bone's, so each position is the offset from the parent.
     /// </summary>
     static byte[] MotionSection()
     {
         var w = new Writer().Names(BoneName).I(2, 4).I(0, 1000);
         w.I(BoneName.Length, 12);
-        foreach (float[] p in BonePos) w.F(p);
+        for (int i = 0; i < BoneName.Length; i++) w.F(BonePos[i].Select((c, k) => Parent[i] == -1 ? c : c - BonePos[Parent[i]][k]).ToArray());
         w.I(1, 16).F(0, 0, 0, 1);
         w.I(1, 12).F(1, 1, 1);
         w.I(BoneName.Length, 6);
