@@ -78,6 +78,7 @@ public class WindowTests
             VerForm ver = app.Get<VerForm>("Vf");
             Assert.True(ver.Visible);
             Assert.Equal("Version " + Application.ProductVersion, Reflect.Get<Label>(ver, "label2").Text);
+            Assert.InRange(Reflect.Get<Label>(ver, "label2").Right, 0, ver.ClientSize.Width);
         }
     }
 }

@@ -50,6 +50,7 @@ namespace MRB2PMX
             this.AcceptButton = this.button1;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoSize = true;
             this.ClientSize = new System.Drawing.Size(254, 99);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.label2);
