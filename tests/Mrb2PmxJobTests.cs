@@ -50,6 +50,9 @@ public class Mrb2PmxJobTests
             app.Choose("FaceTypeComboBox", 1);
             Assert.Equal("00_02_00_02", attr(ModelAttrClass.FE));
             Assert.Equal(new[] { "黒", "茶" }, app.Get<ComboBox>("EyeColorComboBox").Items.Cast<string>());
+            app.Choose("FaceTypeComboBox", 3);
+            app.Choose("EyeColorComboBox", 1);
+            Assert.True(Shows(app, "00_02_0105_04.MRB"));
             app.Choose("FaceTypeComboBox", 0);
             app.Choose("HairColorComboBox", 1);
             Assert.Equal("00_03_00_01", attr(ModelAttrClass.HM));
