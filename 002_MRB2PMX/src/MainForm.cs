@@ -86,9 +86,10 @@ namespace MRB2PMX
 
                 string type_name = CharaData.GetTypeName(key);
                 // DEM parts fit no slot of the character's own and stay on the DEM list.
-                if (Ec.GetEquiNum(type_name, false) == 装備箇所.該当なし)
+                装備箇所 slot = Ec.GetEquiNum(type_name, false);
+                if (slot == 装備箇所.該当なし)
                     continue;
-                if (select != -1 && (int)Ec.GetEquiNum(type_name, false) != select)
+                if (select != -1 && (int)slot != select)
                     continue;
                 // Class index 0 means every class, so the type-name filter applies only to other
                 // entries.
@@ -921,8 +922,8 @@ namespace MRB2PMX
         private void trackBar1_Scroll(object sender, EventArgs e)
         {
             // Setting the stop box calls motionstop_checkBox_CheckedChanged. Unchecking it there
-            // resets the speed to 10 (1.0), so the dragged value and speed are put back afterwards. A value
-            // of 0 checks the box and stays at 0.
+            // resets the speed to 10 (1.0), so the dragged value and speed are put back
+            // afterwards. A value of 0 checks the box and stays at 0.
             int old_value = MotionSpeedTrackBar.Value;
             // The track bar stores tenths, so a value of 10 plays at speed 1.0.
             Ev.Speed = MotionSpeedTrackBar.Value / 10f;
