@@ -197,5 +197,11 @@ public class EcoSprTests : IDisposable
         Assert.Equal(Color.FromArgb(0, 0, 0, 0), b.GetPixel(1, 1));
         Assert.Equal(Color.FromArgb(240, 128, 192, 64), b.GetPixel(2, 1));
         Assert.Equal(Color.FromArgb(240, 128, 192, 64), b.GetPixel(3, 2));
+
+        // A 32-bit part narrower than the image steps its rows by its own width.
+        b = new Tga2Bmp().ReadTga(Write("p.tga", Tga(2, 4, 3,
+            ((short)2, (short)1, (short)2, (short)2, new byte[] { 1, 2, 3, 4, 1, 2, 3, 4, 5, 6, 7, 8, 5, 6, 7, 8 }))));
+        Assert.Equal(Color.FromArgb(4, 3, 2, 1), b.GetPixel(3, 1));
+        Assert.Equal(Color.FromArgb(8, 7, 6, 5), b.GetPixel(2, 2));
     }
 }

@@ -149,13 +149,11 @@ namespace TgaClass
                         int a, r, g, b;
                         if (_bitPixel == (int)TgaBitPixel._32bit)
                         {
-                            // 32-bit rows are addressed with the image width _w, 16- and 15-bit
-                            // rows with the part width; the two agree when a part spans the full
-                            // width, as SaveTga writes.
-                            b = _data[_pos + (x + y * _w) * 4];
-                            g = _data[_pos + (x + y * _w) * 4 + 1];
-                            r = _data[_pos + (x + y * _w) * 4 + 2];
-                            a = _data[_pos + (x + y * _w) * 4 + 3];
+                            // Rows are addressed with the part width, as for 16 and 15 bits.
+                            b = _data[_pos + (x + y * _tgaparts[i].width) * 4];
+                            g = _data[_pos + (x + y * _tgaparts[i].width) * 4 + 1];
+                            r = _data[_pos + (x + y * _tgaparts[i].width) * 4 + 2];
+                            a = _data[_pos + (x + y * _tgaparts[i].width) * 4 + 3];
                         }
                         else if (_bitPixel == (int)TgaBitPixel._16bit)
                         {

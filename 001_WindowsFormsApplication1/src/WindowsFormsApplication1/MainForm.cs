@@ -64,8 +64,9 @@ namespace WindowsFormsApplication1
             }
             else if( ext == ".tga" )
             {
-                tga = t2b.ReadTga( fileName[0] );
-                if (tga == null) return;
+                Bitmap read = t2b.ReadTga( fileName[0] );
+                if (read == null) return;
+                tga = read;
                 flag = 2;
                 toolStripStatusLabel1.Text = "枚数 1";
                 toolStripStatusLabel2.Text = "タイプ" + ext;
@@ -81,9 +82,9 @@ namespace WindowsFormsApplication1
             }
             else if( ext == ".bmp" || ext == ".png" )
             {
-                FileStream fs = new FileStream( fileName[0], FileMode.Open, FileAccess.Read );
-                img = (Bitmap)Bitmap.FromStream( fs );
-                fs.Close();
+                // A copy, as an image read from a stream needs that stream open.
+                using (FileStream fs = new FileStream( fileName[0], FileMode.Open, FileAccess.Read ))
+                using (Image read = Bitmap.FromStream( fs )) img = new Bitmap( read );
                 flag = 3;
                 toolStripStatusLabel1.Text = "枚数 1";
                 toolStripStatusLabel2.Text = "タイプ" + ext;
