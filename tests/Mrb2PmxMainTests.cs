@@ -72,6 +72,17 @@ public class Mrb2PmxMainTests
             app.Click("clearButton");
             Assert.Equal(3, app.ListedIds().Length);
         }
+
+        // A backpack whose item code is a picture id and no item's stands on its own, on a row wider
+        // than 50 fields.
+        string add = Path.Combine(Mrb2PmxApp.Startup, "data", "itempictadd.csv");
+        byte[] given = File.ReadAllBytes(add);
+        File.AppendAllText(add, ",,,50002,bag" + new string(',', 18) + "11_01_00" + new string(',', 29) + "\r\n");
+        try
+        {
+            using (var app = new Mrb2PmxApp()) Assert.Equal(new[] { "10001", "10002", "90001", "50002" }, app.ListedIds());
+        }
+        finally { File.WriteAllBytes(add, given); }
     }
 
     [Fact]

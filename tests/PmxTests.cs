@@ -121,25 +121,30 @@ public class PmxTests
     {
         using (var app = new Mrb2PmxApp())
         {
-            string pmx = Export(app, 1, "30001", "edit.pmx", () => app.Get<CheckBox>("EditPmxFile_CheckBox").Checked = true);
-            string mrb = Path.Combine(app.Out, "40_01_00.MRB");
-            File.WriteAllBytes(mrb, app.Get<EcoSearch>("Es").ReadEcoFile("40_01_00.MRB"));
-            app.Call("EditPmxFile_TextBox_DragDrop", app.Form, Reflect.Drop(pmx));
-            app.Call("OrgMrbFile_TextBox_DragDrop", app.Form, Reflect.Drop(mrb));
-            var said = Dialogs.Run(() => app.Click("MrbWrite_Button"));
-            Assert.Equal(new[] { "pri-40_01_00.MRB　を出力しました。" }, said);
+            // The second monster's mesh has no vertex colours.
+            foreach (string id in new[] { "30002", "30001" })
+            {
+                string model = id == "30001" ? "40_01_00" : "40_02_00";
+                string pmx = Export(app, 1, id, model + ".pmx", () => app.Get<CheckBox>("EditPmxFile_CheckBox").Checked = true);
+                string mrb = Path.Combine(app.Out, model + ".MRB");
+                File.WriteAllBytes(mrb, app.Get<EcoSearch>("Es").ReadEcoFile(model + ".MRB"));
+                app.Call("EditPmxFile_TextBox_DragDrop", app.Form, Reflect.Drop(pmx));
+                app.Call("OrgMrbFile_TextBox_DragDrop", app.Form, Reflect.Drop(mrb));
+                var written = Dialogs.Run(() => app.Click("MrbWrite_Button"));
+                Assert.Equal(new[] { "pri-" + model + ".MRB　を出力しました。" }, written);
 
-            EcoModel before = new EcoModel(app.Get<EcoSearch>("Es")), after = new EcoModel(app.Get<EcoSearch>("Es"));
-            Assert.True(before.OpenMrb(mrb));
-            Assert.True(after.OpenMrb(Path.Combine(app.Out, "pri-40_01_00.MRB")));
-            Func<EcoModel, int[]> counts = m => new[] { m.GetMrb()[0].modelNum, m.GetMrb()[0].boneNum, m.GetMrb()[0].Model[0].VertexNum, m.GetMrb()[0].Model[0].FaceNum };
-            Assert.Equal(counts(before), counts(after));
+                EcoModel before = new EcoModel(app.Get<EcoSearch>("Es")), after = new EcoModel(app.Get<EcoSearch>("Es"));
+                Assert.True(before.OpenMrb(mrb));
+                Assert.True(after.OpenMrb(Path.Combine(app.Out, "pri-" + model + ".MRB")));
+                Func<EcoModel, int[]> counts = m => new[] { m.GetMrb()[0].modelNum, m.GetMrb()[0].boneNum, m.GetMrb()[0].Model[0].VertexNum, m.GetMrb()[0].Model[0].FaceNum };
+                Assert.Equal(counts(before), counts(after));
+            }
 
             // A PMX of another model has other materials.
             string other = Export(app, 0, "10001", "chara.pmx");
             File.Delete(Path.Combine(app.Out, "pri-40_01_00.MRB"));
             app.Call("EditPmxFile_TextBox_DragDrop", app.Form, Reflect.Drop(other));
-            said = Dialogs.Run(() => app.Click("MrbWrite_Button"));
+            var said = Dialogs.Run(() => app.Click("MrbWrite_Button"));
             Assert.Equal(new[] { "Mrb Error : 材質の数が違います。" }, said);
             Assert.False(File.Exists(Path.Combine(app.Out, "pri-40_01_00.MRB")));
         }

@@ -329,8 +329,8 @@ namespace MRB2PMX
             //背負袋情報から作成
             {
                 Csv TmpItempictInfoCsv = new Csv(Es);
-                // Backpack rows whose item code also appears in itempict take their fields from
-                // the item table; all others become plain BACKPACK entries.
+                // Backpack rows whose item code also appears in itempict and the item table take
+                // their fields from the item table; all others become plain BACKPACK entries.
                 TmpItempictInfoCsv.ReadItempictaddBackCsv();
                 ListCount = TmpItempictInfoCsv.row;
                 for (int i = 0; i < ListCount; i++)
@@ -351,21 +351,20 @@ namespace MRB2PMX
                     string itemCode = Cd.Attr[0];
 
                     int row;
-                    if (ItemPictInfoDic.TryGetValue(itemCode, out row))
+                    if (ItemPictInfoDic.TryGetValue(itemCode, out row) && (row = MainForm.ItemData.GetIdToRow(itemCode)) != -1)
                     {
-                        // This reads item table row i, the loop index over backpack rows, not the
-                        // row that matches itemCode.
-                        string id = MainForm.ItemData.GetItemDataToRow(i, 0); // ID
-                        Cd.Name = MainForm.ItemData.GetItemDataToRow(i, 3); // NAME
-                        Cd.TypeName = MainForm.ItemData.GetItemDataToRow(i, 5); // TYPE
+                        // The item table's row of itemCode.
+                        string id = MainForm.ItemData.GetItemDataToRow(row, 0); // ID
+                        Cd.Name = MainForm.ItemData.GetItemDataToRow(row, 3); // NAME
+                        Cd.TypeName = MainForm.ItemData.GetItemDataToRow(row, 5); // TYPE
                         Cd.TypeNameJp = Ec.GetTypeNameJp(Cd.TypeName);
-                        Cd.Male = CheckString(MainForm.ItemData.GetItemDataToRow(i, 90)); // MALE
-                        Cd.Female = CheckString(MainForm.ItemData.GetItemDataToRow(i, 91)); // FEMALE
-                        Cd.Emil = CheckString(MainForm.ItemData.GetItemDataToRow(i, 86)); // EMIL
-                        Cd.Tytania = CheckString(MainForm.ItemData.GetItemDataToRow(i, 87)); // TYTANIA
-                        Cd.Dominion = CheckString(MainForm.ItemData.GetItemDataToRow(i, 88)); // DOMINION
-                        Cd.Dem = CheckString(MainForm.ItemData.GetItemDataToRow(i, 89)); // DEM
-                        Cd.Level = int.Parse(MainForm.ItemData.GetItemDataToRow(i, 92)); // LEVEL
+                        Cd.Male = CheckString(MainForm.ItemData.GetItemDataToRow(row, 90)); // MALE
+                        Cd.Female = CheckString(MainForm.ItemData.GetItemDataToRow(row, 91)); // FEMALE
+                        Cd.Emil = CheckString(MainForm.ItemData.GetItemDataToRow(row, 86)); // EMIL
+                        Cd.Tytania = CheckString(MainForm.ItemData.GetItemDataToRow(row, 87)); // TYTANIA
+                        Cd.Dominion = CheckString(MainForm.ItemData.GetItemDataToRow(row, 88)); // DOMINION
+                        Cd.Dem = CheckString(MainForm.ItemData.GetItemDataToRow(row, 89)); // DEM
+                        Cd.Level = int.Parse(MainForm.ItemData.GetItemDataToRow(row, 92)); // LEVEL
 
                         Cd.Job = new bool[JobName.Length];
                         for (int j = 0; j < JobName.Length; j++)
@@ -377,9 +376,9 @@ namespace MRB2PMX
                         {
                             Cd.JointJob[j] = true;
                         }
-                        Cd.Motion = MainForm.ItemData.GetItemDataToRow(i, 169); //DISPLAYID
-                        Cd.TwoHand = MainForm.ItemData.GetItemDataToRow(i, 18); // TWOHAND
-                        Cd.ItemPropertyData = MainForm.ItemData.GetItemDataToRow(i);
+                        Cd.Motion = MainForm.ItemData.GetItemDataToRow(row, 169); //DISPLAYID
+                        Cd.TwoHand = MainForm.ItemData.GetItemDataToRow(row, 18); // TWOHAND
+                        Cd.ItemPropertyData = MainForm.ItemData.GetItemDataToRow(row);
 
                         DataDictionary[id] = Cd;
                         idList.Add(id); 

@@ -391,9 +391,8 @@ namespace MRB2PMX
 
             r.Close();
 
-            // The widest row counted above is thrown away; a fixed 44 is used, so a row with more
-            // than 44 fields throws.
-            maxkakutyou = 44;
+            // The widest row counted above, at least 44 fields.
+            if (maxkakutyou < 44) maxkakutyou = 44;
 
             _col = 6;
             // The grid is sized for every data row, but only rows kept below are filled, so the
@@ -586,9 +585,9 @@ namespace MRB2PMX
 
             r.Close();
 
-            // A fixed 44 fields per row is used here as well, so reading column 26 stays inside
-            // the buffer.
-            maxkakutyou =44;
+            // At least 44 fields per row here as well, so reading column 26 stays inside the
+            // buffer.
+            if (maxkakutyou < 44) maxkakutyou = 44;
 
             _col = 7;
             _row = max_line;
@@ -778,7 +777,7 @@ namespace MRB2PMX
 
             r.Close();
 
-            maxkakutyou = 50;
+            if (maxkakutyou < 50) maxkakutyou = 50;
             // The grid is 50 wide, yet only columns 0 to 2 are filled; the rest stay null.
             _col = 50;
             _row = max_line;
@@ -964,7 +963,7 @@ namespace MRB2PMX
 
             r.Close();
 
-            maxkakutyou = 50;
+            if (maxkakutyou < 50) maxkakutyou = 50;
 
             _col = 50;
 

@@ -353,8 +353,12 @@ namespace MRB2PMX {
 						mr.Write(bBuf, 0, bBuf.Length);
 					}
 				} else {
-					// When 0x0080 is set without 0x0040, an all-zero index list is written, one
-					// entry for each corner of this material.
+					// When 0x0080 is set without 0x0040, an all-zero index list is written after its
+					// count and size, one entry for each corner of this material.
+					bBuf			= BitConverter.GetBytes(pmx.Material[modelNum].VertexNum / 3);
+					mr.Write(bBuf, 0, bBuf.Length);
+					bBuf			= BitConverter.GetBytes(6);
+					mr.Write(bBuf, 0, bBuf.Length);
 					for (int i = 0; i < pmx.Material[modelNum].VertexNum; i++) {
 						bBuf			= BitConverter.GetBytes((short)0);
 						mr.Write(bBuf, 0, bBuf.Length);

@@ -67,10 +67,11 @@ public static class GameFolder
         var mapobj = new Dictionary<string, byte[]>();
 
         // Models: an attr naming its mesh MRB, one material with a texture; bodies have the skeleton.
+        // The second monster's mesh has no vertex colours.
         Action<Dictionary<string, byte[]>, string, bool> model = (into, code, skeleton) =>
         {
             into[code + ".TXT"] = Attr(code + ".MRB", "mat_" + code, "", "tex_" + code + ".tga");
-            mrb[code + ".MRB"] = Mrb(skeleton ? Skeleton() : null, Mesh("mat_" + code, skeleton));
+            mrb[code + ".MRB"] = Mrb(skeleton ? Skeleton() : null, Mesh("mat_" + code, skeleton, code != "40_02_00"));
             tex["TEX_" + code + ".TGA"] = Tga(2, 4);
         };
         Action<string> motion = name => anim[name + ".MRB"] = Mrb(MotionSection());
@@ -289,10 +290,10 @@ public static class GameFolder
     }
 
     /// <summary>
-    /// A quad of two triangles with vertex colours. Weighted, its corners carry one, two, four
-    /// and one bones; else they all follow the part's root.
+    /// A quad of two triangles, with or without vertex colours. Weighted, its corners carry one,
+    /// two, four and one bones; else they all follow the part's root.
     /// </summary>
-    static byte[] Mesh(string material, bool weighted)
+    static byte[] Mesh(string material, bool weighted, bool colours)
     {
         var w = new Writer();
         w.I(4, 12).F(-10, 0, 0, 10, 0, 0, 10, 100, 0, -10, 100, 0);
@@ -301,9 +302,9 @@ public static class GameFolder
         w.I(2, 6).S(0, 0, 0, 0, 0, 0).Pad();
         w.I(4, 8).F(0, 1, 1, 1, 1, 0, 0, 0);
         w.I(2, 6).S(0, 1, 2, 0, 2, 3).Pad();
-        w.I(2, 4).B(255, 0, 0, 0, 0, 255, 0, 0);
+        if (colours) w.I(2, 4).B(255, 0, 0, 0, 0, 255, 0, 0);
         w.I(2, 6).S(0, 1, 0, 0, 0, 1).Pad();
-        int flags = 0x1 | 0x4 | 0x10 | 0x40 | 0x80;
+        int flags = 0x1 | 0x4 | 0x10 | (colours ? 0x40 : 0) | 0x80;
         if (weighted)
         {
             w.Names(new[] { "E Pelvis", "E Spine", "E L UpperArm", "E R UpperArm" });
