@@ -111,6 +111,12 @@ public class Mrb2PmxJobTests
             Assert.Equal("1000", at[1]);
             Assert.InRange(int.Parse(at[0]), 1, 999);
             Assert.Equal(int.Parse(at[0]) / 10, app.Get<TrackBar>("MotionLengthTrackBar").Value);
+
+            // A part of two segments in slot 32 whose motions are nowhere keeps its place.
+            var rows = Reflect.Get<System.Collections.IDictionary>(app.Get<CharaDataClass>("CharaData"), "DataDictionary");
+            Reflect.Get<string[]>(rows["10001"], "Attr")[32] = "EF_01";
+            app.Equip("10001");
+            Assert.Equal("s27", app.Get<System.Collections.Generic.List<Motion>[]>("motion_csv")[0].Last().subName);
         }
     }
 
@@ -159,6 +165,8 @@ public class Mrb2PmxJobTests
             app.Get<CheckBox>("PriFileCheckBox").Checked = false;
             app.Get<CheckBox>("UnpackCheckBox").Checked = true;
             Assert.True(Shows(app, "50_02_00.MRB"));
+            // A name that is nowhere and does not start with two digits is not found.
+            Assert.Null(app.Get<EcoSearch>("Es").SearchEcoFile("TREE_01_111.MRB"));
 
             app.Get<CheckBox>("ZoomModeCheckBox").Checked = true;
             Assert.Equal(1, Reflect.Get<int>(app.Ev, "Zoom"));
@@ -208,6 +216,13 @@ public class Mrb2PmxJobTests
             File.WriteAllText(wrong, "<other/>");
             var said = Dialogs.Run(() => app.Call("開くToolStripMenuItem_Click", app.Form, EventArgs.Empty), wrong);
             Assert.Equal(new[] { "ファイルが違います wrong.xml" }, said);
+            Assert.True(Shows(app, "00_10_01_00.MRB"));
+
+            // An effect that the list does not have leaves the effect attr empty.
+            app.Get<EcoChara>("Ec").SetEqui(装備箇所.エフェクト, "99999", "x", EquiTypeName.EFFECT, false);
+            app.Get<EcoChara>("Ec").SaveEqui(file);
+            Dialogs.Run(() => app.Call("開くToolStripMenuItem_Click", app.Form, EventArgs.Empty), file);
+            Assert.Equal("", app.Get<string[]>("Attr")[ModelAttrClass.EAT]);
             Assert.True(Shows(app, "00_10_01_00.MRB"));
         }
     }

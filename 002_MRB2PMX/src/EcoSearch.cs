@@ -686,9 +686,11 @@ namespace MRB2PMX
                     return str;
                 }
 
-                // int.Parse throws if the first two characters are not digits. This runs only
-                // after the exact name has missed.
-                if ((int.Parse(_fileName.Substring(0, 2)) & 1) == 0)
+                // After the exact name has missed, a name that starts with two digits is tried
+                // with 00 or 01 in their place; any other name has no such variants.
+                int head;
+                if (!int.TryParse(_fileName.Substring(0, 2), out head)) continue;
+                if ((head & 1) == 0)
                 {
                     str = "00" + _fileName.Substring(2, _fileName.Length - 2);
                 }

@@ -1907,6 +1907,15 @@ namespace MRB2PMX
                 device_.EndScene();
             }
 
+            // The save happens before Present, as the discarded back buffer is undefined after it.
+            // IsSave is cleared even when screenshots are disabled.
+            if (IsSave)
+            {
+                SavePng();
+                IsSave = false;
+                SsMessageCount = timer + 2000;
+            }
+
             // A failed Present is handled as a lost device. The frame is dropped and recovery is
             // attempted.
             try
@@ -1916,15 +1925,6 @@ namespace MRB2PMX
             }catch(SharpDXException)//ここが反応するのはオフスクリーンの所から飛んで来ている。
             {
                 resetDevice();
-            }
-
-            // The save happens after Present. IsSave is cleared even when screenshots are
-            // disabled.
-            if (IsSave)
-            {
-                SavePng();
-                IsSave = false;
-                SsMessageCount = timer + 2000;
             }
 
         }
@@ -2222,7 +2222,8 @@ namespace MRB2PMX
             }
 
             // Reads the captured back buffer surface, not the shadow target.
-            Bitmap bmp = (Bitmap)Bitmap.FromStream(SharpDX.Direct3D9.Surface.ToStream(this.oldRenderTarge, SharpDX.Direct3D9.ImageFileFormat.Bmp), false, false);
+            Stream surface = SharpDX.Direct3D9.Surface.ToStream(this.oldRenderTarge, SharpDX.Direct3D9.ImageFileFormat.Bmp);
+            Bitmap bmp = (Bitmap)Bitmap.FromStream(surface, false, false);
 
             DateTime n = DateTime.Now;
 
@@ -2232,6 +2233,8 @@ namespace MRB2PMX
                 n.ToString("yyyyMMddHHmmss") + ".png";
 
             using (FileStream fs = new FileStream(path, FileMode.Create)) bmp.Save(fs, ImageFormat.Png);
+            bmp.Dispose();
+            surface.Dispose();
 
             SsMessageCount = 180L;
         }
@@ -2256,6 +2259,8 @@ namespace MRB2PMX
                 //デバイスロスト前に呼ぶ
                 clearDevice(null, null);
 
+                sp.Dispose();
+                font_.Dispose();
                 device_.Dispose();
                 device_ = null;
             }

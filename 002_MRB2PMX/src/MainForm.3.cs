@@ -562,7 +562,7 @@ namespace MRB2PMX
                 {
                     // Only entry 32 of the effect item's attribute row is used. A missing item
                     // leaves EAT empty.
-                    Attr[ModelAttrClass.EAT] = this.CharaData.GetAttr(Ec.GetEqui(装備箇所.エフェクト).ToString())[32];
+                    Attr[ModelAttrClass.EAT] = this.CharaData.GetAttr(Ec.GetEqui(装備箇所.エフェクト).ToString())?[32] ?? "";
                 }
                 catch (KeyNotFoundException)
                 {
@@ -1156,9 +1156,9 @@ namespace MRB2PMX
                                 // Reached only when every lookup failed. The part still gets a
                                 // motion entry holding a name that was never found, so each slot
                                 // with a value keeps its place in the list. For slot 32 with a
-                                // single-segment value, attrPath[1] does not exist, so the
-                                // one-segment form is used.
-                                if (attrPath.Length > 1)
+                                // value of fewer than three segments, attrPath[2] does not exist,
+                                // so the one-segment form is used.
+                                if (attrPath.Length > 2)
                                 {
                                     motion2.motion = InitHead + "_" + attrPath[1] + "_" + attrPath[2] + "_" + "111" + ".MRB";
                                 }
