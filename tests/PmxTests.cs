@@ -72,7 +72,11 @@ public class PmxTests
             app.Get<CheckBox>("Png_checkBox").Checked = true;
             file = Export(app, 1, "30002", "mons2.pmx");
             Assert.Equal("TEX_40_02_00.png", Read(file).TextureName[0], true);
-            Assert.True(File.Exists(Path.Combine(app.Out, "tex_40_02_00.png")));
+            // Its texture is the first one's image in two blocks (the BMP keeps no alpha).
+            using (var one = new System.Drawing.Bitmap(Path.Combine(app.Out, "tex_40_01_00.bmp")))
+            using (var two = new System.Drawing.Bitmap(Path.Combine(app.Out, "tex_40_02_00.png")))
+                for (int x = 0; x < 4; x++)
+                    for (int y = 0; y < 4; y++) Assert.Equal(one.GetPixel(x, y).ToArgb() & 0xFFFFFF, two.GetPixel(x, y).ToArgb() & 0xFFFFFF);
         }
     }
 

@@ -67,12 +67,12 @@ public static class GameFolder
         var mapobj = new Dictionary<string, byte[]>();
 
         // Models: an attr naming its mesh MRB, one material with a texture; bodies have the skeleton.
-        // The second monster's mesh has no vertex colours.
+        // The second monster's mesh has no vertex colours, and its texture is in two blocks.
         Action<Dictionary<string, byte[]>, string, bool> model = (into, code, skeleton) =>
         {
             into[code + ".TXT"] = Attr(code + ".MRB", "mat_" + code, "", "tex_" + code + ".tga");
             mrb[code + ".MRB"] = Mrb(skeleton ? Skeleton() : null, Mesh("mat_" + code, skeleton, code != "40_02_00"));
-            tex["TEX_" + code + ".TGA"] = Tga(2, 4);
+            tex["TEX_" + code + ".TGA"] = Tga(2, 4, code == "40_02_00" ? 2 : 1);
         };
         Action<string> motion = name => anim[name + ".MRB"] = Mrb(MotionSection());
 
@@ -335,15 +335,19 @@ public static class GameFolder
     }
 
     /// <summary>
-    /// The game's texture: depth code, width, height, one block covering the image, its pixels
-    /// (2: 32-bit BGRA, 1: 16-bit ARGB4444).
+    /// The game's texture: depth code, width, height, the blocks side by side covering the image,
+    /// their pixels (2: 32-bit BGRA, 1: 16-bit ARGB4444). The image is the same however many
+    /// blocks hold it.
     /// </summary>
-    public static byte[] Tga(int depth, int size)
+    public static byte[] Tga(int depth, int size, int blocks = 1)
     {
         depth = depth == 1 ? 1 : 2;
-        int bytes = size * size * (depth == 2 ? 4 : 2);
-        var w = new Writer().I(depth).S(size, size, 1, 0).S(0, 0, size, size).I(bytes);
-        for (int i = 0; i < bytes; i++) w.B((byte)(i * 37));
+        int pixel = depth == 2 ? 4 : 2, width = size / blocks;
+        var w = new Writer().I(depth).S(size, size, blocks, 0);
+        for (int b = 0; b < blocks; b++) w.S(b * width, 0, width, size).I(width * size * pixel);
+        for (int b = 0; b < blocks; b++)
+            for (int y = 0; y < size; y++)
+                for (int i = 0; i < width * pixel; i++) w.B((byte)(((b * width + y * size) * pixel + i) * 37));
         return w.Ms.ToArray();
     }
 

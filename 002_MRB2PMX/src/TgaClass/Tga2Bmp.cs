@@ -303,10 +303,10 @@ namespace TgaClass
                         int r, g, b, a;
                         if (vType == 2)
                         {
-                            b = vBuffer[vPointer + (j + k * vWidth) * 4];
-                            g = vBuffer[vPointer + (j + k * vWidth) * 4 + 1];
-                            r = vBuffer[vPointer + (j + k * vWidth) * 4 + 2];
-                            a = vBuffer[vPointer + (j + k * vWidth) * 4 + 3];
+                            b = vBuffer[vPointer + (j + k * vParts[i].width) * 4];
+                            g = vBuffer[vPointer + (j + k * vParts[i].width) * 4 + 1];
+                            r = vBuffer[vPointer + (j + k * vParts[i].width) * 4 + 2];
+                            a = vBuffer[vPointer + (j + k * vParts[i].width) * 4 + 3];
                         }
                         else
                         {
