@@ -212,7 +212,8 @@ namespace MRB2PMX
                         {
                             float val;
                             // A blank or non-numeric scale cell falls back to 1.0.
-                            if (!Single.TryParse(TmpPartnerInfoCsv.matrix[row, 3], out val))
+                            if (!Single.TryParse(TmpPartnerInfoCsv.matrix[row, 3], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands,
+                                System.Globalization.CultureInfo.InvariantCulture, out val))
                             {
                                 val = 1.0f;
                             }

@@ -135,9 +135,8 @@ namespace MRB2PMX {
 			try {
 				// Only UnauthorizedAccessException is caught; any other IO error propagates to the
 				// caller.
-				FileStream		fs	= new FileStream(fileName, FileMode.Create, FileAccess.Write);
-				fs.Write(bBuf, 0, bBuf.Length);
-				fs.Close();
+				using (FileStream	fs	= new FileStream(fileName, FileMode.Create, FileAccess.Write))
+					fs.Write(bBuf, 0, bBuf.Length);
 			}
 			catch (System.UnauthorizedAccessException) {
 				MessageBox.Show("ファイルが出力できませんでした。");
@@ -1060,8 +1059,8 @@ namespace MRB2PMX {
 				}
 				string		tn = texName[i];
 				for (int j = 0; j < texNameChk.Count; j++) {
-					if (tn.CompareTo(texNameChk[j]) == 0) {
-						return texName[j];
+					if (tn != null && tn.CompareTo(texNameChk[j]) == 0) {
+						return texNameChk[j];
 					}
 				}
 				return null;

@@ -531,6 +531,8 @@ namespace MRB2PMX
                             // フルパスにして読み込む
                             path = AllFileName[priFileName];
                             bytes = System.IO.File.ReadAllBytes(path + "\\" + priFileName);
+                            // A name read again without the cache is listed once.
+                            UnpackFileName.Remove(priFileName);
                             // キャッシュ超過なら先頭を消す
                             if (UnpackFileName.Count == CacheCountMax)
                             {
@@ -568,6 +570,7 @@ namespace MRB2PMX
                         return null;
                     }
                     bytes = System.IO.File.ReadAllBytes(path + "\\" + str);
+                    UnpackFileName.Remove(str);
                     // キャッシュ超過なら先頭を消す
                     if (UnpackFileName.Count == CacheCountMax)
                     {
@@ -616,6 +619,7 @@ namespace MRB2PMX
                             }
                         }
                         else { bytes = src; }
+                        HedFileName.Remove(str2);
                         // キャッシュ超過なら先頭を消す
                         if (HedFileName.Count == CacheCountMax)
                         {

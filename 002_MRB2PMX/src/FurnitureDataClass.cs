@@ -86,15 +86,15 @@ namespace MRB2PMX
                 if (partnerdata.TryGetValue(id, out i))
                 {
                     value.Motion = "111";
-                    value.Scaling = float.Parse(partner_csv.matrix[i, 3]);
+                    value.Scaling = float.Parse(partner_csv.matrix[i, 3], System.Globalization.CultureInfo.InvariantCulture);
                     value.MotionTbl = partner_csv.matrix[i, 4];
                     value.Type = "";
                 }
                 else
                 {
-                    // float.Parse uses the current culture and throws on an empty cell. A scale of
-                    // 0 is treated as 1.
-                    value.Scaling = float.Parse(csv.matrix[row_i, 5]);
+                    // float.Parse reads a point as the decimal separator and throws on an empty
+                    // cell. A scale of 0 is treated as 1.
+                    value.Scaling = float.Parse(csv.matrix[row_i, 5], System.Globalization.CultureInfo.InvariantCulture);
                     if(value.Scaling == 0.0f) { value.Scaling = 1.0f; }
                     value.Motion = csv.matrix[row_i, 16];
                     value.MotionTbl = "0";

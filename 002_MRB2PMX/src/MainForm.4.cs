@@ -668,6 +668,7 @@ namespace MRB2PMX
 			if (!Ecm.OpenMrb(MrbFileName ) )
 			{
 				System.Windows.Forms.MessageBox.Show("Mrb Error : " + Ecm.errMeaasge);
+				return;
 			}
 			Pmx pmx = new Pmx();
 			if( !pmx.ReadPmx(PmxFileName))
@@ -822,12 +823,12 @@ namespace MRB2PMX
 							int index;
 							if (BoneNameToIndex.TryGetValue(boneName, out index))
 							{
-								// The VMD bone name field is 15 bytes. A longer name is cut to 15
-								// characters starting from the second one, and shorter names are
-								// padded with zeros below.
+								// The VMD bone name field is 15 bytes. A longer name is cut to its
+								// first 15 characters, and shorter names are padded with zeros
+								// below.
 								if (boneName.Length > 15)
 								{
-									boneName = boneName.Substring(1, 15);
+									boneName = boneName.Substring(0, 15);
 								}
 								data = Encoding.Default.GetBytes(boneName);
 								ms.Write(data, 0, data.Length);

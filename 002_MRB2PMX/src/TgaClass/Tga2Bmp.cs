@@ -226,7 +226,7 @@ namespace TgaClass
             // written.
             if (bmp != null)
             {
-                using (FileStream fs = new FileStream(savename, FileMode.Create)) bmp.Save(fs, type);
+                using (bmp) using (FileStream fs = new FileStream(savename, FileMode.Create)) bmp.Save(fs, type);
                 return true;
             }
             else
@@ -241,7 +241,7 @@ namespace TgaClass
             if (bmp != null)
             {
                 // ImageConverter produces the encoded image bytes, not raw pixels.
-                return new MemoryStream(BitmapToByteArray(bmp));
+                using (bmp) return new MemoryStream(BitmapToByteArray(bmp));
             }
             else
             {
