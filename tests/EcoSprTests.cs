@@ -120,6 +120,9 @@ public class EcoSprTests : IDisposable
         Assert.Equal(new Size(5, 7), form.BackgroundImage.Size);
         Assert.Equal(Color.FromArgb(255, 9, 99, 199), Shown(4, 6));
         Assert.Equal("タイプ.png", Status(2));
+        string saved = Path.Combine(dir, "p.bmp");
+        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty), saved);
+        using (var back = new Bitmap(saved)) Assert.Equal(Color.FromArgb(255, 9, 99, 199), back.GetPixel(4, 6));
     }
 
     [Fact]

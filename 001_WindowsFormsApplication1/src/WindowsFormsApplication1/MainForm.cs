@@ -150,6 +150,7 @@ namespace WindowsFormsApplication1
 
             if (flag == 2) tga.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
             else if( flag == 1 ) spr[sprNum].Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
+            else if( flag == 3 ) img.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
         }
 
         //アプリケーション強制終了
