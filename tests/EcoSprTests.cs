@@ -70,8 +70,8 @@ public class EcoSprTests : IDisposable
         return p;
     }
 
-    void DropFile(string path) { Reflect.Call(form, "Form1_DragDrop", form, Reflect.Drop(path)); }
-    void Click() { Reflect.Call(form, "Form1_MouseClick", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)); }
+    void DropFile(string path) { Reflect.Call(form, "MainForm_DragDrop", form, Reflect.Drop(path)); }
+    void Click() { Reflect.Call(form, "MainForm_MouseClick", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)); }
     string Status(int n) { return Reflect.Get<ToolStripStatusLabel>(form, "toolStripStatusLabel" + n).Text; }
     Color Shown(int x, int y) { return ((Bitmap)form.BackgroundImage).GetPixel(x, y); }
 
@@ -121,7 +121,7 @@ public class EcoSprTests : IDisposable
         Assert.Equal(Color.FromArgb(255, 9, 99, 199), Shown(4, 6));
         Assert.Equal("タイプ.png", Status(2));
         string saved = Path.Combine(dir, "p.bmp");
-        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty), saved);
+        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click", form, EventArgs.Empty), saved);
         using (var back = new Bitmap(saved)) Assert.Equal(Color.FromArgb(255, 9, 99, 199), back.GetPixel(4, 6));
     }
 
@@ -144,7 +144,7 @@ public class EcoSprTests : IDisposable
     {
         DropFile(Write("t.tga", Tga(2, 6, 3, ((short)0, (short)0, (short)6, (short)3, Repeat(18, 1, 2, 3, 255)))));
         string p = Path.Combine(dir, "t.bmp");
-        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty), p);
+        Dialogs.Run(() => Reflect.Call(form, "保存ToolStripMenuItem_Click", form, EventArgs.Empty), p);
         Assert.Equal("BM", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(p), 0, 2));
         using (Image i = Image.FromFile(p)) Assert.Equal(new Size(6, 3), i.Size);
     }
@@ -156,7 +156,7 @@ public class EcoSprTests : IDisposable
         Directory.SetCurrentDirectory(dir);
         try
         {
-            Reflect.Call(form, "保存ToolStripMenuItem_Click_1", form, EventArgs.Empty);
+            Reflect.Call(form, "保存ToolStripMenuItem_Click", form, EventArgs.Empty);
             Reflect.Call(form, "TgaToolStripMenuItem_Click", form, EventArgs.Empty);
             Assert.Empty(Directory.GetFiles(dir));
         }
@@ -168,7 +168,7 @@ public class EcoSprTests : IDisposable
         DropFile(Write("x.txt", new byte[] { 1 }));
         Assert.Same(shown, form.BackgroundImage);
         Assert.Equal("タイプ.tga", Status(2));
-        Assert.Equal(2, Reflect.Get<int>(form, "flag"));
+        Assert.Equal(2, Reflect.Get<int>(form, "shownKind"));
 
         DropFile(Write("a.spr", Spr(((short)3, (short)1, (short)1, new byte[4]), ((short)3, (short)2, (short)1, new byte[8]))));
         DropFile(Write("empty.spr", Spr()));

@@ -34,7 +34,7 @@ namespace WindowsFormsApplication1
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.終了ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.保存ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.TagToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.TgaToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.saveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
             this.statusStrip1.SuspendLayout();
             this.menuStrip1.SuspendLayout();
@@ -70,7 +70,7 @@ namespace WindowsFormsApplication1
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.終了ToolStripMenuItem,
             this.保存ToolStripMenuItem,
-            this.TagToolStripMenuItem});
+            this.TgaToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(264, 26);
@@ -89,16 +89,16 @@ namespace WindowsFormsApplication1
             this.保存ToolStripMenuItem.Name = "保存ToolStripMenuItem";
             this.保存ToolStripMenuItem.Size = new System.Drawing.Size(44, 22);
             this.保存ToolStripMenuItem.Text = "保存";
-            this.保存ToolStripMenuItem.Click += new System.EventHandler( this.保存ToolStripMenuItem_Click_1 );
+            this.保存ToolStripMenuItem.Click += new System.EventHandler( this.保存ToolStripMenuItem_Click );
             // 
-            // TagToolStripMenuItem
+            // TgaToolStripMenuItem
             // 
-            this.TagToolStripMenuItem.Name = "TagToolStripMenuItem";
-            this.TagToolStripMenuItem.Size = new System.Drawing.Size(69, 22);
-            this.TagToolStripMenuItem.Text = "TGA保存";
-            this.TagToolStripMenuItem.Click += new System.EventHandler( this.TgaToolStripMenuItem_Click );
+            this.TgaToolStripMenuItem.Name = "TgaToolStripMenuItem";
+            this.TgaToolStripMenuItem.Size = new System.Drawing.Size(69, 22);
+            this.TgaToolStripMenuItem.Text = "TGA保存";
+            this.TgaToolStripMenuItem.Click += new System.EventHandler( this.TgaToolStripMenuItem_Click );
             // 
-            // Form1
+            // MainForm
             // 
             this.AllowDrop = true;
             this.AutoScaleDimensions = new System.Drawing.SizeF( 6F, 12F );
@@ -110,10 +110,10 @@ namespace WindowsFormsApplication1
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "MainForm";
             this.Text = "EcoSpr";
-            this.Load += new System.EventHandler( this.Form1_Load );
-            this.DragDrop += new System.Windows.Forms.DragEventHandler( this.Form1_DragDrop );
-            this.DragEnter += new System.Windows.Forms.DragEventHandler( this.Form1_DragEnter );
-            this.MouseClick += new System.Windows.Forms.MouseEventHandler( this.Form1_MouseClick );
+            this.Load += new System.EventHandler( this.MainForm_Load );
+            this.DragDrop += new System.Windows.Forms.DragEventHandler( this.MainForm_DragDrop );
+            this.DragEnter += new System.Windows.Forms.DragEventHandler( this.MainForm_DragEnter );
+            this.MouseClick += new System.Windows.Forms.MouseEventHandler( this.MainForm_MouseClick );
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.menuStrip1.ResumeLayout(false);
@@ -132,6 +132,6 @@ namespace WindowsFormsApplication1
         private System.Windows.Forms.ToolStripMenuItem 保存ToolStripMenuItem;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
         private System.Windows.Forms.ToolStripMenuItem 終了ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem TagToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem TgaToolStripMenuItem;
     }
 }

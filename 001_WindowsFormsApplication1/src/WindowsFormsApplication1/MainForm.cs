@@ -13,7 +13,7 @@ namespace WindowsFormsApplication1
         /// 0 nothing loaded, 1 sprite frames, 2 custom image, 3 bmp or png; the save handlers
         /// return while it is 0.
         /// </summary>
-        int flag;
+        int shownKind;
         string FileName = "";
         int sprNum;
         Bitmap[] spr;
@@ -26,12 +26,12 @@ namespace WindowsFormsApplication1
         }
 
         //ファイルドラッグ＆ドロップ
-        private void Form1_DragDrop(object sender, DragEventArgs e)
+        private void MainForm_DragDrop(object sender, DragEventArgs e)
         {
             //ドロップされたファイル取得
             string[] fileName = (string[])e.Data.GetData(DataFormats.FileDrop);
             //デフォルトファイル名
-            TgaClass.Tga2Bmp t2b = new TgaClass.Tga2Bmp();
+            Tga2Bmp t2b = new Tga2Bmp();
 
             // Only the first dropped file is read.
             FileName = Path.GetFileNameWithoutExtension( fileName[0] );
@@ -46,7 +46,7 @@ namespace WindowsFormsApplication1
                 // stays shown.
                 if (read[0] == null) return;
                 spr = read;
-                flag = 1;
+                shownKind = 1;
                 sprNum = 0;
                 toolStripStatusLabel1.Text = "枚数 " + (sprNum + 1) + " : " + spr.Length;
                 toolStripStatusLabel2.Text = "タイプ" + ext;
@@ -59,7 +59,7 @@ namespace WindowsFormsApplication1
                 int h = spr[sprNum].Height + 50;
                 if (h < 256) h = 256;
                 this.Height = h;
-                this.BackgroundImage = (Image)spr[sprNum];
+                this.BackgroundImage = spr[sprNum];
                 return;
             }
             else if( ext == ".tga" )
@@ -67,7 +67,7 @@ namespace WindowsFormsApplication1
                 Bitmap read = t2b.ReadTga( fileName[0] );
                 if (read == null) return;
                 tga = read;
-                flag = 2;
+                shownKind = 2;
                 toolStripStatusLabel1.Text = "枚数 1";
                 toolStripStatusLabel2.Text = "タイプ" + ext;
 
@@ -77,7 +77,7 @@ namespace WindowsFormsApplication1
                 int h = tga.Height + 50;
                 if (h < 256) h = 256;
                 this.Height = h;
-                this.BackgroundImage = (Image)tga;
+                this.BackgroundImage = tga;
                 return;
             }
             else if( ext == ".bmp" || ext == ".png" )
@@ -85,7 +85,7 @@ namespace WindowsFormsApplication1
                 // A copy, as an image read from a stream needs that stream open.
                 using (FileStream fs = new FileStream( fileName[0], FileMode.Open, FileAccess.Read ))
                 using (Image read = Bitmap.FromStream( fs )) img = new Bitmap( read );
-                flag = 3;
+                shownKind = 3;
                 toolStripStatusLabel1.Text = "枚数 1";
                 toolStripStatusLabel2.Text = "タイプ" + ext;
 
@@ -95,12 +95,12 @@ namespace WindowsFormsApplication1
                 int h = img.Height + 50;
                 if (h < 256) h = 256;
                 this.Height = h;
-                this.BackgroundImage = (Image)img;
+                this.BackgroundImage = img;
             }
         }
 
         //ドラッグ＆ドロップ中にカーソルを合わせた段階
-        private void Form1_DragEnter(object sender, DragEventArgs e)
+        private void MainForm_DragEnter(object sender, DragEventArgs e)
         {
             //ファイルがFileDropの場合Copy
             if (e.Data.GetDataPresent( DataFormats.FileDrop ))
@@ -109,16 +109,16 @@ namespace WindowsFormsApplication1
             }
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
         }
 
         /// <summary>
         /// Clicks only step through sprite frames; after the last frame they wrap to the first.
         /// </summary>
-        private void Form1_MouseClick(object sender, MouseEventArgs e)
+        private void MainForm_MouseClick(object sender, MouseEventArgs e)
         {
-            if (flag == 1)
+            if (shownKind == 1)
             {
                 sprNum++;
                 if (sprNum == spr.Length) sprNum = 0;
@@ -130,14 +130,14 @@ namespace WindowsFormsApplication1
                 int h = spr[sprNum].Height + 50;
                 if (h < 256) h = 256;
                 this.Height = h;
-                this.BackgroundImage = (Image)spr[sprNum];
+                this.BackgroundImage = spr[sprNum];
             }
         }
 
         //保存ダイアログを開く
-        private void 保存ToolStripMenuItem_Click_1(object sender, System.EventArgs e)
+        private void 保存ToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            if (flag == 0) return;
+            if (shownKind == 0) return;
             string defName = FileName;
             // Used when no file name has been taken from a drop.
             if (defName == "") defName = "eco";
@@ -148,9 +148,9 @@ namespace WindowsFormsApplication1
             if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
             defName = saveFileDialog1.FileName;
 
-            if (flag == 2) tga.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
-            else if( flag == 1 ) spr[sprNum].Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
-            else if( flag == 3 ) img.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
+            if (shownKind == 2) tga.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
+            else if( shownKind == 1 ) spr[sprNum].Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
+            else if( shownKind == 3 ) img.Save(defName, System.Drawing.Imaging.ImageFormat.Bmp);
         }
 
         //アプリケーション強制終了
@@ -162,7 +162,7 @@ namespace WindowsFormsApplication1
 
         private void TgaToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (flag == 0) return;
+            if (shownKind == 0) return;
             string defName = FileName;
             if (defName == "") defName = "eco";
             // カレントディレクトリを取得し、ダイアログの初期ディレクトリとして設定する
@@ -172,7 +172,7 @@ namespace WindowsFormsApplication1
             if (saveFileDialog1.ShowDialog() != DialogResult.OK) return;
             defName = saveFileDialog1.FileName;
 
-            TgaClass.Tga2Bmp t2b = new TgaClass.Tga2Bmp();
+            Tga2Bmp t2b = new Tga2Bmp();
             // Saves whatever is shown, for sprites the current frame; SaveTga casts it to Bitmap.
             t2b.SaveTga( BackgroundImage, defName );
         }

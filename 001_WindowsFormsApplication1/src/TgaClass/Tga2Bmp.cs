@@ -27,13 +27,10 @@ namespace TgaClass
             int _w, _h;
             int _bitPixel = (int)TgaBitPixel._32bit;
             Int16 _numParts = 1;
-            Int32 _len;
             // img must be a Bitmap, otherwise the cast throws InvalidCastException.
             Bitmap bmp = (Bitmap)img;
             _w = bmp.Width;
             _h = bmp.Height;
-            _len = _w;
-            if( _h > _len ) _len = _h;
             BitmapPlus _bmp = new BitmapPlus( bmp );
             // 12 header bytes plus 12 bytes for the single part record.
             _data = new byte[24 + _w * _h * 4];
