@@ -23,9 +23,8 @@ namespace MRB2PMX {
             if (DictionaryData.ContainsKey(data)) {
                 return DictionaryData[data];
             }
-            T wData = data;
-            ListData.Add(wData);
-            DictionaryData.Add(wData, Count);
+            ListData.Add(data);
+            DictionaryData.Add(data, Count);
             // Count is returned before it is incremented, so indices start at 0 and match
             // positions in ListData.
             return Count++;

@@ -559,7 +559,7 @@ namespace MRB2PMX {
 			// 0x24 is the size field in the section header. The size is the whole section length,
 			// header included, which matches how OpenMrb steps to the next section.
 			mr.Seek(0x24, SeekOrigin.Begin);
-			size			= (int)f4;
+			size			= f4;
 			bBuf			= BitConverter.GetBytes(size);
 			mr.Write(bBuf, 0, bBuf.Length);
 
@@ -1243,9 +1243,9 @@ namespace MRB2PMX {
 				CheckCount(mBuf, p, num, 6);
 				Model[modelNum].FaceIndex	= new int[num,3];
 				for (int i = 0; i < num; i++) {
-					Model[modelNum].FaceIndex[i,0]	= (int)BitConverter.ToInt16(mBuf, p + 0);
-					Model[modelNum].FaceIndex[i,1]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-					Model[modelNum].FaceIndex[i,2]	= (int)BitConverter.ToInt16(mBuf, p + 4);
+					Model[modelNum].FaceIndex[i,0]	= BitConverter.ToInt16(mBuf, p + 0);
+					Model[modelNum].FaceIndex[i,1]	= BitConverter.ToInt16(mBuf, p + 2);
+					Model[modelNum].FaceIndex[i,2]	= BitConverter.ToInt16(mBuf, p + 4);
 					p							+= 6;
 				}
 				// For example, 5 faces take 30 bytes. If p was aligned before them, p % 4 is 2, so
@@ -1273,9 +1273,9 @@ namespace MRB2PMX {
 				CheckCount(mBuf, p, num, 6);
 				Model[modelNum].NormalIndex	= new int[num,3];
 				for (int i = 0; i < num; i++) {
-					Model[modelNum].NormalIndex[i,0]	= (int)BitConverter.ToInt16(mBuf, p + 0);
-					Model[modelNum].NormalIndex[i,1]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-					Model[modelNum].NormalIndex[i,2]	= (int)BitConverter.ToInt16(mBuf, p + 4);
+					Model[modelNum].NormalIndex[i,0]	= BitConverter.ToInt16(mBuf, p + 0);
+					Model[modelNum].NormalIndex[i,1]	= BitConverter.ToInt16(mBuf, p + 2);
+					Model[modelNum].NormalIndex[i,2]	= BitConverter.ToInt16(mBuf, p + 4);
 					p							+= 6;
 				}
 				f						= p % 4;
@@ -1300,9 +1300,9 @@ namespace MRB2PMX {
 				CheckCount(mBuf, p, num, 6);
 				Model[modelNum].UvIndex		= new int[num,3];
 				for (int i = 0; i < num; i++) {
-					Model[modelNum].UvIndex[i,0]	= (int)BitConverter.ToInt16(mBuf, p + 0);
-					Model[modelNum].UvIndex[i,1]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-					Model[modelNum].UvIndex[i,2]	= (int)BitConverter.ToInt16(mBuf, p + 4);
+					Model[modelNum].UvIndex[i,0]	= BitConverter.ToInt16(mBuf, p + 0);
+					Model[modelNum].UvIndex[i,1]	= BitConverter.ToInt16(mBuf, p + 2);
+					Model[modelNum].UvIndex[i,2]	= BitConverter.ToInt16(mBuf, p + 4);
 					p							+= 6;
 				}
 				f						= p % 4;
@@ -1348,9 +1348,9 @@ namespace MRB2PMX {
 							Model[modelNum].ColorIndex[i,1]	= 0;
 							Model[modelNum].ColorIndex[i,2]	= 0;
 						} else {
-							Model[modelNum].ColorIndex[i,0]	= (int)BitConverter.ToInt16(mBuf, p + 0);
-							Model[modelNum].ColorIndex[i,1]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-							Model[modelNum].ColorIndex[i,2]	= (int)BitConverter.ToInt16(mBuf, p + 4);
+							Model[modelNum].ColorIndex[i,0]	= BitConverter.ToInt16(mBuf, p + 0);
+							Model[modelNum].ColorIndex[i,1]	= BitConverter.ToInt16(mBuf, p + 2);
+							Model[modelNum].ColorIndex[i,2]	= BitConverter.ToInt16(mBuf, p + 4);
 						}
 						p						+= 6;
 					}
@@ -1505,9 +1505,9 @@ namespace MRB2PMX {
 							Model[modelNum].AlphaIndex[i,1]	= 0;
 							Model[modelNum].AlphaIndex[i,2]	= 0;
 						} else {
-							Model[modelNum].AlphaIndex[i,0]	= (int)BitConverter.ToInt16(mBuf, p + 0);
-							Model[modelNum].AlphaIndex[i,1]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-							Model[modelNum].AlphaIndex[i,2]	= (int)BitConverter.ToInt16(mBuf, p + 4);
+							Model[modelNum].AlphaIndex[i,0]	= BitConverter.ToInt16(mBuf, p + 0);
+							Model[modelNum].AlphaIndex[i,1]	= BitConverter.ToInt16(mBuf, p + 2);
+							Model[modelNum].AlphaIndex[i,2]	= BitConverter.ToInt16(mBuf, p + 4);
 						}
 						p						+= 6;
 					}
@@ -1793,9 +1793,9 @@ namespace MRB2PMX {
 						motion.keyIndex[i].quaternionIndex	= new int[motion.keyframeNum];
 						motion.keyIndex[i].scalingIndex		= new int[motion.keyframeNum];
 						for (int j = 0; j < motion.keyframeNum; j++) {
-							motion.keyIndex[i].vectorIndex[j]		= (int)BitConverter.ToInt16(mBuf, p + 0);
-							motion.keyIndex[i].quaternionIndex[j]	= (int)BitConverter.ToInt16(mBuf, p + 2);
-							motion.keyIndex[i].scalingIndex[j]		= (int)BitConverter.ToInt16(mBuf, p + 4);
+							motion.keyIndex[i].vectorIndex[j]		= BitConverter.ToInt16(mBuf, p + 0);
+							motion.keyIndex[i].quaternionIndex[j]	= BitConverter.ToInt16(mBuf, p + 2);
+							motion.keyIndex[i].scalingIndex[j]		= BitConverter.ToInt16(mBuf, p + 4);
 							p				+= 6;
 						}
 					}
@@ -1809,7 +1809,7 @@ namespace MRB2PMX {
 				if (b == 255) {
 					return -1;
 				} else {
-					return (int)b;
+					return b;
 				}
 			}
 			/// <summary>

@@ -229,7 +229,7 @@ namespace MRB2PMX
             }
             // The return value of Read is ignored. A short read leaves the tail of src zeroed
             // rather than failing.
-            fs.Seek((long)srcIndex, System.IO.SeekOrigin.Begin);
+            fs.Seek(srcIndex, System.IO.SeekOrigin.Begin);
             fs.Read(src, 0, srcSize);
             fs.Close();
 
@@ -606,7 +606,7 @@ namespace MRB2PMX
                         // The path stored in the header entry is the .dat file, so reading starts
                         // from that entry's own offset.
                         System.IO.FileStream fs = new System.IO.FileStream(hedInfo.Path, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                        fs.Seek((long)srcIndex, System.IO.SeekOrigin.Begin);
+                        fs.Seek(srcIndex, System.IO.SeekOrigin.Begin);
                         fs.Read(src, 0, srcSize);
                         fs.Close();                         // .datファイル読み込み
                         if (IsPack)

@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using VB = Microsoft.VisualBasic;
 
 namespace MRB2PMX
 {
@@ -741,12 +740,12 @@ namespace MRB2PMX
         {
             // Empty slots and models without materials get no buffers. The old ones are kept in
             // that case.
-            if (pmx[(int)n] == null)
+            if (pmx[n] == null)
             {
                 return false;
             }
 
-            if (pmx[(int)n].MaterialNum == 0)
+            if (pmx[n].MaterialNum == 0)
             {
                 return false;
             }
@@ -843,44 +842,44 @@ namespace MRB2PMX
         /********************** テクスチャ作成 */
         private void CreatTexture(int n)
         {
-            if (pmx[(int)n] == null)
+            if (pmx[n] == null)
             {
                 return;
             }
 
-            if (pmx[(int)n].MaterialNum == 0)
+            if (pmx[n].MaterialNum == 0)
             {
                 return;
             }
 
 
             //テクスチャ作成
-            if (texture_[(int)n] != null)
+            if (texture_[n] != null)
             {
-                for (int a = 0, max = texture_[(int)n].Length; a < max; a++)
+                for (int a = 0, max = texture_[n].Length; a < max; a++)
                 {
-                    if (texture_[(int)n][a] != null)
+                    if (texture_[n][a] != null)
                     {
-                        texture_[(int)n][a].Dispose();
-                        texture_[(int)n][a] = null;
+                        texture_[n][a].Dispose();
+                        texture_[n][a] = null;
                     }
                 }
             }
 
-            texture_[(int)n] = new Texture[pmx[(int)n].TextureNum];
+            texture_[n] = new Texture[pmx[n].TextureNum];
             TgaClass.Tga2Bmp t2b = new TgaClass.Tga2Bmp(es);
 
-            for (int a = 0; a < pmx[(int)n].TextureNum; a++)
+            for (int a = 0; a < pmx[n].TextureNum; a++)
             {
                 // Only the base name of each texture is used. It is always looked up as a .tga
                 // through the search object, whatever extension the model lists.
-                string era = Path.GetFileNameWithoutExtension(pmx[(int)n].TextureName[(int)a]) + ".tga";
+                string era = Path.GetFileNameWithoutExtension(pmx[n].TextureName[a]) + ".tga";
                 MemoryStream ms = t2b.OpenTgaToMem(era);
 
                 // A texture that cannot be found leaves its slot null.
                 if (ms != null)
                 {
-                    texture_[(int)n][a] = Texture.FromStream(device_, ms);
+                    texture_[n][a] = Texture.FromStream(device_, ms);
                     ms.Dispose();
                     ms = null;
                 }

@@ -30,13 +30,13 @@ namespace MRB2PMX
 
             // Arrays are sized from the enum's name count, which matches the slot values only
             // while they run without gaps from 0.
-            int num30 = Enum.GetNames(typeof(装備箇所)).Length;
+            int slotCount = Enum.GetNames(typeof(装備箇所)).Length;
 
-            this.ItemId = new string[num30];
-            this.ItemName = new string[num30];
-            this.EquiType = new EquiTypeName[num30];
-            this.IsTwoHand = new bool[num30];
-            this.Root = new 装備箇所[num30];
+            this.ItemId = new string[slotCount];
+            this.ItemName = new string[slotCount];
+            this.EquiType = new EquiTypeName[slotCount];
+            this.IsTwoHand = new bool[slotCount];
+            this.Root = new 装備箇所[slotCount];
 
             for (int i = 0; i < this.ItemId.Length; i++)
             {
@@ -75,11 +75,11 @@ namespace MRB2PMX
             // dequipvaliation.csv は今まで通り
             // equipvariation.csv で追加された部分が、EcoCharaData2 に収納されている
 
-            int num30 = Enum.GetNames(typeof(装備箇所2)).Length;
+            int slotCount = Enum.GetNames(typeof(装備箇所2)).Length;
 
-            Equi = new int[num30];
-            EquiName = new string[num30];
-            EquiType = new EquiTypeName[num30];
+            Equi = new int[slotCount];
+            EquiName = new string[slotCount];
+            EquiType = new EquiTypeName[slotCount];
                 
             for (int i = 0; i < Equi.Length; i++)
             {

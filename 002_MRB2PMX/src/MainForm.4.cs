@@ -1074,7 +1074,7 @@ namespace MRB2PMX
 
 		private void SetEcoView(int index, string name)
 		{
-			EcoViewData E = (EcoViewData)EcoViewData[index];
+			EcoViewData E = EcoViewData[index];
 			for (int i = 0; i < Attr.Length; i++)
 			{
 				E.Attr[i] = Attr[i];
@@ -1090,7 +1090,7 @@ namespace MRB2PMX
 
 		private void ClearEcoView(int index)
 		{
-			EcoViewData E = (EcoViewData)EcoViewData[index];
+			EcoViewData E = EcoViewData[index];
 			for (int i = 0; i < Attr.Length; i++)
 			{
 				E.Attr[i] = "";
@@ -1111,7 +1111,7 @@ namespace MRB2PMX
 			System.IO.StreamWriter sw = new System.IO.StreamWriter(EcoViewDataFileName, false, System.Text.Encoding.Default);
 			for (int i = 0; i < EcoViewData.Length; i++)
 			{
-				EcoViewData E = (EcoViewData)EcoViewData[i];
+				EcoViewData E = EcoViewData[i];
 				sw.Write(E.Face + ",");
 				sw.Write(E.Motion + ",");
 				// Each field is followed by a comma, including the last one.

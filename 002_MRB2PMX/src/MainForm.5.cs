@@ -1,14 +1,4 @@
-using System.Drawing.Imaging;
-using System.Linq.Expressions;
 using System.Windows.Forms;
-using System.Xml.Serialization;
-using SharpDX;
-using SharpDX.Direct3D9;
-using SdxMatrix = SharpDX.Matrix;
-using SdxVector2 = SharpDX.Vector2;
-using SdxVector3 = SharpDX.Vector3;
-using SdxVector3Int16 = SharpDX.Vector3;
-using SdxVector4 = SharpDX.Vector4;
 
 namespace MRB2PMX
 {

@@ -126,7 +126,6 @@ namespace MRB2PMX
         {
             int select = GetEquiCheckBox();            // 装備箇所
             int Sex = Ec.GetEqui2(装備箇所2.性別);      // 性別
-            int tribe = Ec.GetEqui2(装備箇所2.種族);    // 種族
 
             List<ListViewItem> arraylist = new List<ListViewItem>();
             foreach (KeyValuePair<string, string[]> pair in ViewData[4])

@@ -2,7 +2,6 @@ using Microsoft.VisualBasic;
 using SharpDX;
 using SharpDX.Direct3D;
 using SharpDX.Direct3D9;
-using Screen = System.Windows.Forms.Screen;
 
 namespace MRB2PMX
 {

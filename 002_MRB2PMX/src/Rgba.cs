@@ -14,8 +14,7 @@ namespace MRB2PMX
         {
             // Each channel is assumed to be in the range 0 to 255. Larger values spill into the
             // next channel, and an alpha of 128 or more gives a negative int.
-            int argbVal = (alpha << 24) + (red << 16) + (green << 8) + blue;
-            return argbVal;
+            return (alpha << 24) + (red << 16) + (green << 8) + blue;
         }
     }
 }

@@ -21,8 +21,7 @@ namespace WindowsFormsApplication1
             Application.SetCompatibleTextRenderingDefault(false);
 
             LogClass.InitLog();
-            string StrVersion = Application.ProductVersion;
-            LogClass.AddLog("Ver " + StrVersion);
+            LogClass.AddLog("Ver " + Application.ProductVersion);
             LogClass.AddLog("起動開始\n");
 
             // スプラッシュフォーム表示
@@ -50,7 +49,6 @@ namespace WindowsFormsApplication1
             LogClass.AddLog("スプラッシュ消去\n");
 
             //アイドル時はCPU使用率を下げる
-            long Tcount = Sw.ElapsedMilliseconds;
             double idelTime = Sw.ElapsedMilliseconds;
             LogClass.AddLog("準備OK\n");
 
