@@ -79,7 +79,7 @@ sealed class Mrb2PmxApp : IDisposable
         int row = Array.IndexOf(ListedIds(), id);
         list.Items[row].Focused = true;
         list.FocusedItem = list.Items[row];
-        Call("listView1_MouseClick", list, EventArgs.Empty);
+        Call("listView1_DoubleClick", list, EventArgs.Empty);
     }
 
     public void Choose(string combo, int index) { Get<ComboBox>(combo).SelectedIndex = index; }

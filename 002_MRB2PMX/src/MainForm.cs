@@ -403,7 +403,7 @@ namespace MRB2PMX
             ChangeEqui(id, typeIndex);
         }
 
-        private void listView1_MouseClick(object sender, EventArgs e)
+        private void listView1_DoubleClick(object sender, EventArgs e)
         {
             string id = listView1.FocusedItem.Text;
             // The name column of the clicked row becomes the default file name used when saving.
