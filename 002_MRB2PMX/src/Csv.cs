@@ -56,8 +56,8 @@ namespace MRB2PMX
         /// </summary>
         public bool ReadEcoCsv(string csvfile)
         {
-            int num = 0;          //読取行
-            int num2 = 0;
+            int column = 0;
+            int line = 0;            //読取行
             byte[] b = es.ReadEcoFile(csvfile, "");
             if (b == null)
             {
@@ -68,75 +68,75 @@ namespace MRB2PMX
             string s = Encoding.GetEncoding("Shift_JIS").GetString(b);
             // Splitting only on CRLF means a file with bare LF line ends comes out as one long
             // row.
-            string[] array = s.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+            string[] lines = s.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
 
             //---------------------------------------------------
             // 最大行数/最小行数
             //---------------------------------------------------
-            num = 300;
+            column = 300;
             _col = 0;
 
-            num2 = array.Length;
-            _row = num2;
+            line = lines.Length;
+            _row = line;
 
             // Rows are sized from the raw line count before blank and '#' lines are skipped, so
             // the grid may have spare rows at the end; row is corrected afterwards.
-            _matrix = new string[num2, num];
-            num = 0;
-            num2 = 0;
+            _matrix = new string[line, column];
+            column = 0;
+            line = 0;
 
-            foreach (string st in array)
+            foreach (string st in lines)
             {
                 //------------------------------------
                 // １行読取
                 //------------------------------------
-                string st2 = st.Trim();
+                string trimmed = st.Trim();
 
-                if (st2.Length == 0)
+                if (trimmed.Length == 0)
                 {
                     continue;
                 }
 
-                if (st2[0] == '#')
+                if (trimmed[0] == '#')
                 {
                     continue;
                 }
 
                 // Each line may hold at most 300 fields; more than that throws
                 // IndexOutOfRangeException.
-                string[] eachLineAry = st2.Split(',');
+                string[] eachLineAry = trimmed.Split(',');
                 //-------------------------------------
                 // 行の要素分ループ
                 //-------------------------------------
-                num = 0;
+                column = 0;
                 foreach (string str in eachLineAry)
                 {
-                    string s4 = str.Trim();
-                    if (s4.Length == 0)
+                    string field = str.Trim();
+                    if (field.Length == 0)
                     {
-                        this._matrix[num2, num] = "";
-                        num += 1;
+                        this._matrix[line, column] = "";
+                        column += 1;
                     }
                     else
                     {
-                        this._matrix[num2, num] = s4;
-                        num += 1;
+                        this._matrix[line, column] = field;
+                        column += 1;
                     }
                 }
 
-                if (num > _col)
+                if (column > _col)
                 {
-                    _col = num;
+                    _col = column;
                 }
 
                 // Only the first 100 columns are padded with empty strings; later cells that were
                 // not filled stay null.
-                while (num < 100)
+                while (column < 100)
                 {
-                    this._matrix[num2, num] = "";
-                    num += 1;
+                    this._matrix[line, column] = "";
+                    column += 1;
                 }
-                num2 += 1;
+                line += 1;
             }
 
             // col is raised to at least 50 even when every row is shorter, so callers may index up
@@ -145,7 +145,7 @@ namespace MRB2PMX
             {
                 _col = 50;
             }
-            _row = num2;
+            _row = line;
             return true;
         }
         //----------------------------------------------------------------
@@ -153,9 +153,9 @@ namespace MRB2PMX
         //----------------------------------------------------------------
         public void ReadCsv(string csvfile)
         {
-            string str1;
-            int num1 = 0;      //拡張列数
-            int num2 = 0;      //行数
+            string text;
+            int column = 0;      //拡張列数
+            int line = 0;      //行数
             StreamReader r;
 
             try
@@ -176,80 +176,80 @@ namespace MRB2PMX
             //---------------------------------------------------
             // 最大行数/最小行数
             //---------------------------------------------------
-            while ((str1 = r.ReadLine()) != null)           //１行づつ読み込む
+            while ((text = r.ReadLine()) != null)           //１行づつ読み込む
             {
                 //------------------------------------
                 // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
                 //------------------------------------
-                str1 = str1.Trim();
+                text = text.Trim();
 
                 //------------------------------------
                 // 入力がない か　文頭に'#'があったら while の条件へ
                 //------------------------------------
-                if (str1.Length == 0)
+                if (text.Length == 0)
                 {
                     continue;
                 }
 
-                if (str1[0] == '#')            //'#'は コメントアウト
+                if (text[0] == '#')            //'#'は コメントアウト
                 {
                     continue;
                 }
 
                 // Row counting must skip the same blank and '#' lines as the second pass, or the
                 // grid would be sized wrong.
-                num2++;
+                line++;
 
                 //------------------------------------
                 // １行読取
                 //------------------------------------
-                string[] eachLineAry = str1.Split(',');
+                string[] eachLineAry = text.Split(',');
 
                 //-------------------------------------
                 // 行の要素分ループ
                 //-------------------------------------
-                int num3 = 0;               //ループの次数
+                int fieldCount = 0;               //ループの次数
                 foreach (var i in eachLineAry)
                 {
-                    num3++;
+                    fieldCount++;
                 }
 
-                if (num3 > num1)
+                if (fieldCount > column)
                 {
-                    num1 = num3;
+                    column = fieldCount;
                 }
             }
 
             r.Close();
 
-            _col = num1;
-            _row = num2;
-            _matrix = new string[num2, num1];
+            _col = column;
+            _row = line;
+            _matrix = new string[line, column];
 
-            num1 = 0;
-            num2 = 0;
+            column = 0;
+            line = 0;
 
             r = new StreamReader(csvfile, Encoding.GetEncoding("shift-jis"));
 
             //---------------------------------------------------
             // 行の連想配列値代入
             //---------------------------------------------------
-            while ((str1 = r.ReadLine()) != null)           //１行づつ読み込む
+            while ((text = r.ReadLine()) != null)           //１行づつ読み込む
             {
                 //------------------------------------
                 // 読み込んだファイルの 改行("\r") を削除して、先頭と末尾にあるスペースを削除
                 //------------------------------------
-                str1 = str1.Trim();
+                text = text.Trim();
 
                 //------------------------------------
                 // 入力がない か　文頭に'#'があったら while の条件へ
                 //------------------------------------
-                if (str1.Length == 0)
+                if (text.Length == 0)
                 {
                     continue;
                 }
 
-                if (str1[0] == '#')            //'#'は コメントアウト
+                if (text[0] == '#')            //'#'は コメントアウト
                 {
                     continue;
                 }
@@ -259,51 +259,51 @@ namespace MRB2PMX
                 // １行読取
                 //------------------------------------
 
-                string[] eachLineAry = str1.Split(',');
+                string[] eachLineAry = text.Split(',');
                 //-------------------------------------
                 // 行の要素分ループ
                 //-------------------------------------
-                num1 = 0;               //ループの次数
+                column = 0;               //ループの次数
                 for (int index = 0; index < eachLineAry.Length; index++)
                 {
-                    string str2 = eachLineAry[index];               //取得したカラムの値
-                    str2 = str2.Trim();
+                    string field = eachLineAry[index];               //取得したカラムの値
+                    field = field.Trim();
 
-                    if (str2.Length == 0)
+                    if (field.Length == 0)
                     {
-                        this._matrix[num2, num1] = "";
+                        this._matrix[line, column] = "";
                     }
                     else
                     {
                         // A field starting with a quote keeps only the text up to the next
                         // matching quote, so "a,b" split across a comma is not put back together.
-                        char chr = str2[0];
+                        char chr = field[0];
                         if (chr == '"')
                         {
-                            this._matrix[num2, num1] = str2.Split('"')[1];
+                            this._matrix[line, column] = field.Split('"')[1];
                         }
                         else if (chr == '\'')
                         {
-                            string[] str3 = str2.Split('\'');
-                            this._matrix[num2, num1] = str3[1];
+                            string[] quoted = field.Split('\'');
+                            this._matrix[line, column] = quoted[1];
                         }
                         else
                         {
-                            this._matrix[num2, num1] = str2;
+                            this._matrix[line, column] = field;
                         }
                     }
-                    num1++;
+                    column++;
                 }
 
                 // Shorter rows are padded with "" up to the widest row, so no cell in the grid is
                 // left null.
-                while (num1 < col)
+                while (column < col)
                 {
-                    this._matrix[num2, num1] = "";
-                    num1++;
+                    this._matrix[line, column] = "";
+                    column++;
                 }
 
-                num2++;
+                line++;
             }
             r.Close();
         }
@@ -370,20 +370,20 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
-                    int num34 = 0;               //ループの次数
-                    foreach (var item in a1)
+                    int fieldCount = 0;               //ループの次数
+                    foreach (var item in tokens)
                     {
-                        num34++;
+                        fieldCount++;
                     }
                     //-------------------------------------
 
-                    if (num34 > maxkakutyou)
+                    if (fieldCount > maxkakutyou)
                     {
-                        maxkakutyou = num34;
+                        maxkakutyou = fieldCount;
                     }
                 }
             }
@@ -399,9 +399,9 @@ namespace MRB2PMX
             // rows past the final _row stay null.
             _row = max_line;
 
-            string[] matrix2 = new string[maxkakutyou];
-            string[,] matrix3 = new string[_row, _col];
-            this._matrix = matrix3;
+            string[] fields = new string[maxkakutyou];
+            string[,] table = new string[_row, _col];
+            this._matrix = table;
 
             maxkakutyou = 0;        //拡張行数
             max_line = 0;           //行数
@@ -441,36 +441,36 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
                     maxkakutyou = 0;               //ループの次数
-                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    foreach (string token in tokens)                //foreach(単語 in 配列)
                     {
-                        string str4 = str3;               //取得したカラムの値
-                        str4 = str4.Trim();
+                        string field = token;               //取得したカラムの値
+                        field = field.Trim();
 
-                        if (str4.Length == 0)
+                        if (field.Length == 0)
                         {
-                            matrix2[maxkakutyou] = "";
+                            fields[maxkakutyou] = "";
                         }
                         else
                         {
-                            char chr = str4[0];
+                            char chr = field[0];
                             if (chr == '"')
                             {
-                                string[] str2 = str4.Split('"');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('"');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else if (chr == '\'')
                             {
-                                string[] str2 = str4.Split('\'');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('\'');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else
                             {
-                                matrix2[maxkakutyou] = str4;
+                                fields[maxkakutyou] = field;
                             }
                         }
 
@@ -479,23 +479,23 @@ namespace MRB2PMX
                     //-------------------------------------
                     // 拡張行数以降 ""挿入
                     //-------------------------------------
-                    while (maxkakutyou < matrix2.Length)
+                    while (maxkakutyou < fields.Length)
                     {
-                        matrix2[maxkakutyou] = "";
+                        fields[maxkakutyou] = "";
                         maxkakutyou++;
                     }
 
                     // Rows whose column 42 is empty are dropped, and their grid rows are left for
                     // the next kept row.
-                    if (matrix2[42] != "")
+                    if (fields[42] != "")
                     {
-                        matrix3[max_line, 0] = matrix2[0];    //商品ID(item_id)
-                        matrix3[max_line, 1] = matrix2[1];    //商品タイプ(item_type)
-                        matrix3[max_line, 2] = matrix2[2];    //モデルID(file_id)
-                        matrix3[max_line, 3] = matrix2[3];    //テクスチャID(tex_id)
-                        matrix3[max_line, 4] = matrix2[4];    //サブID(part_id)
+                        table[max_line, 0] = fields[0];    //商品ID(item_id)
+                        table[max_line, 1] = fields[1];    //商品タイプ(item_type)
+                        table[max_line, 2] = fields[2];    //モデルID(file_id)
+                        table[max_line, 3] = fields[3];    //テクスチャID(tex_id)
+                        table[max_line, 4] = fields[4];    //サブID(part_id)
                         
-                        matrix3[max_line, 5] = matrix2[42];  // 表示するカラー
+                        table[max_line, 5] = fields[42];  // 表示するカラー
                         
                         max_line++;
                     }
@@ -564,20 +564,20 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
-                    int num34 = 0;               //ループの次数
-                    foreach (var item in a1)
+                    int fieldCount = 0;               //ループの次数
+                    foreach (var item in tokens)
                     {
-                        num34++;
+                        fieldCount++;
                     }
                     //-------------------------------------
 
-                    if (num34 > maxkakutyou)
+                    if (fieldCount > maxkakutyou)
                     {
-                        maxkakutyou = num34;
+                        maxkakutyou = fieldCount;
                     }
                 }
             }
@@ -592,9 +592,9 @@ namespace MRB2PMX
             _col = 7;
             _row = max_line;
 
-            string[] matrix2 = new string[maxkakutyou];
-            string[,] matrix3 = new string[_row, _col];
-            this._matrix = matrix3;
+            string[] fields = new string[maxkakutyou];
+            string[,] table = new string[_row, _col];
+            this._matrix = table;
 
             maxkakutyou = 0;        //拡張行数
             max_line = 0;           //行数
@@ -634,36 +634,36 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
                     maxkakutyou = 0;               //ループの次数
-                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    foreach (string token in tokens)                //foreach(単語 in 配列)
                     {
-                        string str4 = str3;               //取得したカラムの値
-                        str4 = str4.Trim();
+                        string field = token;               //取得したカラムの値
+                        field = field.Trim();
 
-                        if (str4.Length == 0)
+                        if (field.Length == 0)
                         {
-                            matrix2[maxkakutyou] = "";
+                            fields[maxkakutyou] = "";
                         }
                         else
                         {
-                            char chr = str4[0];
+                            char chr = field[0];
                             if (chr == '"')
                             {
-                                string[] str2 = str4.Split('"');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('"');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else if (chr == '\'')
                             {
-                                string[] str2 = str4.Split('\'');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('\'');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else
                             {
-                                matrix2[maxkakutyou] = str4;
+                                fields[maxkakutyou] = field;
                             }
                         }
 
@@ -672,23 +672,23 @@ namespace MRB2PMX
                     //-------------------------------------
                     // 拡張行数以降 ""挿入
                     //-------------------------------------
-                    while (maxkakutyou < matrix2.Length)
+                    while (maxkakutyou < fields.Length)
                     {
-                        matrix2[maxkakutyou] = "";
+                        fields[maxkakutyou] = "";
                         maxkakutyou++;
                     }
 
                     // Column 26 is copied only for rows that have a mesh name; it may be empty.
-                    if (matrix2[9] != "")       //挿入するメッシュがなければスルー
+                    if (fields[9] != "")       //挿入するメッシュがなければスルー
                     {
-                        matrix3[max_line, 0] = matrix2[0];    //商品ID(item_id)
-                        matrix3[max_line, 1] = matrix2[1];    //商品タイプ(item_type)
-                        matrix3[max_line, 2] = matrix2[2];    //モデルID(file_id)
-                        matrix3[max_line, 3] = matrix2[3];    //テクスチャID(tex_id)
-                        matrix3[max_line, 4] = matrix2[4];    //サブID(part_id)
+                        table[max_line, 0] = fields[0];    //商品ID(item_id)
+                        table[max_line, 1] = fields[1];    //商品タイプ(item_type)
+                        table[max_line, 2] = fields[2];    //モデルID(file_id)
+                        table[max_line, 3] = fields[3];    //テクスチャID(tex_id)
+                        table[max_line, 4] = fields[4];    //サブID(part_id)
 
-                        matrix3[max_line, 5] = matrix2[9];  // 挿入メッシュファイル名
-                        matrix3[max_line, 6] = matrix2[26]; // 髪型時表示メッシュチェック
+                        table[max_line, 5] = fields[9];  // 挿入メッシュファイル名
+                        table[max_line, 6] = fields[26]; // 髪型時表示メッシュチェック
 
                         max_line++;
                     }
@@ -756,20 +756,20 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
-                    int num34 = 0;               //ループの次数
-                    foreach (var item in a1)
+                    int fieldCount = 0;               //ループの次数
+                    foreach (var item in tokens)
                     {
-                        num34++;
+                        fieldCount++;
                     }
                     //-------------------------------------
 
-                    if (num34 > maxkakutyou)
+                    if (fieldCount > maxkakutyou)
                     {
-                        maxkakutyou = num34;
+                        maxkakutyou = fieldCount;
                     }
                 }
             }
@@ -782,9 +782,9 @@ namespace MRB2PMX
             _col = 50;
             _row = max_line;
 
-            string[] matrix2 = new string[maxkakutyou];
-            string[,] matrix3 = new string[_row, _col];
-            this._matrix = matrix3;
+            string[] fields = new string[maxkakutyou];
+            string[,] table = new string[_row, _col];
+            this._matrix = table;
 
             maxkakutyou = 0;        //拡張行数
             max_line = 0;           //行数
@@ -824,36 +824,36 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
                     maxkakutyou = 0;               //ループの次数
-                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    foreach (string token in tokens)                //foreach(単語 in 配列)
                     {
-                        string str4 = str3;               //取得したカラムの値
-                        str4 = str4.Trim();
+                        string field = token;               //取得したカラムの値
+                        field = field.Trim();
 
-                        if (str4.Length == 0)
+                        if (field.Length == 0)
                         {
-                            matrix2[maxkakutyou] = "";
+                            fields[maxkakutyou] = "";
                         }
                         else
                         {
-                            char chr = str4[0];
+                            char chr = field[0];
                             if (chr == '"')
                             {
-                                string[] str2 = str4.Split('"');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('"');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else if (chr == '\'')
                             {
-                                string[] str2 = str4.Split('\'');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('\'');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else
                             {
-                                matrix2[maxkakutyou] = str4;
+                                fields[maxkakutyou] = field;
                             }
                         }
 
@@ -864,18 +864,18 @@ namespace MRB2PMX
                     //-------------------------------------
                     while (maxkakutyou < col)
                     {
-                        matrix2[maxkakutyou] = "";
+                        fields[maxkakutyou] = "";
                         maxkakutyou++;
                     }
 
                     // Column 43 lies inside the 50-field buffer because of the padding above, so a
                     // short row reads "" here instead of throwing.
-                    if (matrix2[43] != "")
+                    if (fields[43] != "")
                     {
-                        matrix3[max_line, 0] = matrix2[3];
-                        matrix3[max_line, 1] = matrix2[4];
+                        table[max_line, 0] = fields[3];
+                        table[max_line, 1] = fields[4];
 
-                        matrix3[max_line, 2] = matrix2[43]; // ファイル名
+                        table[max_line, 2] = fields[43]; // ファイル名
 
                         max_line++;
                     }
@@ -942,20 +942,20 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
-                    int num34 = 0;               //ループの次数
-                    foreach (var item in a1)
+                    int fieldCount = 0;               //ループの次数
+                    foreach (var item in tokens)
                     {
-                        num34++;
+                        fieldCount++;
                     }
                     //-------------------------------------
 
-                    if (num34 > maxkakutyou)
+                    if (fieldCount > maxkakutyou)
                     {
-                        maxkakutyou = num34;
+                        maxkakutyou = fieldCount;
                     }
                 }
             }
@@ -969,9 +969,9 @@ namespace MRB2PMX
 
             _row = max_line;
 
-            string[] matrix2 = new string[maxkakutyou];
-            string[,] matrix3 = new string[_row, _col];
-            this._matrix = matrix3;
+            string[] fields = new string[maxkakutyou];
+            string[,] table = new string[_row, _col];
+            this._matrix = table;
 
 
             maxkakutyou = 0;        //拡張行数
@@ -1012,36 +1012,36 @@ namespace MRB2PMX
                     //------------------------------------
                     // １行読取
                     //------------------------------------
-                    string[] a1 = l.Split(',');
+                    string[] tokens = l.Split(',');
                     //-------------------------------------
                     // 行の要素分ループ
                     //-------------------------------------
                     maxkakutyou = 0;               //ループの次数
-                    foreach (string str3 in a1)                //foreach(単語 in 配列)
+                    foreach (string token in tokens)                //foreach(単語 in 配列)
                     {
-                        string str4 = str3;               //取得したカラムの値
-                        str4 = str4.Trim();
+                        string field = token;               //取得したカラムの値
+                        field = field.Trim();
 
-                        if (str4.Length == 0)
+                        if (field.Length == 0)
                         {
-                            matrix2[maxkakutyou] = "";
+                            fields[maxkakutyou] = "";
                         }
                         else
                         {
-                            char chr = str4[0];
+                            char chr = field[0];
                             if (chr == '"')
                             {
-                                string[] str2 = str4.Split('"');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('"');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else if (chr == '\'')
                             {
-                                string[] str2 = str4.Split('\'');
-                                matrix2[maxkakutyou] = str2[1];
+                                string[] quoted = field.Split('\'');
+                                fields[maxkakutyou] = quoted[1];
                             }
                             else
                             {
-                                matrix2[maxkakutyou] = str4;
+                                fields[maxkakutyou] = field;
                             }
                         }
 
@@ -1052,19 +1052,19 @@ namespace MRB2PMX
                     //-------------------------------------
                     while (maxkakutyou < col)
                     {
-                        matrix2[maxkakutyou] = "";
+                        fields[maxkakutyou] = "";
                         maxkakutyou++;
                     }
 
                     //---------------------------------------
-                    if (matrix2[22] != "")
+                    if (fields[22] != "")
                     {
-                        matrix3[max_line, 0] = matrix2[3];
-                        matrix3[max_line, 1] = matrix2[4];
+                        table[max_line, 0] = fields[3];
+                        table[max_line, 1] = fields[4];
 
                         // The file name goes into column 19, not column 2 as in the partner table,
                         // so readers of this table must look there.
-                        matrix3[max_line, 19] = matrix2[22];    // ファイル名
+                        table[max_line, 19] = fields[22];    // ファイル名
 
                         max_line++;
                     }

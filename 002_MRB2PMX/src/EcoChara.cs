@@ -53,40 +53,40 @@ namespace MRB2PMX
             catch (IndexOutOfRangeException) { return ""; }
         }
 
-        public string GetEqui(装備箇所 num)
+        public string GetEqui(装備箇所 equiNum)
         {
             // A sub slot reports the id stored in its main slot. Only one level of Root is
             // followed.
-            if (ed.Root[(int)num] != 装備箇所.該当なし)
-                return ed.ItemId[(int)ed.Root[(int)num]];
+            if (ed.Root[(int)equiNum] != 装備箇所.該当なし)
+                return ed.ItemId[(int)ed.Root[(int)equiNum]];
             else
-                return ed.ItemId[(int)num];
+                return ed.ItemId[(int)equiNum];
         }
 
         /// <summary>
         /// True only for a main slot that holds an item. Sub slots and empty slots give false.
         /// </summary>
-        public bool GetEquiRoot(装備箇所 num)
+        public bool GetEquiRoot(装備箇所 equiNum)
         {
-            if (ed.Root[(int)num] != 装備箇所.該当なし)
+            if (ed.Root[(int)equiNum] != 装備箇所.該当なし)
                 return false;
             else
             {
-                if (ed.ItemId[(int)num] == "")
+                if (ed.ItemId[(int)equiNum] == "")
                     return false;
                 else
                     return true;
             }
         }
 
-        public string GetEquiName(装備箇所 num)
+        public string GetEquiName(装備箇所 equiNum)
         {
             // A sub slot shows the main slot's name wrapped as "→(name)", so it is clear the item
             // is borrowed.
-            if (ed.Root[(int)num] != 装備箇所.該当なし)
-                return "→(" + ed.ItemName[(int)ed.Root[(int)num]] + ")";
+            if (ed.Root[(int)equiNum] != 装備箇所.該当なし)
+                return "→(" + ed.ItemName[(int)ed.Root[(int)equiNum]] + ")";
             else
-                return ed.ItemName[(int)num];
+                return ed.ItemName[(int)equiNum];
         }
 
         private void ClearEquiType(EquiTypeName equiType)
@@ -916,23 +916,23 @@ namespace MRB2PMX
             return 装備箇所.該当なし;
         }
 
-        public EquiTypeName GetEquiType(装備箇所 num)
+        public EquiTypeName GetEquiType(装備箇所 equiNum)
         {
-            return ed.EquiType[(int)num];
+            return ed.EquiType[(int)equiNum];
         }
 
-        public string GetEquiTypeName(装備箇所 num)
+        public string GetEquiTypeName(装備箇所 equiNum)
         {
-            if (ed.Root[(int)num] != 装備箇所.該当なし)
+            if (ed.Root[(int)equiNum] != 装備箇所.該当なし)
             {
                 // An occupied sub slot shows its type in parentheses. Main slots and empty slots
                 // show the plain type name.
-                if (ed.ItemId[(int)num] != "")
+                if (ed.ItemId[(int)equiNum] != "")
                 {
-                    return "(" + ed.EquiType[(int)num].ToString() + ")";
+                    return "(" + ed.EquiType[(int)equiNum].ToString() + ")";
                 }
             }
-            return ed.EquiType[(int)num].ToString();
+            return ed.EquiType[(int)equiNum].ToString();
         }
 
         public EquiTypeName GetEquiType(string name)

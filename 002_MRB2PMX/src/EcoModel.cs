@@ -790,14 +790,14 @@ namespace MRB2PMX {
 		}
 //---------------------------------------------------------------------------
 		public String[] GetTexName() {
-			String[]	aaat	= null;
+			String[]	names	= null;
 			int			len		= 0;
 			for (int i = 2; i < Mrb.Length; i++) {
 				if (Mrb[i] != null) {
 					len	+= Mrb[i].GetTextureNum();
 				}
 			}
-			aaat	= new String[len];
+			names	= new String[len];
 			len		= 0;
 			for (int i = 2; i < Mrb.Length; i++) {
 				if (Mrb[i] != null) {
@@ -805,13 +805,13 @@ namespace MRB2PMX {
 					if (texName != null) {
 						int			li	= texName.Length;
 						for (int j = 0; j < li; j++) {
-							aaat[len]	= texName[j];
+							names[len]	= texName[j];
 							len++;
 						}
 					}
 				}
 			}
-			return aaat;
+			return names;
 		}
 //---------------------------------------------------------------------------
 		public class AttrData {

@@ -405,10 +405,10 @@ namespace MRB2PMX
                     }
                     return null;
                 case 1: // --- pack
-                    var str2 = _fileName.ToUpper();
-                    if (AllFileNameHed.ContainsKey(str2))
+                    var upperName = _fileName.ToUpper();
+                    if (AllFileNameHed.ContainsKey(upperName))
                     {
-                        EcoHeader hedInfo = AllFileNameHed[str2];
+                        EcoHeader hedInfo = AllFileNameHed[upperName];
                         return hedInfo.Path;
                     }
                     return null;
@@ -584,19 +584,19 @@ namespace MRB2PMX
                     return bytes;
                 // --- pack
                 case 1: 
-                    var str2 = _fileName.ToUpper();
+                    var upperName = _fileName.ToUpper();
                     if (!IsNotCache)
                     {
-                        if (HedFileData.ContainsKey(str2))
+                        if (HedFileData.ContainsKey(upperName))
                         {
-                            HedFileName.Remove(str2);
-                            HedFileName.Add(str2);
-                            return HedFileData[str2];
+                            HedFileName.Remove(upperName);
+                            HedFileName.Add(upperName);
+                            return HedFileData[upperName];
                         }
                     }
-                    if (AllFileNameHed.ContainsKey(str2))
+                    if (AllFileNameHed.ContainsKey(upperName))
                     {
-                        EcoHeader hedInfo = AllFileNameHed[str2];
+                        EcoHeader hedInfo = AllFileNameHed[upperName];
                         int srcIndex = hedInfo.SrcIndex;
                         int srcSize = hedInfo.SrcSize;
                         int destSize = hedInfo.DstSize;
@@ -619,7 +619,7 @@ namespace MRB2PMX
                             }
                         }
                         else { bytes = src; }
-                        HedFileName.Remove(str2);
+                        HedFileName.Remove(upperName);
                         // キャッシュ超過なら先頭を消す
                         if (HedFileName.Count == CacheCountMax)
                         {
@@ -628,8 +628,8 @@ namespace MRB2PMX
                             HedFileData.Remove(s);
                         }
                         // input unpack list
-                        HedFileData[str2] = bytes;
-                        HedFileName.Add(str2);
+                        HedFileData[upperName] = bytes;
+                        HedFileName.Add(upperName);
                         return bytes;
                     }
                     return null;

@@ -265,12 +265,12 @@ namespace MRB2PMX
 				}
 				string[] data = new string[50];
 				string Index = Jcsv.matrix[i, 1];
-				int i2;
-				if (EquiPictIndex.TryGetValue(Index, out i2))
+				int pictRow;
+				if (EquiPictIndex.TryGetValue(Index, out pictRow))
 				{
 					for (int j = 0; j < data.Length; j++)
 					{
-						data[j] = Icsv.matrix[i2, j];
+						data[j] = Icsv.matrix[pictRow, j];
 					}
 					// Columns 0 and 1 and columns 40 to 47 are replaced with item6.csv fields.
 					// Column 44 is read as the motion style and column 46 turns "$R" into line
@@ -810,10 +810,10 @@ namespace MRB2PMX
 						//親を考慮し姿勢を計算する
 						for (int k = 0; k < Bone.Length; k++)
 						{
-							int i2 = Bone[k].ParentBoneIndex;
-							if (i2 != -1)
+							int parent = Bone[k].ParentBoneIndex;
+							if (parent != -1)
 							{
-								Bone[k].BoneMat *= Bone[i2].BoneMat;
+								Bone[k].BoneMat *= Bone[parent].BoneMat;
 							}
 							CombMat[k] = Bone[k].OffsetMat * Bone[k].BoneMat;
 						}
@@ -950,10 +950,10 @@ namespace MRB2PMX
 			// in the list than its child.
 			for (int i = 0; i < Bone.Length; i++)
 			{
-				int i2 = Bone[i].ParentBoneIndex;
-				if (i2 != -1)
+				int parent = Bone[i].ParentBoneIndex;
+				if (parent != -1)
 				{
-					Bone[i].InitMat *= Bone[i2].OffsetMat;
+					Bone[i].InitMat *= Bone[parent].OffsetMat;
 				}
 			}
 		}

@@ -158,12 +158,12 @@ namespace MRB2PMX
                     if (searchBox.Text != "" && pair.Value[1].IndexOf(searchBox.Text) < 0)
                         continue;
 
-                    string[] array = new string[2];
-                    array[0] = pair.Value[0];
-                    array[1] = pair.Value[1];
-                    ListViewItem item = new ListViewItem(array);
-                    item.SubItems[0].Tag = array[1];
-                    item.SubItems[1].Tag = array[1];
+                    string[] columns = new string[2];
+                    columns[0] = pair.Value[0];
+                    columns[1] = pair.Value[1];
+                    ListViewItem item = new ListViewItem(columns);
+                    item.SubItems[0].Tag = columns[1];
+                    item.SubItems[1].Tag = columns[1];
                     arraylist.Add(item);
                 }
             }
@@ -317,12 +317,12 @@ namespace MRB2PMX
                         if (searchBox.Text != "" && pair.Value[1].IndexOf(searchBox.Text) < 0)
                             continue;
 
-                        string[] array = new string[] { "", "" };
-                        array[0] = pair.Value[0];
-                        array[1] = pair.Value[1];
-                        ListViewItem item = new ListViewItem(array);
-                        item.SubItems[0].Tag = array[1];
-                        item.SubItems[1].Tag = array[1];
+                        string[] columns = new string[] { "", "" };
+                        columns[0] = pair.Value[0];
+                        columns[1] = pair.Value[1];
+                        ListViewItem item = new ListViewItem(columns);
+                        item.SubItems[0].Tag = columns[1];
+                        item.SubItems[1].Tag = columns[1];
                         arraylist.Add(item);
                     }
                     this.ListViewItem = arraylist.ToArray();
@@ -1055,30 +1055,30 @@ namespace MRB2PMX
                         return;
                     }
 
-                    string[] array1 = new string[2];
+                    string[] columns = new string[2];
                     // Dropped files get ids "0", "1", … in drop order, so id "0" is always the
                     // first file.
-                    array1[0] = i.ToString();
-                    array1[1] = Path.GetFileNameWithoutExtension(tmpFilePath[i]);
+                    columns[0] = i.ToString();
+                    columns[1] = Path.GetFileNameWithoutExtension(tmpFilePath[i]);
                     // Builds a 40-column row in the model-row layout, with the file name in column
                     // 2 and its folder in column 39. All other columns are empty strings.
-                    var array2 = new string[40];
-                    for (int j = 0; j < 40; j++) { array2[j] = ""; }
-                    array2[2] = array1[1];
-                    array2[39] = Path.GetDirectoryName(tmpFilePath[i]);
+                    var row = new string[40];
+                    for (int j = 0; j < 40; j++) { row[j] = ""; }
+                    row[2] = columns[1];
+                    row[39] = Path.GetDirectoryName(tmpFilePath[i]);
 
                     if (ViewData[7] == null)
                     {
                         ViewData[7] = new Dictionary<string, string[]>();
-                        ViewData[7][array1[0]] = array2;
+                        ViewData[7][columns[0]] = row;
                     }
                     else
                     {
-                        ViewData[7][array1[0]] = array2;
+                        ViewData[7][columns[0]] = row;
                     }
 
 
-                    ListViewItem viewitem = new ListViewItem(array1);
+                    ListViewItem viewitem = new ListViewItem(columns);
                     arraylist.Add(viewitem);
                 }
                 this.ListViewItem = arraylist.ToArray();
