@@ -42,7 +42,7 @@ public class PmxTests
             Assert.Equal("TEX_40_01_00.tga", pmx.TextureName[pmx.Material[0].TextureIndex], true);
             // Its render states come from the game's .CT file.
             Assert.True(pmx.Material[0].Ct.VSEnable[0]);
-            Assert.Equal(SharpDX.Direct3D9.Cull.Counterclockwise, pmx.Material[0].Ct.RenderSatet[0].CullMode);
+            Assert.Equal(SharpDX.Direct3D9.Cull.Counterclockwise, pmx.Material[0].Ct.RenderState[0].CullMode);
         }
     }
 

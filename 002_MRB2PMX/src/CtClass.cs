@@ -86,29 +86,29 @@ namespace MRB2PMX
                 {
                     c.VertexShader[j] = this.GetInt(ini[passc, "VertexShader"]);
 
-                    c.RenderSatet[j].AlphaBlendEnable = this.GetEnable(ini[passc, "RS_AlphaBlendEnable"]);
-                    c.RenderSatet[j].AlphaFunc = GetCompare(ini[passc, "RS_AlphaFunc"]);
-                    c.RenderSatet[j].AlphaRef = this.GetInt(ini[passc, "RS_AlphaRef"]);
-                    c.RenderSatet[j].AlphaTestEnable = this.GetEnable(ini[passc, "RS_AlphaTestEnable"]);
+                    c.RenderState[j].AlphaBlendEnable = this.GetEnable(ini[passc, "RS_AlphaBlendEnable"]);
+                    c.RenderState[j].AlphaFunc = GetCompare(ini[passc, "RS_AlphaFunc"]);
+                    c.RenderState[j].AlphaRef = this.GetInt(ini[passc, "RS_AlphaRef"]);
+                    c.RenderState[j].AlphaTestEnable = this.GetEnable(ini[passc, "RS_AlphaTestEnable"]);
 
-                    c.RenderSatet[j].BlendOp = GetBlendOperation(ini[passc, "RS_BlendOp"]);
+                    c.RenderState[j].BlendOp = GetBlendOperation(ini[passc, "RS_BlendOp"]);
 
-                    c.RenderSatet[j].CullMode = GetCull(ini[passc, "RS_CullMode"]);
-                    c.RenderSatet[j].DestBlend = GetBlend(ini[passc, "RS_DestBlend"]);
-                    c.RenderSatet[j].Lighting = this.GetEnable(ini[passc, "RS_Lighting"]);
+                    c.RenderState[j].CullMode = GetCull(ini[passc, "RS_CullMode"]);
+                    c.RenderState[j].DestBlend = GetBlend(ini[passc, "RS_DestBlend"]);
+                    c.RenderState[j].Lighting = this.GetEnable(ini[passc, "RS_Lighting"]);
 
-                    c.RenderSatet[j].SrcBlend = GetBlend(ini[passc, "RS_SrcBlend"]);
+                    c.RenderState[j].SrcBlend = GetBlend(ini[passc, "RS_SrcBlend"]);
 
-                    c.RenderSatet[j].TFactor = GetEnable(ini[passc, "RS_TFactor"]);
-                    c.RenderSatet[j].ZEnable = this.GetEnable(ini[passc, "RS_ZEnable"]);
-                    c.RenderSatet[j].ZFunc = GetCompare(ini[passc, "RS_ZFunc"]);
-                    c.RenderSatet[j].ZWriteEnable = GetEnable(ini[passc, "RS_ZWriteEnable"]);
+                    c.RenderState[j].TFactor = GetEnable(ini[passc, "RS_TFactor"]);
+                    c.RenderState[j].ZEnable = this.GetEnable(ini[passc, "RS_ZEnable"]);
+                    c.RenderState[j].ZFunc = GetCompare(ini[passc, "RS_ZFunc"]);
+                    c.RenderState[j].ZWriteEnable = GetEnable(ini[passc, "RS_ZWriteEnable"]);
 
 
-                    c.RenderSatet[j].SpecularEnable = this.GetEnable(ini[passc, "RS_SpecularEnable"]);
+                    c.RenderState[j].SpecularEnable = this.GetEnable(ini[passc, "RS_SpecularEnable"]);
                     // A missing or non-numeric value falls back to 15, which turns on all four
                     // colour channel bits of ColorWriteEnable.
-                    c.RenderSatet[j].ColorWriteEnable = (SharpDX.Direct3D9.ColorWriteEnable)this.GetInt(ini[passc, "RS_ColorWriteEnable"], 15);
+                    c.RenderState[j].ColorWriteEnable = (SharpDX.Direct3D9.ColorWriteEnable)this.GetInt(ini[passc, "RS_ColorWriteEnable"], 15);
 
                     c.TextureStage0[j].ColorOp = this.GetTextureOperation(ini[passc, "TSS0_ColorOp"]);
                     c.TextureStage0[j].ColorArg1 = this.GetTextureArgument(ini[passc, "TSS0_ColorArg1"]);

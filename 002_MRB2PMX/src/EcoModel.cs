@@ -15,7 +15,7 @@ namespace MRB2PMX {
 
 		public float				Scale { get; set; }
 		public bool					IsEffectOn  = true;
-		public string				errMeaasge  = "";
+		public string				errMessage  = "";
 
 		private AttrData[]			Attr;
 		public  MrbData[]			Mrb;
@@ -68,22 +68,22 @@ namespace MRB2PMX {
 //---------------------------------------------------------------------------
 		public bool CreateMrb(string fileName, Pmx pmx) {
 			if (Mrb[0].modelNum != pmx.Material.Length) {
-				errMeaasge	= "材質の数が違います。";
+				errMessage	= "材質の数が違います。";
 				return false;
 			}
 			for (int i = 0; i < Mrb[0].modelNum; i++) {
 				if (Mrb[0].Model[i].ObjName != pmx.Material[i].materialName) {
-					errMeaasge	= "材質名が違います (" + pmx.Material[i].materialName + ")";
+					errMessage	= "材質名が違います (" + pmx.Material[i].materialName + ")";
 					return false;
 				}
 			}
 			if (Mrb[0].boneNum != pmx.Bone.Length) {
-				errMeaasge	= "ボーンの数が違います。";
+				errMessage	= "ボーンの数が違います。";
 				return false;
 			}
 			for (int i = 0; i < Mrb[0].boneNum; i++) {
 				if (Mrb[0].bone[i].mrbBoneName != pmx.Bone[i].boneName) {
-					errMeaasge	= "ボーン名が違います (" + pmx.Bone[i].boneName + ")";
+					errMessage	= "ボーン名が違います (" + pmx.Bone[i].boneName + ")";
 					return false;
 				}
 			}
@@ -572,7 +572,7 @@ namespace MRB2PMX {
 		}
 //---------------------------------------------------------------------------
 		public bool OpenMrb(string fileName) {
-			errMeaasge	= "";
+			errMessage	= "";
 			Mrb		= new MrbData[1];
 			Mrb[0]	= new MrbData(es);
 			byte[] buf	= null;
@@ -582,11 +582,11 @@ namespace MRB2PMX {
 				buf		= null;
 			}
 			if (buf == null) {
-				errMeaasge	= errMeaasge + "Mrbrが見つかりません（" + fileName + "）\r\n";
+				errMessage	= errMessage + "Mrbrが見つかりません（" + fileName + "）\r\n";
 				return false;
 			}
 			if (Mrb[0].OpenMrb(buf, fileName, "", 1.0f) == false) {
-				errMeaasge	= errMeaasge + "Mrbrの読み込みに失敗しました（" + fileName + "）\r\n";
+				errMessage	= errMessage + "Mrbrの読み込みに失敗しました（" + fileName + "）\r\n";
 				return false;
 			}
 
@@ -594,7 +594,7 @@ namespace MRB2PMX {
 		}
 //---------------------------------------------------------------------------
 		public bool OpenEcoModel(string[] csv, float scaling, string path = "") {
-			errMeaasge	= "";
+			errMessage	= "";
 			Attr	= new AttrData[csv.Length * 2];
 			for (int i = 0; i < (csv.Length * 2); i++) {
 				Attr[i]		= new AttrData();
@@ -610,13 +610,13 @@ namespace MRB2PMX {
 				} else {
 					Mrb[i]		= new MrbData(es);
 					byte[]		buf		= es.ReadEcoFile(fileName + ".txt", path);
-					// A missing attribute file is only noted in errMeaasge, and loading continues.
+					// A missing attribute file is only noted in errMessage, and loading continues.
 					// A file that is present but unreadable stops the load.
 					if (buf == null) {
-						errMeaasge	= errMeaasge + "Attrが見つかりません（" + fileName + ".txt）\r\n";
+						errMessage	= errMessage + "Attrが見つかりません（" + fileName + ".txt）\r\n";
 					} else { 
 						if (Attr[i].OpenAttr(buf) == false) {
-							errMeaasge	= errMeaasge + "Attrの読み込みに失敗しました（" + fileName + "）\r\n";
+							errMessage	= errMessage + "Attrの読み込みに失敗しました（" + fileName + "）\r\n";
 							return false;
 						}
 						// Parts in slots 5 to 32 get Parent i - 5 and bone suffix "sNN". For
@@ -650,11 +650,11 @@ namespace MRB2PMX {
 
 								byte[]		bMrBuf		= es.ReadEcoFile(mrbFileName, "");
 								if (bMrBuf == null){
-									errMeaasge	= errMeaasge + "Mrbrが見つかりません（" + mrbFileName + "）\r\n";
+									errMessage	= errMessage + "Mrbrが見つかりません（" + mrbFileName + "）\r\n";
 									return false;
 								}
 								if (Mrb[csv.Length + i].OpenMrb(bMrBuf, mrbFileName, subName, 1.0f) == false) {
-									errMeaasge	= errMeaasge + "Mrbrの読み込みに失敗しました（" + mrbFileName + "）\r\n";
+									errMessage	= errMessage + "Mrbrの読み込みに失敗しました（" + mrbFileName + "）\r\n";
 									return false;
 								}
 							}
@@ -673,11 +673,11 @@ namespace MRB2PMX {
 						}
 						byte[]		bBuf	= es.ReadEcoFile(Mrb[i].MrbName, "");
 						if (bBuf == null) {
-							errMeaasge	= errMeaasge + "Mrbrが見つかりません（" + Mrb[i].MrbName + "）\r\n";
+							errMessage	= errMessage + "Mrbrが見つかりません（" + Mrb[i].MrbName + "）\r\n";
 							return false;
 						}
 						if (Mrb[i].OpenMrb(bBuf, Mrb[i].MrbName, subName2, scaling) == false) {
-							errMeaasge	= errMeaasge + "Mrbrの読み込みに失敗しました（" + Mrb[i].MrbName + "）\r\n";
+							errMessage	= errMessage + "Mrbrの読み込みに失敗しました（" + Mrb[i].MrbName + "）\r\n";
 							return false;
 						}
 					}

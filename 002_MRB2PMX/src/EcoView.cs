@@ -103,7 +103,7 @@ namespace MRB2PMX
 
         #region ビュー調整変数
         private int clientHeight = 600;
-        private int clientWight = 800;
+        private int clientWidth = 800;
         private float _rotate_Y = -90;
         private float _rotate_X = 180;
 
@@ -159,9 +159,9 @@ namespace MRB2PMX
         Texture[] boneTexture;
         Texture targetTexture = null;
         Surface depthStencilSurface = null;
-        Surface targeSurfacet = null;
+        Surface targetSurface = null;
         Surface oldDepthBuffer = null;
-        Surface oldRenderTarge = null;
+        Surface oldRenderTarget = null;
         Sprite sp;
         SharpDX.Direct3D9.Font font_;
         #endregion デバイス変数
@@ -210,7 +210,7 @@ namespace MRB2PMX
         /// Edge length of the square shadow map. Changing it through SetSmSize recreates the map at
         /// once.
         /// </summary>
-        int SadowMapSize = 512;
+        int ShadowMapSize = 512;
 
         private int nWeight = 10;
 
@@ -236,7 +236,7 @@ namespace MRB2PMX
             MaximizeBox = true;
             MinimizeBox = false;
 
-            ClientSize = new Size(clientWight, clientHeight);
+            ClientSize = new Size(clientWidth, clientHeight);
 
             // Opaque together with AllPaintingInWmPaint stops Windows Forms from erasing the
             // background, which would flicker under the Direct3D output.
@@ -368,28 +368,28 @@ namespace MRB2PMX
             switch (n)
             {
                 case 0:
-                    clientWight = 640;
+                    clientWidth = 640;
                     clientHeight = 480;
                     break;
                 case 1:
-                    clientWight = 800;
+                    clientWidth = 800;
                     clientHeight = 600;
                     break;
                 case 2:
-                    clientWight = 1024;
+                    clientWidth = 1024;
                     clientHeight = 768;
                     break;
                 default:
-                    clientWight = 640;
+                    clientWidth = 640;
                     clientHeight = 480;
                     break;
             }
-            ClientSize = new Size(clientWight, clientHeight);
+            ClientSize = new Size(clientWidth, clientHeight);
         }
 
         public void SetViewSize(int w, int h)
         {
-            clientWight = w;
+            clientWidth = w;
             clientHeight = h;
             ClientSize = new Size(w, h);
         }
@@ -537,7 +537,7 @@ namespace MRB2PMX
 
         public void SetSmSize(int size)
         {
-            SadowMapSize = size;
+            ShadowMapSize = size;
 
             CreatShadowMap();
         }
@@ -574,10 +574,10 @@ namespace MRB2PMX
             presentParam_.PresentationInterval = unchecked((PresentInterval)(int)0x80000000);       //即時実行
 
             //device作成
-            Direct3D D3Dcreat = new Direct3D();
+            Direct3D direct3D = new Direct3D();
 
             // ディスプレイフォーマットが32ビットカラーであることを確認
-            Format format = D3Dcreat.GetAdapterDisplayMode(0).Format;                               //アダプタ0番のフォーマット情報
+            Format format = direct3D.GetAdapterDisplayMode(0).Format;                               //アダプタ0番のフォーマット情報
             // Only a 32-bit X8R8G8B8 desktop is accepted.
             if (format != Format.X8R8G8B8)
             {
@@ -588,7 +588,7 @@ namespace MRB2PMX
             // ハードウェアT&L機能とシェーダバージョンをチェック
             Capabilities caps;           //ディスプレイアダプタ能力クラス
 
-            caps = D3Dcreat.GetDeviceCaps(0, DeviceType.Hardware);               //ハードウェア描画オブジェクト作成
+            caps = direct3D.GetDeviceCaps(0, DeviceType.Hardware);               //ハードウェア描画オブジェクト作成
             if (caps.VertexShaderVersion < new Version(2, 0))
             {
                 MessageBox.Show("頂点シェーダのバージョンが2.0未満のため中止します。", "初期化の中止");
@@ -616,11 +616,11 @@ namespace MRB2PMX
             MultiSample_ = 0;
             // Records the highest supported level: 2 for four samples, 1 for two, 0 for none.
             // SetMultiSample uses it as its upper bound.
-            if (D3Dcreat.CheckDeviceMultisampleType(0, DeviceType.Hardware, Format.A8R8G8B8, true, MultisampleType.FourSamples))
+            if (direct3D.CheckDeviceMultisampleType(0, DeviceType.Hardware, Format.A8R8G8B8, true, MultisampleType.FourSamples))
             {
                 MultiSample_ = 2;
             }
-            else if (D3Dcreat.CheckDeviceMultisampleType(0, DeviceType.Hardware, Format.A8R8G8B8, true, MultisampleType.TwoSamples))
+            else if (direct3D.CheckDeviceMultisampleType(0, DeviceType.Hardware, Format.A8R8G8B8, true, MultisampleType.TwoSamples))
             {
                 MultiSample_ = 1;
             }
@@ -628,7 +628,7 @@ namespace MRB2PMX
             //device作成
             try
             {
-                device_ = new Device(D3Dcreat, 0, DeviceType.Hardware, this.Handle,
+                device_ = new Device(direct3D, 0, DeviceType.Hardware, this.Handle,
                                     CreateFlags.HardwareVertexProcessing,
                                     presentParam_);
             }
@@ -701,9 +701,9 @@ namespace MRB2PMX
                 depthStencilSurface.Dispose();
             }
 
-            if (targeSurfacet != null)
+            if (targetSurface != null)
             {
-                targeSurfacet.Dispose();
+                targetSurface.Dispose();
             }
 
             if (oldDepthBuffer != null)
@@ -713,20 +713,20 @@ namespace MRB2PMX
 
             }
 
-            if (oldRenderTarge != null)
+            if (oldRenderTarget != null)
             {
-                oldRenderTarge.Dispose();
-                oldRenderTarge = null;
+                oldRenderTarget.Dispose();
+                oldRenderTarget = null;
             }
 
             // With the default size of 512, the shadow map is a 512 x 512 R32F texture.
-            targetTexture = new Texture(device_, SadowMapSize, SadowMapSize, 1, Usage.RenderTarget, Format.R32F, Pool.Default);
-            targeSurfacet = targetTexture.GetSurfaceLevel(0);
+            targetTexture = new Texture(device_, ShadowMapSize, ShadowMapSize, 1, Usage.RenderTarget, Format.R32F, Pool.Default);
+            targetSurface = targetTexture.GetSurfaceLevel(0);
 
-            depthStencilSurface = Surface.CreateDepthStencil(device_, SadowMapSize, SadowMapSize, Format.D24S8, MultisampleType.None, 0, true);
+            depthStencilSurface = Surface.CreateDepthStencil(device_, ShadowMapSize, ShadowMapSize, Format.D24S8, MultisampleType.None, 0, true);
 
             oldDepthBuffer = device_.DepthStencilSurface;
-            oldRenderTarge = device_.GetRenderTarget(0);
+            oldRenderTarget = device_.GetRenderTarget(0);
 
         }
 
@@ -1611,7 +1611,7 @@ namespace MRB2PMX
                 Matrix mat;
                 if (Num == 0)
                 {
-                    device_.SetRenderTarget(0, targeSurfacet);
+                    device_.SetRenderTarget(0, targetSurface);
                     device_.DepthStencilSurface = depthStencilSurface;
                     // The shadow map is cleared to white so texels that no model covers count as
                     // far away.
@@ -1621,7 +1621,7 @@ namespace MRB2PMX
                 {
                     // Restores the back buffer and depth buffer captured in CreatShadowMap. The
                     // later passes, the text drawing and SavePng all rely on this.
-                    device_.SetRenderTarget(0, oldRenderTarge);
+                    device_.SetRenderTarget(0, oldRenderTarget);
                     device_.DepthStencilSurface = oldDepthBuffer;
                     device_.Clear(ClearFlags.ZBuffer | ClearFlags.Target, nBackColor, 1f, 0);
                 }
@@ -1754,7 +1754,7 @@ namespace MRB2PMX
                     // The shader needs the bone texture width to address each matrix's four
                     // texels.
                     effect.SetValue<float>("BoneTextureSize", CombMat[n].Length * 4);
-                    effect.SetValue<float>("ShadowSize", SadowMapSize);
+                    effect.SetValue<float>("ShadowSize", ShadowMapSize);
 
                     device_.BeginScene();													//シーン描画開始
                     {
@@ -2018,10 +2018,10 @@ namespace MRB2PMX
                 textureToon = null;
             }
 
-            if (targeSurfacet != null)
+            if (targetSurface != null)
             {
-                targeSurfacet.Dispose();
-                targeSurfacet = null;
+                targetSurface.Dispose();
+                targetSurface = null;
             }
 
             if (targetTexture != null)
@@ -2042,10 +2042,10 @@ namespace MRB2PMX
                 oldDepthBuffer = null;
             }
 
-            if (oldRenderTarge != null)
+            if (oldRenderTarget != null)
             {
-                oldRenderTarge.Dispose();
-                oldRenderTarge = null;
+                oldRenderTarget.Dispose();
+                oldRenderTarget = null;
             }
 
             if (decl != null)
@@ -2097,20 +2097,20 @@ namespace MRB2PMX
             // Render and texture-stage states for a material pass are taken from that material's
             // Ct data for the given pass index.
             device_.SetRenderState(RenderState.MultisampleAntialias, true);
-            device_.SetRenderState(RenderState.AlphaBlendEnable, ct.RenderSatet[pass].AlphaBlendEnable);
-            device_.SetRenderState(RenderState.AlphaFunc, ct.RenderSatet[pass].AlphaFunc);
-            device_.SetRenderState(RenderState.AlphaRef, ct.RenderSatet[pass].AlphaRef);
-            device_.SetRenderState(RenderState.AlphaTestEnable, ct.RenderSatet[pass].AlphaTestEnable);
-            device_.SetRenderState(RenderState.BlendOperation, ct.RenderSatet[pass].BlendOp);
-            device_.SetRenderState(RenderState.DestinationBlend, ct.RenderSatet[pass].DestBlend);
-            device_.SetRenderState(RenderState.CullMode, ct.RenderSatet[pass].CullMode);
-            device_.SetRenderState(RenderState.SpecularEnable, ct.RenderSatet[pass].SpecularEnable);
-            device_.SetRenderState(RenderState.SourceBlend, ct.RenderSatet[pass].SrcBlend);
-            device_.SetRenderState(RenderState.TextureFactor, ct.RenderSatet[pass].TFactor);
-            device_.SetRenderState(RenderState.ZEnable, ct.RenderSatet[pass].ZEnable);
-            device_.SetRenderState(RenderState.ZFunc, ct.RenderSatet[pass].ZFunc);
-            device_.SetRenderState(RenderState.ZWriteEnable, ct.RenderSatet[pass].ZWriteEnable);
-            device_.SetRenderState(RenderState.ColorWriteEnable, ct.RenderSatet[pass].ColorWriteEnable);
+            device_.SetRenderState(RenderState.AlphaBlendEnable, ct.RenderState[pass].AlphaBlendEnable);
+            device_.SetRenderState(RenderState.AlphaFunc, ct.RenderState[pass].AlphaFunc);
+            device_.SetRenderState(RenderState.AlphaRef, ct.RenderState[pass].AlphaRef);
+            device_.SetRenderState(RenderState.AlphaTestEnable, ct.RenderState[pass].AlphaTestEnable);
+            device_.SetRenderState(RenderState.BlendOperation, ct.RenderState[pass].BlendOp);
+            device_.SetRenderState(RenderState.DestinationBlend, ct.RenderState[pass].DestBlend);
+            device_.SetRenderState(RenderState.CullMode, ct.RenderState[pass].CullMode);
+            device_.SetRenderState(RenderState.SpecularEnable, ct.RenderState[pass].SpecularEnable);
+            device_.SetRenderState(RenderState.SourceBlend, ct.RenderState[pass].SrcBlend);
+            device_.SetRenderState(RenderState.TextureFactor, ct.RenderState[pass].TFactor);
+            device_.SetRenderState(RenderState.ZEnable, ct.RenderState[pass].ZEnable);
+            device_.SetRenderState(RenderState.ZFunc, ct.RenderState[pass].ZFunc);
+            device_.SetRenderState(RenderState.ZWriteEnable, ct.RenderState[pass].ZWriteEnable);
+            device_.SetRenderState(RenderState.ColorWriteEnable, ct.RenderState[pass].ColorWriteEnable);
 
             device_.SetTextureStageState(0, TextureStage.ColorOperation, ct.TextureStage0[pass].ColorOp);
             device_.SetTextureStageState(0, TextureStage.ColorArg1, ct.TextureStage0[pass].ColorArg1);
@@ -2221,7 +2221,7 @@ namespace MRB2PMX
             }
 
             // Reads the captured back buffer surface, not the shadow target.
-            Stream surface = SharpDX.Direct3D9.Surface.ToStream(this.oldRenderTarge, SharpDX.Direct3D9.ImageFileFormat.Bmp);
+            Stream surface = SharpDX.Direct3D9.Surface.ToStream(this.oldRenderTarget, SharpDX.Direct3D9.ImageFileFormat.Bmp);
             Bitmap bmp = (Bitmap)Bitmap.FromStream(surface, false, false);
 
             DateTime n = DateTime.Now;

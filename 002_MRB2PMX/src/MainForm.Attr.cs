@@ -109,7 +109,7 @@ namespace MRB2PMX
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
             {
-                OutputBox.Text += Em.errMeaasge;
+                OutputBox.Text += Em.errMessage;
                 return;
             }
 
@@ -219,12 +219,12 @@ namespace MRB2PMX
             }
             // Reports success only when the model carries no error message, including one left by
             // an earlier open.
-            if (Em.errMeaasge == "")
+            if (Em.errMessage == "")
             {
                 OutputBox.Text += "変更が終了しました\r\n";
                 return;
             }
-            OutputBox.Text += Em.errMeaasge;
+            OutputBox.Text += Em.errMessage;
         }
 
         /// <summary>
@@ -572,7 +572,7 @@ namespace MRB2PMX
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
             {
-                OutputBox.Text += Em.errMeaasge;
+                OutputBox.Text += Em.errMessage;
                 return false;
             }
             return true;
@@ -603,7 +603,7 @@ namespace MRB2PMX
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
             {
-                OutputBox.Text += Em.errMeaasge;
+                OutputBox.Text += Em.errMessage;
                 return 1;
             }
 
@@ -716,7 +716,7 @@ namespace MRB2PMX
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
             {
-                OutputBox.Text += Em.errMeaasge;
+                OutputBox.Text += Em.errMessage;
                 return 1;
             }
 
@@ -837,7 +837,7 @@ namespace MRB2PMX
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
             {
-                OutputBox.Text += Em.errMeaasge;
+                OutputBox.Text += Em.errMessage;
                 return 1;
             }
 
@@ -950,7 +950,7 @@ namespace MRB2PMX
                 Attr[39] = "";
                 if (Em.OpenEcoModel(Attr, 1, Model) == false)
                 {
-                    OutputBox.Text += Em.errMeaasge;
+                    OutputBox.Text += Em.errMessage;
                     return;
                 }
             }

@@ -118,7 +118,7 @@ namespace MRB2PMX
             EmWall = new EcoModel(Es);
             if (!EmWall.OpenEcoModel(EquiStr, 1.0f,""))
             {
-                OutputBox.Text += EmWall.errMeaasge;
+                OutputBox.Text += EmWall.errMessage;
                 return;
             }
             ViewUpdate();

@@ -54,7 +54,7 @@ namespace MRB2PMX
 			}
 			if (!Em.OpenEcoModel(Attr, 1.0f, ""))
 			{
-				OutputBox.Text += Em.errMeaasge;
+				OutputBox.Text += Em.errMessage;
 				return;
 			}
 			EcoModel.MrbData[] mrb = Em.GetMrb();
@@ -645,14 +645,14 @@ namespace MRB2PMX
 			{
 				OutputBox.Text += "TGAファイルの変換に失敗しました\r\n";
 			}
-			if (Em.errMeaasge == "" && r)
+			if (Em.errMessage == "" && r)
 			{
 				OutputBox.Text += "出力が終了しました\r\n";
 				return;
 			}
 			else
 			{
-				OutputBox.Text += Em.errMeaasge;
+				OutputBox.Text += Em.errMessage;
 			}
 		}
 
@@ -667,7 +667,7 @@ namespace MRB2PMX
 			EcoModel Ecm = new EcoModel(Es);
 			if (!Ecm.OpenMrb(MrbFileName ) )
 			{
-				System.Windows.Forms.MessageBox.Show("Mrb Error : " + Ecm.errMeaasge);
+				System.Windows.Forms.MessageBox.Show("Mrb Error : " + Ecm.errMessage);
 				return;
 			}
 			Pmx pmx = new Pmx();
@@ -678,7 +678,7 @@ namespace MRB2PMX
 			}
 			if (!Ecm.CreateMrb(DestFileName, pmx))
 			{
-				System.Windows.Forms.MessageBox.Show("Mrb Error : " + Ecm.errMeaasge);
+				System.Windows.Forms.MessageBox.Show("Mrb Error : " + Ecm.errMessage);
 				return;
 			}
 			else System.Windows.Forms.MessageBox.Show("pri-" + System.IO.Path.GetFileName(MrbFileName ) + "　を出力しました。");

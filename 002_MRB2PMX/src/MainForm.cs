@@ -1147,7 +1147,7 @@ namespace MRB2PMX
             // If loading fails, the error is appended to the log and the view is not redrawn.
             if (!EmFloor.OpenEcoModel(tmpArray, 1f, ""))
             {
-                OutputBox.Text += EmFloor.errMeaasge;
+                OutputBox.Text += EmFloor.errMessage;
                 return;
             }
 

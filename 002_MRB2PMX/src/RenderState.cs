@@ -63,7 +63,7 @@ namespace MRB2PMX
         public bool[] VSEnable { get; set; }
         public int[] VertexShader { get; set; }
 
-        public RenderStateData[] RenderSatet { get; set; }
+        public RenderStateData[] RenderState { get; set; }
         public TextureStageData[] TextureStage0 { get; set; }
         public TextureStageData[] TextureStage1 { get; set; }
         public TextureStageData[] TextureStage2 { get; set; }
@@ -76,7 +76,7 @@ namespace MRB2PMX
             IsEffect = false;
             VSEnable = new bool[2];
             VertexShader = new int[2];
-            RenderSatet = new RenderStateData[2];
+            RenderState = new RenderStateData[2];
             TextureStage0 = new TextureStageData[2];
             TextureStage1 = new TextureStageData[2];
             TextureStage2 = new TextureStageData[2];
@@ -86,7 +86,7 @@ namespace MRB2PMX
             for (int i = 0; i < 2; i++ )
             {
                 VSEnable[i] = false;
-                RenderSatet[i] = new RenderStateData();
+                RenderState[i] = new RenderStateData();
                 TextureStage0[i] = new TextureStageData();
                 TextureStage1[i] = new TextureStageData();
                 TextureStage2[i] = new TextureStageData();
