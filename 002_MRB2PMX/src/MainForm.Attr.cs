@@ -104,7 +104,7 @@ namespace MRB2PMX
                 }
                 // Slot 1 is forced to a fixed value, as the monster, furniture and NPC loaders
                 // also do.
-                Attr[1] = "00_00_00";
+                Attr[ModelAttrClass.SKELTON] = "00_00_00";
             }
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
@@ -598,7 +598,7 @@ namespace MRB2PMX
                         if (Wepon == true)
                             Attr[i] = "";
                 }
-                Attr[1] = "00_00_00";
+                Attr[ModelAttrClass.SKELTON] = "00_00_00";
             }
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
@@ -711,7 +711,7 @@ namespace MRB2PMX
                         if (Wepon == true)
                             Attr[i] = "";
                 }
-                Attr[1] = "00_00_00";
+                Attr[ModelAttrClass.SKELTON] = "00_00_00";
             }
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
@@ -832,7 +832,7 @@ namespace MRB2PMX
                         if (Wepon == true)
                             Attr[i] = "";
                 }
-                Attr[1] = "00_00_00";
+                Attr[ModelAttrClass.SKELTON] = "00_00_00";
             }
 
             if (Em.OpenEcoModel(Attr, 1, "") == false)
