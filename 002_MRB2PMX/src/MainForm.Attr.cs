@@ -943,9 +943,9 @@ namespace MRB2PMX
         private void SetAttrToOther()
         {
             string EquiName = Ec.GetEqui(装備箇所.その他);
-            if (EquiName != "" && ViewData[7].ContainsKey(EquiName))
+            if (EquiName != "" && ViewData[ModelTypeName.OTHER].ContainsKey(EquiName))
             {
-                Attr = (string[])ViewData[7][EquiName].Clone();
+                Attr = (string[])ViewData[ModelTypeName.OTHER][EquiName].Clone();
                 string Model = Attr[39];
                 Attr[39] = "";
                 if (Em.OpenEcoModel(Attr, 1, Model) == false)

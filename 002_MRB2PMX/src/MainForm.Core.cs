@@ -155,7 +155,7 @@ namespace MRB2PMX
             OutputBox.TextChanged += OutputBox_TextChanged;
 
             TypeComboBox.Items.AddRange(Enum.GetNames(typeof(TypeIndexName)));
-            TypeComboBox.SelectedIndex = 0;
+            TypeComboBox.SelectedIndex = ModelTypeName.PC;
             SexComboBox.SelectedIndex = 0;
             HairColorComboBox.SelectedIndex = 0;
             種族ComboBox.SelectedIndex = 0;

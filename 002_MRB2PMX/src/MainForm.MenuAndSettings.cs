@@ -42,7 +42,7 @@ namespace MRB2PMX
             // redraw for each one; it is switched back on and one ViewUpdate runs at the end.
             IsView = false;
             // Switching to the chara list clears the equipment, so the file is loaded again after it.
-            if (TypeComboBox.SelectedIndex != 0) { TypeComboBox.SelectedIndex = 0; Ec.LoadEqui(fileName); }
+            if (TypeComboBox.SelectedIndex != ModelTypeName.PC) { TypeComboBox.SelectedIndex = ModelTypeName.PC; Ec.LoadEqui(fileName); }
             SexComboBox.SelectedIndex = Ec.GetEqui2(装備箇所2.性別);
             // If no row matches the saved face type, the face selection is left as it was.
             for (int i = 0;i < Face.row;i++)

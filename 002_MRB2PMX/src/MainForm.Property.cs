@@ -10,7 +10,7 @@ namespace MRB2PMX
 		/// </summary>
 		private void ViewPropety(object sender, MouseEventArgs e, string id)
 		{
-			if (TypeIndex != 0 && TypeIndex != 4)
+			if (TypeIndex != ModelTypeName.PC && TypeIndex != ModelTypeName.DEM)
 			{
 				return;
 			}

@@ -30,7 +30,7 @@ namespace MRB2PMX
 					string s = "";
 					try
 					{
-						s = ViewData[4][EquiMB][j];
+						s = ViewData[ModelTypeName.DEM][EquiMB][j];
 					}
 					catch  (System.Collections.Generic.KeyNotFoundException){ s = ""; }
 					if (s != "" && s != null )	Equi[j] = s;
@@ -61,7 +61,7 @@ namespace MRB2PMX
 			string rightHandEquiNum = Ec.GetEqui(装備箇所.右手);
 			string motionStyle;
 			if (rightHandEquiNum == "") motionStyle = "0";
-			else  motionStyle = ViewData[4][rightHandEquiNum][44];
+			else  motionStyle = ViewData[ModelTypeName.DEM][rightHandEquiNum][44];
 			motion_csv = new List<Motion>[motion_num];
 			for( int i = 0; i < motion_num; i++ )
 			{
@@ -288,7 +288,7 @@ namespace MRB2PMX
 					EquiMap[data[0]] = data;
 				}
 			}
-			ViewData[4] = EquiMap;
+			ViewData[ModelTypeName.DEM] = EquiMap;
 		}
 
 
@@ -323,7 +323,7 @@ namespace MRB2PMX
 					MapMap[num] = Map_data;
 				}
 			}
-			ViewData[5] = MapMap;
+			ViewData[ModelTypeName.NPCMAP] = MapMap;
 		}
 
 		/// <summary>
@@ -346,7 +346,7 @@ namespace MRB2PMX
 				Map_data[2] = mapcsv.matrix[i][0];
 				MapMap[num] = Map_data;
 			}
-			ViewData[5] = MapMap;
+			ViewData[ModelTypeName.NPCMAP] = MapMap;
 		}
 
 		private void setviewMapObj()
@@ -364,7 +364,7 @@ namespace MRB2PMX
 				Map_data[2] = MapList[i];
 				MapMap[num] = Map_data;
 			}
-			ViewData[6] = MapMap;
+			ViewData[ModelTypeName.NPCPARTNER] = MapMap;
 		}
 
 		/// <summary>
@@ -554,7 +554,7 @@ namespace MRB2PMX
 		private int GetFileName(out string name, out string folder)
 		{
 			// Types 0 and 4 use a fixed default name instead of PmxFileName.
-			if (TypeComboBox.SelectedIndex == 0 || TypeComboBox.SelectedIndex == 4 )
+			if (TypeComboBox.SelectedIndex == ModelTypeName.PC || TypeComboBox.SelectedIndex == ModelTypeName.DEM )
 			{
 				name = "Ecoキャラ";
 			}

@@ -128,7 +128,7 @@ namespace MRB2PMX
             int Sex = Ec.GetEqui2(装備箇所2.性別);      // 性別
 
             List<ListViewItem> arraylist = new List<ListViewItem>();
-            foreach (KeyValuePair<string, string[]> pair in ViewData[4])
+            foreach (KeyValuePair<string, string[]> pair in ViewData[ModelTypeName.DEM])
             {
                 // The flag is set only when the sex column matches and the slot filter passes (or
                 // no slot is checked). Any other sex value leaves it false, so nothing is listed.
@@ -226,7 +226,7 @@ namespace MRB2PMX
             // Type 7 holds the files dropped onto the equipment tab. It is emptied every time this
             // runs, including when the drop handler sets the type to 7, and the drop handler
             // refills it afterwards.
-            if (TypeIndex == 7)
+            if (TypeIndex == ModelTypeName.OTHER)
             {
                 ViewData[TypeIndex] = new Dictionary<string, string[]>();
             }
@@ -335,7 +335,7 @@ namespace MRB2PMX
             }
 
             // Only character models can be saved, so the save menu item follows the type.
-            if (TypeIndex == 0)
+            if (TypeIndex == ModelTypeName.PC)
             {
                 // キャラクター
                 保存ToolStripMenuItem.Enabled = true;
@@ -452,9 +452,9 @@ namespace MRB2PMX
                     string type_name1;
                     // An id that is missing from the DEM data returns without changing any
                     // equipment or redrawing.
-                    if (ViewData[4].ContainsKey(id))
+                    if (ViewData[ModelTypeName.DEM].ContainsKey(id))
                     {
-                        type_name1 = ViewData[4][id][40];
+                        type_name1 = ViewData[ModelTypeName.DEM][id][40];
                     }
                     else
                     {
@@ -465,7 +465,7 @@ namespace MRB2PMX
                     // The second argument is true for DEM items and false for characters, so the
                     // same type name can map to a slot differently for each list.
                     装備箇所 eNum1 = Ec.GetEquiNum(type_name1, true);
-                    Ec.SetEqui(eNum1, ViewData[4][id][0], ViewData[4][id][1], eType1, false);
+                    Ec.SetEqui(eNum1, ViewData[ModelTypeName.DEM][id][0], ViewData[ModelTypeName.DEM][id][1], eType1, false);
                     break;
                 case 7:
                     // その他
@@ -1045,7 +1045,7 @@ namespace MRB2PMX
 
                 // Changing the type to 7 runs the type handler, which clears ViewData[7]. The
                 // dropped files are added after that.
-                TypeComboBox.SelectedIndex = 7;
+                TypeComboBox.SelectedIndex = ModelTypeName.OTHER;
                 var arraylist = new List<ListViewItem>();
 
                 for (int i = 0; i < tmpFilePath.Length; i++)
@@ -1067,14 +1067,14 @@ namespace MRB2PMX
                     row[2] = columns[1];
                     row[39] = Path.GetDirectoryName(tmpFilePath[i]);
 
-                    if (ViewData[7] == null)
+                    if (ViewData[ModelTypeName.OTHER] == null)
                     {
-                        ViewData[7] = new Dictionary<string, string[]>();
-                        ViewData[7][columns[0]] = row;
+                        ViewData[ModelTypeName.OTHER] = new Dictionary<string, string[]>();
+                        ViewData[ModelTypeName.OTHER][columns[0]] = row;
                     }
                     else
                     {
-                        ViewData[7][columns[0]] = row;
+                        ViewData[ModelTypeName.OTHER][columns[0]] = row;
                     }
 
 
