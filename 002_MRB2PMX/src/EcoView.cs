@@ -571,7 +571,7 @@ namespace MRB2PMX
             presentParam_.BackBufferHeight = 0;                                     //バックバッファ高はウィンドウサイズにあわす
             // This is the immediate present interval. Presenting does not wait for vertical sync,
             // so the frame rate is not capped by the display.
-            presentParam_.PresentationInterval = unchecked((PresentInterval)(int)0x80000000);       //即時実行
+            presentParam_.PresentationInterval = PresentInterval.Immediate;       //即時実行
 
             //device作成
             Direct3D direct3D = new Direct3D();

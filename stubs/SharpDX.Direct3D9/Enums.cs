@@ -18,7 +18,7 @@ namespace SharpDX.Direct3D9
     public enum DeviceType { Hardware = 1 }
     public enum Format { X8R8G8B8 = 22, A8R8G8B8 = 21, D24S8 = 75, R32F = 114, A32B32G32R32F = 116 }
     public enum SwapEffect { Discard = 1 }
-    public enum PresentInterval { Default = 0 }
+    public enum PresentInterval { Default = 0, Immediate = unchecked((int)0x80000000) }
     public enum CreateFlags { HardwareVertexProcessing = 0x40 }
     public enum ShaderFlags { None }
     public enum Usage { None = 0, RenderTarget = 1, WriteOnly = 8 }
