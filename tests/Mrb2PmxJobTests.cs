@@ -83,12 +83,12 @@ public class Mrb2PmxJobTests
             Assert.Equal(1, Reflect.Get<int>(app.Ev, "MotionNum"));
 
             app.Get<TrackBar>("MotionSpeedTrackBar").Value = 5;
-            app.Call("trackBar1_Scroll", app.Form, EventArgs.Empty);
+            app.Call("MotionSpeedTrackBar_Scroll", app.Form, EventArgs.Empty);
             Assert.Equal(0.5f, app.Ev.Speed);
             app.Get<CheckBox>("motionstop_checkBox").Checked = true;
             Assert.Equal(0f, app.Ev.Speed);
             app.Get<TrackBar>("MotionSpeedTrackBar").Value = 2;
-            app.Call("trackBar1_Scroll", app.Form, EventArgs.Empty);
+            app.Call("MotionSpeedTrackBar_Scroll", app.Form, EventArgs.Empty);
             Assert.Equal(0.2f, app.Ev.Speed);
             app.Get<CheckBox>("motion_checkBox").Checked = true;
             Assert.True(Reflect.Get<bool>(app.Ev, "IsAnime"));

@@ -28,7 +28,7 @@ public class WindowTests
         using (var app = new Mrb2PmxApp())
         {
             app.Equip("10001");
-            app.Call("情報ToolStripMenuItem1_Click", app.Form, EventArgs.Empty);
+            app.Call("情報ToolStripMenuItem_Click", app.Form, EventArgs.Empty);
             PropertyForm first = app.Get<PropertyForm>("pf");
             Assert.Equal(new Point(app.Form.Left + 10, app.Form.Top + 10), first.Location);
             string text = Reflect.Get<TextBox>(first, "textBox1").Text;
@@ -38,7 +38,7 @@ public class WindowTests
             Assert.Contains("E Pelvis", text);
 
             first.Location = new Point(200, 150);
-            app.Call("情報ToolStripMenuItem1_Click", app.Form, EventArgs.Empty);
+            app.Call("情報ToolStripMenuItem_Click", app.Form, EventArgs.Empty);
             PropertyForm second = app.Get<PropertyForm>("pf");
             Assert.True(first.IsDisposed);
             Assert.Equal(new Point(200, 150), second.Location);

@@ -270,7 +270,7 @@ namespace MRB2PMX
             this.情報ToolStripMenuItem.Name = "情報ToolStripMenuItem";
             this.情報ToolStripMenuItem.Size = new System.Drawing.Size(43, 20);
             this.情報ToolStripMenuItem.Text = "情報";
-            this.情報ToolStripMenuItem.Click += new System.EventHandler(this.情報ToolStripMenuItem1_Click);
+            this.情報ToolStripMenuItem.Click += new System.EventHandler(this.情報ToolStripMenuItem_Click);
             // 
             // 終了ToolStripMenuItem
             // 
@@ -1059,7 +1059,7 @@ namespace MRB2PMX
             this.MotionSpeedTrackBar.TickFrequency = 2;
             this.MotionSpeedTrackBar.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
             this.MotionSpeedTrackBar.Value = 10;
-            this.MotionSpeedTrackBar.Scroll += new System.EventHandler(this.trackBar1_Scroll);
+            this.MotionSpeedTrackBar.Scroll += new System.EventHandler(this.MotionSpeedTrackBar_Scroll);
             // 
             // motion_checkBox
             // 
@@ -2017,7 +2017,7 @@ namespace MRB2PMX
             this.button16.TabIndex = 8;
             this.button16.Text = "削除";
             this.button16.UseVisualStyleBackColor = true;
-            this.button16.Click += new System.EventHandler(this.button16_Click);
+            this.button16.Click += new System.EventHandler(this.EcoViewClearButton_Click);
             // 
             // button17
             // 
@@ -2027,7 +2027,7 @@ namespace MRB2PMX
             this.button17.TabIndex = 7;
             this.button17.Text = "登録";
             this.button17.UseVisualStyleBackColor = true;
-            this.button17.Click += new System.EventHandler(this.Button17_Click);
+            this.button17.Click += new System.EventHandler(this.EcoViewRenameButton_Click);
             // 
             // EcoViewListView
             // 

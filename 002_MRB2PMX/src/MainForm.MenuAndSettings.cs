@@ -190,7 +190,7 @@ namespace MRB2PMX
             }
         }
 
-        private void Button17_Click(object sender, EventArgs e)
+        private void EcoViewRenameButton_Click(object sender, EventArgs e)
         {
             //ビューのリネーム
             if (EcoViewListView.SelectedItems.Count > 0)
@@ -216,7 +216,7 @@ namespace MRB2PMX
 
         }
 
-        private void button16_Click(object sender, EventArgs e)
+        private void EcoViewClearButton_Click(object sender, EventArgs e)
         {
             //ビューのクリア
             if (EcoViewListView.SelectedItems.Count > 0)

@@ -349,7 +349,7 @@ namespace MRB2PMX
             MotionBox.Enabled = true;
         }
 
-        private void 情報ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void 情報ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // 情報ウィンドウ
             if (Em != null)
@@ -918,7 +918,7 @@ namespace MRB2PMX
             this.ViewUpdate();
         }
 
-        private void trackBar1_Scroll(object sender, EventArgs e)
+        private void MotionSpeedTrackBar_Scroll(object sender, EventArgs e)
         {
             // Setting the stop box calls motionstop_checkBox_CheckedChanged. Unchecking it there
             // resets the speed to 10 (1.0), so the dragged value and speed are put back
