@@ -249,14 +249,14 @@ public class Mrb2PmxJobTests
             app.Equip("10001");
             app.Get<TabControl>("TabControl").SelectedTab = app.Get<TabPage>("tabPage1");
             presets.Items[2].Selected = true;
-            Dialogs.Run(() => app.Click("Button17"), "おでかけ");
+            Dialogs.Run(() => app.Click("EcoViewRenameButton"), "おでかけ");
             Assert.Equal("おでかけ", presets.Items[2].SubItems[1].Text);
             string saved = File.ReadAllLines(Path.Combine(Mrb2PmxApp.Startup, "EcoView.csv"), System.Text.Encoding.Default)[2];
             Assert.Contains("20000003,おでかけ,", saved);
             Assert.Contains("00_10_01_00", saved);
 
             presets.Items[2].Selected = true;
-            app.Click("button16");
+            app.Click("EcoViewClearButton");
             Assert.Equal("未登録", presets.Items[2].SubItems[1].Text);
         }
     }
