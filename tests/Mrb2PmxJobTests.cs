@@ -27,7 +27,7 @@ public class Mrb2PmxJobTests
 
             app.Click("BackButton");
             Assert.True(Shows(app, "00_12_01_00.MRB"));
-            app.Click("ForwardBbutton");
+            app.Click("ForwardButton");
             Assert.False(Shows(app, "00_12_01_00.MRB"));
 
             app.Call("装備全解除ToolStripMenuItem_Click", app.Form, EventArgs.Empty);

@@ -92,10 +92,10 @@ public class Mrb2PmxMainTests
         {
             CheckBox[] box = app.Get<CheckBox[]>("EquiCheckBox");
             box[(int)装備箇所.右手].Checked = true;
-            app.Call("equiCheakBox_Click", box[(int)装備箇所.右手], EventArgs.Empty);
+            app.Call("equiCheckBox_Click", box[(int)装備箇所.右手], EventArgs.Empty);
             Assert.Equal(new[] { "10002" }, app.ListedIds());
             box[(int)装備箇所.上半身].Checked = true;
-            app.Call("equiCheakBox_Click", box[(int)装備箇所.上半身], EventArgs.Empty);
+            app.Call("equiCheckBox_Click", box[(int)装備箇所.上半身], EventArgs.Empty);
             Assert.False(box[(int)装備箇所.右手].Checked);
             Assert.Equal(new[] { "10001" }, app.ListedIds());
         }

@@ -318,7 +318,7 @@ namespace MRB2PMX
             nWeight = w;
         }
 
-        public void SetLightRoteitionY(float y)
+        public void SetLightRotationY(float y)
         {
             // An offset of 90 so that an input of 0 matches the default light angle.
             _light_Y = y + 90;
@@ -1397,7 +1397,7 @@ namespace MRB2PMX
         /// CombMat, which Rander uploads when GPU blending is off. Each parallel iteration writes
         /// only its own vertex, so the loop needs no locking.
         /// </summary>
-        public void AnimetionToCpu(Pmx pmx)
+        public void AnimationToCpu(Pmx pmx)
         {
             int modelNum = 3;
 

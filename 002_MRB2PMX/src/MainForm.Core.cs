@@ -282,7 +282,7 @@ namespace MRB2PMX
             for (int i = 0; i < button.Length; i++)
             {
                 EquiCheckBox[i].Tag = i;
-                EquiCheckBox[i].Click += equiCheakBox_Click;
+                EquiCheckBox[i].Click += equiCheckBox_Click;
                 button[i].Tag = i;
                 button[i].Click += equiButton_Click;
 

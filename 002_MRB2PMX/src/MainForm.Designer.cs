@@ -93,7 +93,7 @@ namespace MRB2PMX
             this.ClassComboBox = new System.Windows.Forms.ComboBox();
             this.label30 = new System.Windows.Forms.Label();
             this.ItemNameTextBox = new System.Windows.Forms.TextBox();
-            this.ForwardBbutton = new System.Windows.Forms.Button();
+            this.ForwardButton = new System.Windows.Forms.Button();
             this.BackButton = new System.Windows.Forms.Button();
             this.clearButton = new System.Windows.Forms.Button();
             this.button12 = new System.Windows.Forms.Button();
@@ -666,7 +666,7 @@ namespace MRB2PMX
             this.lightY_trackBar.TabIndex = 0;
             this.lightY_trackBar.TickFrequency = 45;
             this.lightY_trackBar.TickStyle = System.Windows.Forms.TickStyle.TopLeft;
-            this.lightY_trackBar.ValueChanged += new System.EventHandler(this.lightpso_trackBar_ValueChanged);
+            this.lightY_trackBar.ValueChanged += new System.EventHandler(this.lightY_trackBar_ValueChanged);
             // 
             // fps_checkBox
             // 
@@ -1090,7 +1090,7 @@ namespace MRB2PMX
             this.EquiTabPage.Controls.Add(this.ClassComboBox);
             this.EquiTabPage.Controls.Add(this.label30);
             this.EquiTabPage.Controls.Add(this.ItemNameTextBox);
-            this.EquiTabPage.Controls.Add(this.ForwardBbutton);
+            this.EquiTabPage.Controls.Add(this.ForwardButton);
             this.EquiTabPage.Controls.Add(this.BackButton);
             this.EquiTabPage.Controls.Add(this.clearButton);
             this.EquiTabPage.Controls.Add(this.button12);
@@ -1174,16 +1174,16 @@ namespace MRB2PMX
             this.ItemNameTextBox.Size = new System.Drawing.Size(472, 19);
             this.ItemNameTextBox.TabIndex = 99;
             // 
-            // ForwardBbutton
+            // ForwardButton
             // 
-            this.ForwardBbutton.Enabled = false;
-            this.ForwardBbutton.Location = new System.Drawing.Point(384, 56);
-            this.ForwardBbutton.Name = "ForwardBbutton";
-            this.ForwardBbutton.Size = new System.Drawing.Size(60, 23);
-            this.ForwardBbutton.TabIndex = 98;
-            this.ForwardBbutton.Text = "進む";
-            this.ForwardBbutton.UseVisualStyleBackColor = true;
-            this.ForwardBbutton.Click += new System.EventHandler(this.ForwardBbutton_Click);
+            this.ForwardButton.Enabled = false;
+            this.ForwardButton.Location = new System.Drawing.Point(384, 56);
+            this.ForwardButton.Name = "ForwardButton";
+            this.ForwardButton.Size = new System.Drawing.Size(60, 23);
+            this.ForwardButton.TabIndex = 98;
+            this.ForwardButton.Text = "進む";
+            this.ForwardButton.UseVisualStyleBackColor = true;
+            this.ForwardButton.Click += new System.EventHandler(this.ForwardButton_Click);
             // 
             // BackButton
             // 
@@ -2209,7 +2209,7 @@ namespace MRB2PMX
         private System.Windows.Forms.ComboBox ClassComboBox;
         private System.Windows.Forms.Label label30;
         private System.Windows.Forms.TextBox ItemNameTextBox;
-        private System.Windows.Forms.Button ForwardBbutton;
+        private System.Windows.Forms.Button ForwardButton;
         private System.Windows.Forms.Button BackButton;
         private System.Windows.Forms.Button clearButton;
         private System.Windows.Forms.Button button12;

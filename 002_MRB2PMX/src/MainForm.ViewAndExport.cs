@@ -488,7 +488,7 @@ namespace MRB2PMX
 				return;
 			}
 			BackButton.Enabled =  Ec.IsBacked();
-			ForwardBbutton.Enabled =  Ec.IsForward();
+			ForwardButton.Enabled =  Ec.IsForward();
 			Pmx pmx;
 			int SelectIndex= TypeComboBox.SelectedIndex;
 			for (int i = 0; i < EquiLabel.Length; i++)
@@ -596,7 +596,7 @@ namespace MRB2PMX
 				// When editing a PMX file, it is written without bone replacement and at scale 1.
 				if (IsEditPmxFile)		//Pmxに直接上書き
 				{
-					Ev.AnimetionToCpu(pmx);        //モーションを取り込み
+					Ev.AnimationToCpu(pmx);        //モーションを取り込み
 					if (!pmx.WritePmx(name, true,  false, Png_checkBox.Checked, MotionCheckBox.Checked, 1.0f))
 					{
 						return;
@@ -619,7 +619,7 @@ namespace MRB2PMX
 							pmx.SetJoint("data\\joint.txt");
 						}
 					}
-					Ev.AnimetionToCpu(pmx);        //モーションを取り込み
+					Ev.AnimationToCpu(pmx);        //モーションを取り込み
 					if (!pmx.WritePmx(name,  vertex_checkBox.Checked , Arm_checkBox.Checked, 	Png_checkBox.Checked,MotionCheckBox.Checked,  Scaling))
 					{
 						return;

@@ -506,7 +506,7 @@ namespace MRB2PMX
             }
         }
 
-        private void equiCheakBox_Click(object sender, EventArgs e)
+        private void equiCheckBox_Click(object sender, EventArgs e)
         {
             int no = (int)((CheckBox)sender).Tag;
 
@@ -822,11 +822,11 @@ namespace MRB2PMX
 
         }
 
-        private void lightpso_trackBar_ValueChanged(object sender, EventArgs e)
+        private void lightY_trackBar_ValueChanged(object sender, EventArgs e)
         {
             if (this.Ev != null)
             {
-                this.Ev.SetLightRoteitionY(lightY_trackBar.Value);
+                this.Ev.SetLightRotationY(lightY_trackBar.Value);
             }
         }
 
@@ -1154,7 +1154,7 @@ namespace MRB2PMX
             this.ViewUpdate();
         }
 
-        private void ForwardBbutton_Click(object sender, EventArgs e)
+        private void ForwardButton_Click(object sender, EventArgs e)
         {
             // Redraws only when there was a saved equipment state to move to.
             if (Ec.ForwardSavedEquiData())

@@ -85,11 +85,11 @@ namespace MRB2PMX
         public List<string> TextureName = new List<string>();
         public int TextureNum;
         /// <summary>
-        /// The posed vertices that EcoView.AnimetionToCpu writes.
+        /// The posed vertices that EcoView.AnimationToCpu writes.
         /// </summary>
         public EcoView.ViewVertex[] vers;
         /// <summary>
-        /// The model scale that AnimetionToCpu has applied to vers; the export takes it out again.
+        /// The model scale that AnimationToCpu has applied to vers; the export takes it out again.
         /// </summary>
         public float versScale = 1.0f;
 
@@ -455,7 +455,7 @@ namespace MRB2PMX
         #region PMX出力
 
         /// <summary>
-        /// The positions that are exported: the pose that AnimetionToCpu made when motion is set,
+        /// The positions that are exported: the pose that AnimationToCpu made when motion is set,
         /// with the arms bent down when arm is set.
         /// </summary>
         private void GetPose(bool arm, bool motion, out Vector3[] pos, out Vector3[] normal, out Vector3[] bonePos)
