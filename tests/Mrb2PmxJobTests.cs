@@ -134,7 +134,7 @@ public class Mrb2PmxJobTests
             app.Get<TrackBar>("lightY_trackBar").Value = 30;
             Assert.Equal(120f, Reflect.Get<float>(ev, "_light_Y"));
             app.Get<CheckBox>("shadowcheckBox").Checked = true;
-            Assert.True(Reflect.Get<bool>(ev, "IsNoShadowRander"));
+            Assert.True(Reflect.Get<bool>(ev, "IsNoShadowRender"));
             app.Choose("multiSample_comboBox", 1);
             Assert.Equal(SharpDX.Direct3D9.MultisampleType.TwoSamples, Reflect.Get<SharpDX.Direct3D9.MultisampleType>(ev, "nMultiSample"));
             app.Choose("viewSize_comboBox", 2);

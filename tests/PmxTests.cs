@@ -220,7 +220,7 @@ public class PmxRuleTests
         Pmx pmx = FromGame("40_01_00.MRB");
         string rules = Path.Combine(Reflect.TempDir(), "Bone.txt");
         File.WriteAllText(rules, "E L UpperArm,左腕\nE R UpperArm,右腕\n");
-        pmx.ChengeBoneName(rules);
+        pmx.ChangeBoneName(rules);
         string file = Path.Combine(Reflect.TempDir(), "arm.pmx");
         Assert.True(pmx.WritePmx(file, false, true, false, false, 1));
         Pmx back = new Pmx();

@@ -40,7 +40,7 @@ namespace MRB2PMX
         #region 定数
         /// <summary>
         /// Length of the cross-fade between two motions, in the same millisecond timer units that
-        /// Rander receives.
+        /// Render receives.
         /// </summary>
         private const int change_time = 250;
         private const int ModelNumMax = 5;
@@ -62,7 +62,7 @@ namespace MRB2PMX
 
         public bool IsSave { get; set; }
 
-        private bool IsNoShadowRander;
+        private bool IsNoShadowRender;
 
         private bool IsNoFpsDraw;
 
@@ -310,7 +310,7 @@ namespace MRB2PMX
 
         public void SetShadow(bool b)
         {
-            IsNoShadowRander = b;
+            IsNoShadowRender = b;
         }
 
         public void SetOutlineWeight(int w)
@@ -439,8 +439,8 @@ namespace MRB2PMX
             {
                 if (IsInt)
                 {
-                    CreatVertex((int)modelType);
-                    CreatTexture((int)modelType);
+                    CreateVertex((int)modelType);
+                    CreateTexture((int)modelType);
                     InitBone((int)modelType);
 
                     IsInt = true;
@@ -539,7 +539,7 @@ namespace MRB2PMX
         {
             ShadowMapSize = size;
 
-            CreatShadowMap();
+            CreateShadowMap();
         }
 
         public void SetBackColor(ColorBGRA c)
@@ -653,7 +653,7 @@ namespace MRB2PMX
 
             // The shadow map is created last, so it captures the device's own back buffer as the
             // screen target.
-            CreatShadowMap();
+            CreateShadowMap();
 
             return true;
         }
@@ -689,7 +689,7 @@ namespace MRB2PMX
         /// current render target and depth surface are captured here as the screen targets to
         /// return to, so this must run while the device's own back buffer is bound.
         /// </summary>
-        private void CreatShadowMap()
+        private void CreateShadowMap()
         {
             if (targetTexture != null)
             {
@@ -736,7 +736,7 @@ namespace MRB2PMX
         #region コードー作成メソッド
 
         /********************** 頂点作成 */
-        private bool CreatVertex(int n)
+        private bool CreateVertex(int n)
         {
             // Empty slots and models without materials get no buffers. The old ones are kept in
             // that case.
@@ -840,7 +840,7 @@ namespace MRB2PMX
             return true;
         }
         /********************** テクスチャ作成 */
-        private void CreatTexture(int n)
+        private void CreateTexture(int n)
         {
             if (pmx[n] == null)
             {
@@ -922,7 +922,7 @@ namespace MRB2PMX
                 Bone[n][a].OffsetMat = Matrix.Invert(Bone[n][a].InitMat);
 
                 // Slot 2's bone named s_chara is recorded as the attachment point used when
-                // placing slot 3 in Rander.
+                // placing slot 3 in Render.
                 if (n == 2)
                 {
                     if (Bone[n][a].BoneName == "s_chara")
@@ -1394,7 +1394,7 @@ namespace MRB2PMX
 
         /// <summary>
         /// CPU skinning for slot 3. It writes pmx.vers with positions and normals blended from
-        /// CombMat, which Rander uploads when GPU blending is off. Each parallel iteration writes
+        /// CombMat, which Render uploads when GPU blending is off. Each parallel iteration writes
         /// only its own vertex, so the loop needs no locking.
         /// </summary>
         public void AnimationToCpu(Pmx pmx)
@@ -1424,7 +1424,7 @@ namespace MRB2PMX
                 BlendIndices[3] = v.BoneWeight.bone3.index;
 
                 // Here an unused first slot gets bone 0 with full weight, so a vertex with no bone
-                // at all still follows the root. In the vertex buffer built by CreatVertex, the
+                // at all still follows the root. In the vertex buffer built by CreateVertex, the
                 // same slot gets weight 0.
                 if (BlendIndices[0] == -1)
                 {
@@ -1518,7 +1518,7 @@ namespace MRB2PMX
 
         #region 描画
         /********************** 表示 */
-        public void Rander(long timer,int fps)
+        public void Render(long timer,int fps)
         {
             if (device_ == null)
             {
@@ -1603,7 +1603,7 @@ namespace MRB2PMX
             // on top of pass 1 without clearing.
             for (int Num = 0; Num <= 2; Num++)
             {
-                if (IsNoShadowRander && Num == 0)
+                if (IsNoShadowRender && Num == 0)
                 {
                     continue;
                 }
@@ -1619,7 +1619,7 @@ namespace MRB2PMX
                 }
                 else if (Num == 1)
                 {
-                    // Restores the back buffer and depth buffer captured in CreatShadowMap. The
+                    // Restores the back buffer and depth buffer captured in CreateShadowMap. The
                     // later passes, the text drawing and SavePng all rely on this.
                     device_.SetRenderTarget(0, oldRenderTarget);
                     device_.DepthStencilSurface = oldDepthBuffer;
@@ -1778,7 +1778,7 @@ namespace MRB2PMX
                             {
                                 if (n == 0 || n == 1)
                                 {
-                                    if (IsNoShadowRander)
+                                    if (IsNoShadowRender)
                                     {
                                         effect.Technique = "NoShadowFloorRenderScene";
                                     }
@@ -1948,16 +1948,16 @@ namespace MRB2PMX
 
         /// <summary>
         /// Recreates per-model buffers and textures from the Pmx data, which is still held in
-        /// memory. CreatVertex and CreatTexture return early for empty slots.
+        /// memory. CreateVertex and CreateTexture return early for empty slots.
         /// </summary>
-        private void resetResoce(object sender, EventArgs e)
+        private void resetResource(object sender, EventArgs e)
         {
-            CreatShadowMap();
+            CreateShadowMap();
 
             for (int a = 0; a < ModelNumMax; a++)
             {
-                CreatVertex(a);
-                CreatTexture(a);
+                CreateVertex(a);
+                CreateTexture(a);
             }
 
             if (sp != null)
@@ -2085,7 +2085,7 @@ namespace MRB2PMX
                 clearDevice(null, null);
                 device_.Reset(presentParam_);
                 InitDevice();
-                resetResoce(null, null);
+                resetResource(null, null);
             }
         }
         #endregion 描画
@@ -2244,7 +2244,7 @@ namespace MRB2PMX
 
 
         /// <summary>
-        /// Rendering is stopped before the resources are released, so a timer-driven Rander call
+        /// Rendering is stopped before the resources are released, so a timer-driven Render call
         /// returns early instead of using freed objects.
         /// </summary>
         private void View_Closed(object sender, EventArgs e)

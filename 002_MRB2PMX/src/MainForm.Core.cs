@@ -414,7 +414,7 @@ namespace MRB2PMX
                 FpsCount = 0;
                 FpsTime = elapsedMs;
             }
-            Ev.Rander(elapsedMs, Fps);
+            Ev.Render(elapsedMs, Fps);
 
             long max = Math.Max(Ev.MotionLengthMax, 1);
             MotionLength.Text = ((long)Ev.motion_count).ToString("0000") + ":" + max.ToString("0000");

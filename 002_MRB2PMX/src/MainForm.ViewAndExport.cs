@@ -611,7 +611,7 @@ namespace MRB2PMX
 						// checkbox is off.
 						if (TypeComboBox.Text == "monster" || TypeComboBox.Text == "chara" || TypeComboBox.Text == "dem" || TypeComboBox.Text == "furniture")
 						{
-							pmx.ChengeBoneName("data\\Bone.txt");
+							pmx.ChangeBoneName("data\\Bone.txt");
 							pmx.SetIk("data\\IK.txt");
 							pmx.AddBone("data\\AddBone.txt");
 							pmx.SetSkin("data\\表示枠.txt");
@@ -766,7 +766,7 @@ namespace MRB2PMX
 			Motion = em.GetMotion();
 			Pmx pmx = new Pmx();
 			pmx.MrbToPmx(em.GetMrb());
-			CreatBone(pmx);
+			CreateBone(pmx);
 			InitMotion();
 			SetMotion(0);
 			// The VMD signature string is followed by nulls to fill the 30-byte header, and the
@@ -924,7 +924,7 @@ namespace MRB2PMX
 		/// multiplied by the parent's inverse rest matrix. When two bones share a name, the first
 		/// index is kept.
 		/// </summary>
-		private void CreatBone(Pmx pmx)
+		private void CreateBone(Pmx pmx)
 		{
 			Bone = new BoneClass[pmx.BoneNum ];
 			CombMat = new Matrix[pmx.BoneNum ];

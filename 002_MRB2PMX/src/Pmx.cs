@@ -305,7 +305,7 @@ namespace MRB2PMX
         /// <summary>
         /// Rows "game name,new name".
         /// </summary>
-        public void ChengeBoneName(string path)
+        public void ChangeBoneName(string path)
         {
             foreach (string[] row in ReadRule(path))
             {
