@@ -307,10 +307,10 @@ namespace MRB2PMX
 			{
 				string[] Map_data = new string[50];
 				for (int j = 0; j < 50; j++)		Map_data[j] = "";
-				string num = mapcsv.matrix[i][0];
-				Map_data[0] = num;
+				string mapId = mapcsv.matrix[i][0];
+				Map_data[0] = mapId;
 				Map_data[1] = mapcsv.matrix[i][1];
-				Map_data[2] = num;
+				Map_data[2] = mapId;
 				// Column 2 holds the map number, unless column 7 names another entry other than
 				// "-1". Rows whose number is "-1" are skipped.
 				if (mapcsv.matrix[i][7] != "-1")
@@ -320,7 +320,7 @@ namespace MRB2PMX
 				if (Map_data[0] != "-1")
 				{
 					//ディレクトリ名
-					MapMap[num] = Map_data;
+					MapMap[mapId] = Map_data;
 				}
 			}
 			ViewData[ModelTypeName.NPCMAP] = MapMap;
@@ -340,11 +340,11 @@ namespace MRB2PMX
 				string[] Map_data = new string[50];
 				for (int j = 0; j < 50; j++)		Map_data[j] = "";
 				// Maps are keyed by row position, not by a column from the file.
-				string num = i.ToString();
-				Map_data[0] = num;        //ディレクトリ名
+				string mapId = i.ToString();
+				Map_data[0] = mapId;        //ディレクトリ名
 				Map_data[1] = mapcsv.matrix[i][4].Replace("# ", "");
 				Map_data[2] = mapcsv.matrix[i][0];
-				MapMap[num] = Map_data;
+				MapMap[mapId] = Map_data;
 			}
 			ViewData[ModelTypeName.NPCMAP] = MapMap;
 		}
@@ -358,11 +358,11 @@ namespace MRB2PMX
 			{
 				string[] Map_data = new string[50];
 				for (int j = 0; j < 50; j++)		Map_data[j] = "";
-				string num = i.ToString();
-				Map_data[0] = num;        //ディレクトリ名
+				string mapId = i.ToString();
+				Map_data[0] = mapId;        //ディレクトリ名
 				Map_data[1] = MapList[i];
 				Map_data[2] = MapList[i];
-				MapMap[num] = Map_data;
+				MapMap[mapId] = Map_data;
 			}
 			ViewData[ModelTypeName.NPCPARTNER] = MapMap;
 		}

@@ -594,7 +594,7 @@ namespace MRB2PMX
             }
             FaceTypeComboBox.SelectedIndex = 0;
 
-            var num = HairColorComboBox.SelectedIndex;
+            var hairColorIndex = HairColorComboBox.SelectedIndex;
             HairColorComboBox.Items.Clear();
             foreach (var x in HairColorData)
             {
@@ -613,7 +613,7 @@ namespace MRB2PMX
             }
             // The previous index is selected again in the refilled list, so it picks whatever
             // entry now sits at that position.
-            HairColorComboBox.SelectedIndex = num;
+            HairColorComboBox.SelectedIndex = hairColorIndex;
 
             // 身体が読み込み完了していたら
             if (isv)
@@ -645,10 +645,8 @@ namespace MRB2PMX
             string typeNum;
 
 
-            var num = FaceTypeComboBox.SelectedIndex;
-
             EyeColorComboBox.Items.Clear();
-            typeNum = Face.matrix[num, 1];
+            typeNum = Face.matrix[index, 1];
 
             for (int i = 2; i < Face.col; ++i)
             {
@@ -1122,8 +1120,7 @@ namespace MRB2PMX
 
         private void MotionOutputButton_Click(object sender, EventArgs e)
         {
-            int num = MotionBox.SelectedIndex;
-            WriteVmd(Em, num, "test.vmd");
+            WriteVmd(Em, MotionBox.SelectedIndex, "test.vmd");
             MessageBox.Show("モーションを出力しました");
         }
 
