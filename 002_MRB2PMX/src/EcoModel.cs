@@ -991,7 +991,7 @@ namespace MRB2PMX {
 			public	string[]							texName;
 			public	SharpDX.Direct3D9.Material[]		material;
 			public  List<string>						texNameChk;
-			private SharpDX.Direct3D9.Material			materialDammy;
+			private SharpDX.Direct3D9.Material			materialDummy;
 
 			public MrbData(EcoSearch _es) {
 				es					= _es;
@@ -1161,7 +1161,7 @@ namespace MRB2PMX {
 								if (mn == -1) {
 									Model[modelNum].ctName		= "";
 									Model[modelNum].texName		= "";
-									Model[modelNum].material	= materialDammy;
+									Model[modelNum].material	= materialDummy;
 								} else {
 									Model[modelNum].ctName		= ctName[mn];
 									Model[modelNum].texName		= texName[mn];
